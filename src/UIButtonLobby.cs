@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIButtonLobby : MonoBehaviour 
+{
+	private void OnClick()
+	{
+		Util.MonoSingleton<SceneLoad>.Instance.MoveLobby();
+	}
+}
