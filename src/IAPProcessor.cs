@@ -45,7 +45,7 @@ public class IAPProcessor : MonoSingleton<IAPProcessor>, IStoreListener
 		// AD Google Play, Apple 결제 목록 초기화
 		foreach( string product_id in product_id_list_ )
 		{
-			builder.AddProduct( product_id, ProductType.Consumable, new IDs() { { product_id, GooglePlay.Name }, { product_id, AppleAppStore.Name } } );
+			builder.AddProduct( product_id, UnityEngine.Purchasing.ProductType.Consumable, new IDs() { { product_id, GooglePlay.Name }, { product_id, AppleAppStore.Name } } );
 		}
 
 		this.is_init_= true;

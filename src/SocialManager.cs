@@ -178,7 +178,7 @@ public class SocialManager : Util.MonoSingleton<SocialManager>
         }
         else
         {
-            var www = new WWW(string.Format("https://www.googleapis.com/oauth2/v3/tokeninfo?access_token={0}", token_id));
+            var www = new WWW(string.Format("{0}?access_token={1}", Environment.GetEnvironmentVariable("GAME_TOKENINFO_URL") ?? "https://www.googleapis.com/oauth2/v3/tokeninfo", token_id));
             yield return www;
             
             if(www.error == null)

@@ -44,7 +44,7 @@ public class TreasureBox : InteractionRoom
         if (col == null || room_data == null)
             return;
 
-        string strTreasureID = room_data.rewardId;
+        int strTreasureID = room_data.rewardId;
         System.Collections.Generic.List<ItemInfo> rewardItemList = CreateSystem.GetRandomItemList(strTreasureID);
         // An empty reward list leaves the chest closable again; only the first item is granted
         // even if more come back.

@@ -10,7 +10,7 @@ public class UICharacterInfo : MonoBehaviour
 	public UISprite		spriteFace = null;
 	public UISprite		spriteWeapon = null;
 
-	public void Setup(string name, int level, string faceSprite, string weaponSprite)
+	public void Setup(string name, int level, string faceSprite, string weaponSprite = null)
 	{
 		if (labelName != null)
 		{

@@ -75,12 +75,12 @@ public class UIPanelResultPopup : UIPanelBase {
 				if (resultItem.GetItemType() == ItemType.Ability) {
 					AbilityInfo ability = resultItem as AbilityInfo;
 					
-					buttonInfo.SetupAbilityItemStats(ability.id, ability.grade, ability.level, ability.count);
+					buttonInfo.SetupAbilityItemStats(ability.id, ability.grade, ability.level, ability.count, true, false);
 				}
 				else {
 					EquipmentInfo equip = resultItem as EquipmentInfo;
 					
-					buttonInfo.Setup(equip.GetItemType(), equip.GetItemId(), equip.grade, equip.level, equip.enhance);
+					buttonInfo.Setup(Utility.GetItemIcon(equip), equip.grade, equip.level, equip.enhance);
 				}
 				buttonInfo.gameObject.SetActive(true);
 			}

@@ -1170,7 +1170,7 @@ public class Utility
         }
     }
 
-    public static void ShowMessageBox(string a_title, string a_message, MessageBoxType a_type, Callback a_onCallbackOk = null, Callback a_onCallbackCancel = null, Callback a_onCallbackDeactive = null)
+    public static void ShowMessageBox(string a_title, string a_message, MessageBoxType a_type = MessageBoxType.OK, Callback a_onCallbackOk = null, Callback a_onCallbackCancel = null, Callback a_onCallbackDeactive = null)
     {
         Transform inst = UISystem.instance.ShowMessageBox();
         

@@ -20,7 +20,7 @@ namespace Network {
         #region property
         public string authServerUrl {
             get {
-                return string.Format("http://{0}:{1}", auth_server_host_, auth_server_port_);
+                return Environment.GetEnvironmentVariable("GAME_AUTH_SERVER_URL") ?? string.Format("http://{0}:{1}", auth_server_host_, auth_server_port_);
             }
         }
 

@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UISlider (headless).
+public class UISlider : UIProgressBar
+{
+}

@@ -1,0 +1,211 @@
+// Stand-in for Unity's GameObject (headless).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		readonly Transform tr;
+		internal bool active = true;
+		// In the scene (not a loaded asset and not still being built): only such objects get lifecycle calls.
+		internal bool inScene;
+		internal bool keepOnLoad;
+
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name)
+		{
+			this.name = name;
+			tr = new Transform();
+			tr.go = this;
+			components.Add(tr);
+			World.AddToScene(this);
+		}
+
+		public GameObject(string name, params Type[] components) : this(name, false)
+		{
+			foreach (Type type in components)
+				AddComponent(type);
+			World.AddToScene(this);
+		}
+
+		// A detached object: not in the scene until World.AddToScene.
+		internal GameObject(string name, bool inScene)
+		{
+			this.name = name;
+			tr = new Transform();
+			tr.go = this;
+			components.Add(tr);
+		}
+
+		public Transform transform { get { return tr; } }
+		public GameObject gameObject { get { return this; } }
+
+		public bool activeSelf { get { return active; } }
+
+		public bool activeInHierarchy
+		{
+			get { return active && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); }
+		}
+
+		public void SetActive(bool value)
+		{
+			if (active == value)
+				return;
+			active = value;
+			World.Refresh(this);
+		}
+
+		public bool CompareTag(string tag) { return this.tag == tag; }
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
+		{
+			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+				{
+					if (required != null && GetComponent(required) == null)
+						AddComponent(required);
+				}
+			}
+			Component component = (Component)Activator.CreateInstance(type, true);
+			component.go = this;
+			components.Add(component);
+			World.RefreshComponent(component);
+			return component;
+		}
+
+		public Component GetComponent(Type type)
+		{
+			return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+		public Component GetComponent(string type)
+		{
+			return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
+		}
+
+		public T[] GetComponents<T>() { return components.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray(); }
+
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			return (Component)Descendants(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
+		}
+
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = tr; t != null; t = t.parent)
+			{
+				T found = t.gameObject.GetComponent<T>();
+				if (t.gameObject.activeInHierarchy && found != null)
+					return found;
+			}
+			return default(T);
+		}
+
+		public T[] GetComponentsInParent<T>(bool includeInactive = false)
+		{
+			List<T> found = new List<T>();
+			for (Transform t = tr; t != null; t = t.parent)
+			{
+				if (includeInactive || t.gameObject.activeInHierarchy)
+					found.AddRange(t.gameObject.GetComponents<T>());
+			}
+			return found.ToArray();
+		}
+
+		// This object and its descendants, parents first; inactive branches are skipped unless asked.
+		internal IEnumerable<GameObject> Descendants(bool includeInactive)
+		{
+			if (!includeInactive && !activeInHierarchy)
+				yield break;
+			yield return this;
+			foreach (Transform child in tr.children.ToArray())
+			{
+				foreach (GameObject g in child.gameObject.Descendants(includeInactive))
+					yield return g;
+			}
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			bool received = activeInHierarchy && Messages.Send(this, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		{
+			bool received = false;
+			foreach (GameObject g in Descendants(false).ToList())
+				received |= Messages.Send(g, methodName, parameter);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+
+		public static GameObject Find(string name)
+		{
+			if (name.Contains('/'))
+			{
+				string path = name.TrimStart('/');
+				int slash = path.IndexOf('/');
+				string rootName = slash < 0 ? path : path.Substring(0, slash);
+				foreach (GameObject root in World.Roots().Where(g => g.name == rootName && g.activeInHierarchy))
+				{
+					Transform found = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
+					if (found != null && found.gameObject.activeInHierarchy)
+						return found.gameObject;
+				}
+				return null;
+			}
+			return World.Objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+		}
+
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			return World.Objects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+		}
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return World.Objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+		}
+	}
+}

@@ -1,0 +1,226 @@
+// Stand-in for Unity's Transform (headless).
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum Space
+	{
+		World,
+		Self
+	}
+
+	public class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+		internal Transform parentTransform;
+		Vector3 localPositionValue = Vector3.zero;
+		Quaternion localRotationValue = Quaternion.identity;
+		Vector3 localScaleValue = Vector3.one;
+
+		internal Transform() { }
+
+		public Transform parent
+		{
+			get { return parentTransform; }
+			set { SetParent(value, true); }
+		}
+
+		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 worldPosition = position;
+			Quaternion worldRotation = rotation;
+			Vector3 worldScale = lossyScale;
+			parentTransform?.children.Remove(this);
+			parentTransform = p;
+			p?.children.Add(this);
+			if (worldPositionStays)
+			{
+				position = worldPosition;
+				rotation = worldRotation;
+				Vector3 parentScale = p == null ? Vector3.one : p.lossyScale;
+				localScaleValue = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+			}
+			if (p != null && p.gameObject.inScene && !gameObject.inScene)
+				World.AddToScene(gameObject);
+			else
+				World.Refresh(gameObject);
+		}
+
+		static float Divide(float a, float b) { return b == 0f ? a : a / b; }
+
+		public Transform Find(string path)
+		{
+			Transform current = this;
+			foreach (string part in path.Split('/'))
+			{
+				current = current.children.FirstOrDefault(c => c.name == part);
+				if (current == null)
+					return null;
+			}
+			return current;
+		}
+
+		public Transform FindChild(string path) { return Find(path); }
+
+		public bool IsChildOf(Transform p)
+		{
+			for (Transform t = this; t != null; t = t.parentTransform)
+			{
+				if (t == p)
+					return true;
+			}
+			return false;
+		}
+
+		public void DetachChildren()
+		{
+			foreach (Transform child in children.ToList())
+				child.SetParent(null, true);
+		}
+
+		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
+
+		public void SetSiblingIndex(int index)
+		{
+			if (parentTransform == null)
+				return;
+			parentTransform.children.Remove(this);
+			parentTransform.children.Insert(System.Math.Clamp(index, 0, parentTransform.children.Count), this);
+		}
+
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+
+		public Vector3 localPosition
+		{
+			get { return localPositionValue; }
+			set { localPositionValue = value; }
+		}
+
+		public Quaternion localRotation
+		{
+			get { return localRotationValue; }
+			set { localRotationValue = value; }
+		}
+
+		public Vector3 localScale
+		{
+			get { return localScaleValue; }
+			set { localScaleValue = value; }
+		}
+
+		public Vector3 localEulerAngles
+		{
+			get { return localRotationValue.eulerAngles; }
+			set { localRotationValue = Quaternion.Euler(value); }
+		}
+
+		public Vector3 position
+		{
+			get { return parentTransform == null ? localPositionValue : parentTransform.TransformPoint(localPositionValue); }
+			set { localPositionValue = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+		}
+
+		public Quaternion rotation
+		{
+			get { return parentTransform == null ? localRotationValue : parentTransform.rotation * localRotationValue; }
+			set { localRotationValue = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+		}
+
+		public Vector3 eulerAngles
+		{
+			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 lossyScale
+		{
+			get { return parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue); }
+		}
+
+		public Vector3 forward
+		{
+			get { return rotation * Vector3.forward; }
+			set { rotation = Quaternion.LookRotation(value); }
+		}
+
+		public Vector3 right
+		{
+			get { return rotation * Vector3.right; }
+		}
+
+		public Vector3 up
+		{
+			get { return rotation * Vector3.up; }
+		}
+
+		public Vector3 TransformPoint(Vector3 point)
+		{
+			Vector3 inParent = localPositionValue + localRotationValue * Vector3.Scale(localScaleValue, point);
+			return parentTransform == null ? inParent : parentTransform.TransformPoint(inParent);
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 point)
+		{
+			Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
+			Vector3 unrotated = Quaternion.Inverse(localRotationValue) * (inParent - localPositionValue);
+			return new Vector3(Divide(unrotated.x, localScaleValue.x), Divide(unrotated.y, localScaleValue.y), Divide(unrotated.z, localScaleValue.z));
+		}
+
+		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
+
+		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 direction = worldPosition - position;
+			if (direction != Vector3.zero)
+				rotation = Quaternion.LookRotation(direction, worldUp);
+		}
+
+		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+		{
+			Quaternion delta = Quaternion.Euler(eulers);
+			if (relativeTo == Space.Self)
+				localRotationValue = localRotationValue * delta;
+			else
+				rotation = delta * rotation;
+		}
+
+		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
+		{
+			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+		}
+
+		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+		{
+			Quaternion delta = Quaternion.AngleAxis(angle, axis);
+			if (relativeTo == Space.Self)
+				localRotationValue = localRotationValue * delta;
+			else
+				rotation = delta * rotation;
+		}
+
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+		{
+			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+		}
+
+		public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
+		{
+			Translate(new Vector3(x, y, z), relativeTo);
+		}
+	}
+}

@@ -1,0 +1,345 @@
+// Stand-in for Unity's Animation, AnimationClip, AnimationState (headless): clips play for their length, evaluated from Time.time.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode
+	{
+		Once = 1,
+		Loop = 2,
+		PingPong = 4,
+		Default = 0,
+		ClampForever = 8,
+		Clamp = 1,
+	}
+
+	public enum AnimationCullingType
+	{
+		AlwaysAnimate = 0,
+		BasedOnRenderers = 1,
+	}
+
+	public class AnimationClip : Object
+	{
+		// A clip with no animation data (as here) still lasts this long.
+		[SerializeField]
+		float m_Length = 0.5f;
+		[SerializeField]
+		WrapMode m_WrapMode;
+
+		public float length => m_Length;
+
+		public WrapMode wrapMode
+		{
+			get { return m_WrapMode; }
+			set { m_WrapMode = value; }
+		}
+	}
+
+	public class AnimationState
+	{
+		readonly Animation owner;
+		float baseTime;
+		float baseClock;
+		float speed_ = 1f;
+		bool enabled_;
+		WrapMode wrapMode_;
+
+		internal AnimationState(Animation owner, AnimationClip clip, string name)
+		{
+			this.owner = owner;
+			this.clip = clip;
+			this.name = name;
+			wrapMode_ = clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode;
+		}
+
+		public AnimationClip clip { get; }
+		public string name { get; }
+		public float length => clip.length;
+		public float weight { get; set; }
+
+		public WrapMode wrapMode
+		{
+			get { return wrapMode_; }
+			set { wrapMode_ = value; }
+		}
+
+		public bool enabled
+		{
+			get
+			{
+				owner.Advance();
+				return enabled_;
+			}
+			set
+			{
+				owner.Advance();
+				if (value && !enabled_)
+					baseClock = Time.time;
+				enabled_ = value;
+			}
+		}
+
+		public float time
+		{
+			get
+			{
+				owner.Advance();
+				return RawTime(Time.time);
+			}
+			set
+			{
+				owner.Advance();
+				baseTime = value;
+				baseClock = Time.time;
+			}
+		}
+
+		public float speed
+		{
+			get { return speed_; }
+			set
+			{
+				owner.Advance();
+				baseTime = RawTime(Time.time);
+				baseClock = Time.time;
+				speed_ = value;
+			}
+		}
+
+		internal bool playing => enabled_;
+
+		float RawTime(float clock) => enabled_ ? baseTime + (clock - baseClock) * speed_ : baseTime;
+
+		internal bool Ends => wrapMode_ == WrapMode.Once || wrapMode_ == WrapMode.Default;
+
+		// Clock at which a clip that ends reaches its end (or start when played backwards); MaxValue if never.
+		internal float EndClock
+		{
+			get
+			{
+				if (!enabled_ || !Ends || speed_ == 0f)
+					return float.MaxValue;
+				float target = speed_ > 0f ? length : 0f;
+				return baseClock + (target - baseTime) / speed_;
+			}
+		}
+
+		internal void Start(float clock, bool rewind)
+		{
+			if (rewind || !enabled_)
+				baseTime = speed_ < 0f ? length : 0f;
+			else
+				baseTime = RawTime(clock);
+			baseClock = clock;
+			enabled_ = true;
+			weight = 1f;
+		}
+
+		// A clip that ended stops and rewinds, as Unity does.
+		internal void StopAt(float clock)
+		{
+			enabled_ = false;
+			baseTime = 0f;
+			baseClock = clock;
+		}
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		[SerializeField]
+		AnimationClip m_Animation;
+		[SerializeField]
+		AnimationClip[] m_Animations;
+		[SerializeField]
+		bool m_PlayAutomatically = true;
+		[SerializeField]
+		bool m_AnimatePhysics;
+		[SerializeField]
+		AnimationCullingType m_CullingType;
+		[SerializeField]
+		WrapMode m_WrapMode;
+
+		List<AnimationState> states;
+		readonly Queue<string> queued = new Queue<string>();
+
+		public AnimationClip clip
+		{
+			get { return m_Animation; }
+			set { m_Animation = value; }
+		}
+
+		public bool playAutomatically
+		{
+			get { return m_PlayAutomatically; }
+			set { m_PlayAutomatically = value; }
+		}
+
+		public bool animatePhysics
+		{
+			get { return m_AnimatePhysics; }
+			set { m_AnimatePhysics = value; }
+		}
+
+		public AnimationCullingType cullingType
+		{
+			get { return m_CullingType; }
+			set { m_CullingType = value; }
+		}
+
+		public WrapMode wrapMode
+		{
+			get { return m_WrapMode; }
+			set { m_WrapMode = value; }
+		}
+
+		List<AnimationState> States
+		{
+			get
+			{
+				if (states == null)
+				{
+					states = new List<AnimationState>();
+					if (m_Animations != null)
+						foreach (AnimationClip c in m_Animations)
+							if (c != null)
+								AddClip(c, c.name);
+					if (m_Animation != null && Find(m_Animation.name) == null)
+						AddClip(m_Animation, m_Animation.name);
+				}
+				return states;
+			}
+		}
+
+		AnimationState Find(string name) => states.Find(s => s.name == name);
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				Advance();
+				return Find(name);
+			}
+		}
+
+		public bool isPlaying
+		{
+			get
+			{
+				Advance();
+				return states.Exists(s => s.playing);
+			}
+		}
+
+		public bool IsPlaying(string name)
+		{
+			Advance();
+			AnimationState s = Find(name);
+			return s != null && s.playing;
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			List<AnimationState> list = States;
+			list.RemoveAll(s => s.name == newName);
+			list.Add(new AnimationState(this, clip, newName));
+		}
+
+		public AnimationClip GetClip(string name) => States.Find(s => s.name == name)?.clip;
+
+		public bool Play()
+		{
+			return m_Animation != null && Play(m_Animation.name);
+		}
+
+		// Stops the others; a state already playing goes on without rewinding, as in Unity.
+		public bool Play(string animation)
+		{
+			Advance();
+			AnimationState target = Find(animation);
+			if (target == null)
+				return false;
+			queued.Clear();
+			float clock = Time.time;
+			foreach (AnimationState s in states)
+				if (s != target && s.playing)
+					s.StopAt(clock);
+			target.Start(clock, false);
+			return true;
+		}
+
+		// Headless: nothing is blended, so a cross-fade switches at once.
+		public void CrossFade(string animation)
+		{
+			Play(animation);
+		}
+
+		public void CrossFade(string animation, float fadeLength)
+		{
+			Play(animation);
+		}
+
+		public void PlayQueued(string animation)
+		{
+			Advance();
+			if (Find(animation) == null)
+				return;
+			if (states.Exists(s => s.playing))
+				queued.Enqueue(animation);
+			else
+				Find(animation).Start(Time.time, true);
+		}
+
+		public void CrossFadeQueued(string animation, float fadeLength)
+		{
+			PlayQueued(animation);
+		}
+
+		public void Stop()
+		{
+			Advance();
+			queued.Clear();
+			foreach (AnimationState s in states)
+				s.StopAt(Time.time);
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			Advance();
+			return states.ToArray().GetEnumerator();
+		}
+
+		// Brings the states up to Time.time: clips that reached their end stop, and a queued clip starts when all others have ended.
+		internal void Advance()
+		{
+			List<AnimationState> list = States;
+			float now = Time.time;
+			while (true)
+			{
+				float end = float.MaxValue;
+				AnimationState ending = null;
+				foreach (AnimationState s in list)
+				{
+					float e = s.EndClock;
+					if (e <= now && e < end)
+					{
+						end = e;
+						ending = s;
+					}
+				}
+				if (ending == null)
+					return;
+				ending.StopAt(end);
+				if (queued.Count > 0 && !list.Exists(s => s.playing))
+					Find(queued.Dequeue()).Start(end, true);
+			}
+		}
+
+		void OnEnable()
+		{
+			if (m_PlayAutomatically)
+				Play();
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for Unity's LayerMask (headless).
+using System;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		// Unity's built-in layers, then the project's layers that src names, from 8 on.
+		static readonly string[] names =
+		{
+			"Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+			"Player", "Room Collision", "Camera Collision",
+		};
+
+		public int value;
+
+		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
+
+		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
+
+		public static implicit operator int(LayerMask mask) => mask.value;
+		public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
+	}
+}
