@@ -58,11 +58,14 @@ public static class GameSave
 	/// </summary>
 	public static void Save(bool localOnly = false)
 	{
-		// Before a character exists there is nothing in GameInfo to copy.
-		if (GameInfo.equipWeapon != null)
+		// Before a character exists (or after a restart has cleared GameInfo) there is no progress
+		// to keep, and the account in memory is the one already saved.
+		if (GameInfo.equipWeapon == null)
 		{
-			GameInfo.SaveToAccountData();
+			return;
 		}
+
+		GameInfo.SaveToAccountData();
 
 		string account = MonoSingleton<AccountData>.Instance.SaveToJsonText();
 

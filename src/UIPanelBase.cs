@@ -10,9 +10,10 @@ public class UIPanelBase : MonoBehaviour
 	{
 		// Drawn over the others; AllHidePanel hides it.
 		Popup,
-		// A full page: showing one hides the page shown before; AllHidePanel hides it.
+		// A full page: showing one hides the other pages and the popups; AllHidePanel hides it.
 		Window,
-		// Part of the scene's screen (HUD, background panels); only an explicit HidePanel hides it.
+		// Stays until hidden itself (HUD, system boxes such as the message box); pages and
+		// AllHidePanel leave it.
 		Fixed,
 	}
 

@@ -69,11 +69,15 @@ public class UISystem : MonoBehaviour
 	{
 		_instance = this;
 
+		// The UI camera sees the whole screen with one world unit per UI unit, as the root is
+		// unscaled.
 		if (mainCamera == null)
 		{
 			GameObject cameraObject = new GameObject("Camera", typeof(Camera));
 			cameraObject.transform.SetParent(cachedTransform, false);
 			mainCamera = cameraObject.GetComponent<Camera>();
+			mainCamera.orthographic = true;
+			mainCamera.orthographicSize = GetTotalSize().y * 0.5f;
 		}
 	}
 
@@ -103,15 +107,10 @@ public class UISystem : MonoBehaviour
 		// A panel already on screen keeps its state; OnActive runs once per showing.
 		if (created || !panel.gameObject.activeSelf)
 		{
+			// A page replaces the page and popups on screen.
 			if (GetPanelType(panel) == UIPanelBase.PanelType.Window)
 			{
-				foreach (Transform other in new List<Transform>(panels.Values))
-				{
-					if (other != panel && other != null && GetPanelType(other) == UIPanelBase.PanelType.Window)
-					{
-						HidePanel(other, false);
-					}
-				}
+				HideAllExcept(panel);
 			}
 
 			panel.gameObject.SetActive(true);
@@ -185,13 +184,7 @@ public class UISystem : MonoBehaviour
 	/// </summary>
 	public void AllHidePanel()
 	{
-		foreach (Transform panel in new List<Transform>(panels.Values))
-		{
-			if (panel != null && GetPanelType(panel) != UIPanelBase.PanelType.Fixed)
-			{
-				HidePanel(panel, false);
-			}
-		}
+		HideAllExcept(null);
 	}
 
 	/// <summary>
@@ -265,6 +258,17 @@ public class UISystem : MonoBehaviour
 		go.transform.SetParent(cachedTransform, false);
 		panels[name] = go.transform;
 		return go.transform;
+	}
+
+	private void HideAllExcept(Transform except)
+	{
+		foreach (Transform panel in new List<Transform>(panels.Values))
+		{
+			if (panel != except && panel != null && GetPanelType(panel) != UIPanelBase.PanelType.Fixed)
+			{
+				HidePanel(panel, false);
+			}
+		}
 	}
 
 	private static UIPanelBase.PanelType GetPanelType(Transform panel)

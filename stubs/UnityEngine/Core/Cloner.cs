@@ -10,7 +10,6 @@ namespace UnityEngine
 {
 	internal static class Cloner
 	{
-		static readonly object skip = new object();
 		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		internal static Object Clone(Object original, Action<Transform> place, bool addToScene = true)
@@ -27,6 +26,8 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = CopyTree(source, null, map);
 			root.name = source.name + "(Clone)";
+			root.transform.localPosition = source.transform.position;
+			root.transform.localRotation = source.transform.rotation;
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 			{
 				if (pair.Key is Component c && !(c is Transform))
@@ -71,20 +72,14 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Engine components (UnityEngine stand-ins) keep all their state; scripts keep what Unity serializes.
-		static bool IsEngineType(Type type)
-		{
-			return type.Assembly == typeof(Cloner).Assembly && type.Namespace != null && type.Namespace.StartsWith("UnityEngine");
-		}
-
+		// What Unity serializes: instance fields that are public or [SerializeField], not readonly or [NonSerialized].
 		internal static IEnumerable<FieldInfo> SerializedFields(Type type)
 		{
-			bool engine = IsEngineType(type);
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (engine || (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))))
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						yield return f;
 				}
 			}
@@ -92,55 +87,61 @@ namespace UnityEngine
 
 		static void CopyFields(object source, object target, Dictionary<Object, Object> map, int depth)
 		{
-			bool engine = IsEngineType(source.GetType());
 			foreach (FieldInfo f in SerializedFields(source.GetType()))
 			{
-				object value = CopyValue(f.GetValue(source), f.FieldType, map, depth, engine);
-				if (value != skip)
-					f.SetValue(target, value);
+				if (Serializable(f.FieldType, depth))
+					f.SetValue(target, CopyValue(f.GetValue(source), map, depth));
 			}
 		}
 
-		static object CopyValue(object value, Type type, Dictionary<Object, Object> map, int depth, bool engine)
+		// Whether Unity serializes a field of that type (other fields keep the value the new component starts with).
+		static bool Serializable(Type type, int depth)
+		{
+			if (type.IsArray)
+				return type.GetArrayRank() == 1 && Plain(type.GetElementType(), depth);
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+				return Plain(type.GetGenericArguments()[0], depth);
+			return Plain(type, depth);
+		}
+
+		static bool Plain(Type type, int depth)
+		{
+			if (type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type))
+				return true;
+			if ((type.Namespace ?? "").StartsWith("System") || typeof(Delegate).IsAssignableFrom(type) || type.IsInterface || type.IsAbstract || type.IsGenericType)
+				return false;
+			return type.IsValueType ? type.Namespace == "UnityEngine" || type.IsDefined(typeof(SerializableAttribute), false) : type.IsDefined(typeof(SerializableAttribute), false) && depth < 10;
+		}
+
+		// A copy as Unity's serialization makes it: references into the copied hierarchy point at the copies.
+		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
 		{
 			if (value == null)
 				return null;
 			if (value is Object o)
 				return map.TryGetValue(o, out Object mapped) ? mapped : o;
-			Type actual = value.GetType();
-			if (actual.IsValueType || value is string)
+			Type type = value.GetType();
+			if (type.IsValueType || value is string)
 				return value;
 			if (value is Array array)
 			{
-				Type element = actual.GetElementType();
-				Array copy = Array.CreateInstance(element, array.Length);
+				Array copy = Array.CreateInstance(type.GetElementType(), array.Length);
 				for (int i = 0; i < array.Length; i++)
-					copy.SetValue(CopyElement(array.GetValue(i), element, map, depth, engine), i);
+					copy.SetValue(CopyValue(array.GetValue(i), map, depth), i);
 				return copy;
 			}
-			if (actual.IsGenericType && actual.GetGenericTypeDefinition() == typeof(List<>))
+			if (value is IList list)
 			{
-				Type element = actual.GetGenericArguments()[0];
-				IList copy = (IList)Activator.CreateInstance(actual);
-				foreach (object item in (IList)value)
-					copy.Add(CopyElement(item, element, map, depth, engine));
+				IList copy = (IList)Activator.CreateInstance(type);
+				foreach (object item in list)
+					copy.Add(CopyValue(item, map, depth));
 				return copy;
 			}
-			if (actual.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(actual) && depth < 10)
-			{
-				object copy = actual.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(actual, true)
-					: RuntimeHelpers.GetUninitializedObject(actual);
-				CopyFields(value, copy, map, depth + 1);
-				return copy;
-			}
-			return engine ? value : skip;
-		}
-
-		static object CopyElement(object item, Type element, Dictionary<Object, Object> map, int depth, bool engine)
-		{
-			object copy = CopyValue(item, element, map, depth, engine);
-			return copy == skip ? null : copy;
+			object clone = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true)
+				: RuntimeHelpers.GetUninitializedObject(type);
+			CopyFields(value, clone, map, depth + 1);
+			return clone;
 		}
 	}
 }

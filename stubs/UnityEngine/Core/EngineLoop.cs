@@ -17,13 +17,20 @@ namespace UnityEngine
 		// Set by Application.Quit (through RequestQuit); the start program then ends.
 		public static bool QuitRequested { get; private set; }
 
-		// roots: component type names (a GameObject of that name with that component) or "prefab:<Resources path>".
+		// roots: "prefab:<Resources path>" (instantiated) or a component type name (a GameObject of that name with that
+		// component, unless a prefab root of the scene already holds one).
 		public static void RegisterScene(string name, params string[] roots) { scenes[name] = roots; }
 
 		public static bool IsSceneRegistered(string name) { return scenes.ContainsKey(name); }
 
 		// Loads a scene at once (single mode), e.g. the first scene before the first frame.
-		public static void LoadScene(string name) { BuildScene(name, LoadSceneMode.Single); }
+		public static void LoadScene(string name)
+		{
+			if (IsSceneRegistered(name))
+				BuildScene(name, LoadSceneMode.Single);
+			else
+				Debug.LogError("Scene '" + name + "' is not registered.");
+		}
 
 		// A key press seen by Input during the next frame.
 		public static void PressKey(KeyCode key) { pressed.Add(key); }
@@ -31,7 +38,7 @@ namespace UnityEngine
 		public static void RequestQuit() { QuitRequested = true; }
 
 		// Ends the run: OnApplicationQuit to every component that has one.
-		public static void Quit() { World.CallAll("OnApplicationQuit", null); }
+		public static void Quit() { World.CallAwake("OnApplicationQuit"); }
 
 		// One frame: Start for new components, FixedUpdate steps, Update, coroutines, LateUpdate, then the
 		// destroys and scene loads asked for during the frame.
@@ -39,7 +46,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;
-			Time.unscaledTime += dt;
 			float scaled = dt * Time.timeScale;
 			Time.time += scaled;
 			Input.down.Clear();
@@ -66,32 +72,34 @@ namespace UnityEngine
 			}
 		}
 
+		// The scene's prefab roots, then its component roots that no prefab root already holds.
 		static void BuildScene(string name, LoadSceneMode mode)
 		{
 			if (mode == LoadSceneMode.Single)
 				World.ClearScene();
 			List<GameObject> built = new List<GameObject>();
-			foreach (string root in scenes[name])
+			foreach (string root in scenes[name].Where(r => r.StartsWith("prefab:")))
 			{
-				if (root.StartsWith("prefab:"))
+				GameObject asset = Resources.Load(root.Substring("prefab:".Length)) as GameObject;
+				if (asset == null)
 				{
-					GameObject asset = Resources.Load(root.Substring("prefab:".Length)) as GameObject;
-					if (asset == null)
-					{
-						Debug.LogError("Scene '" + name + "': no prefab " + root);
-						continue;
-					}
-					GameObject clone = (GameObject)Cloner.Clone(asset, null, false);
-					clone.name = asset.name;
-					built.Add(clone);
+					Debug.LogError("Scene '" + name + "': no prefab " + root);
 					continue;
 				}
+				GameObject clone = (GameObject)Cloner.Clone(asset, null, false);
+				clone.name = asset.name;
+				built.Add(clone);
+			}
+			foreach (string root in scenes[name].Where(r => !r.StartsWith("prefab:")))
+			{
 				Type type = FindType(root);
 				if (type == null)
 				{
 					Debug.LogError("Scene '" + name + "': no component type " + root);
 					continue;
 				}
+				if (built.Any(g => g.GetComponentsInChildren<Component>(true).Any(c => c.GetType() == type)))
+					continue;
 				GameObject go = new GameObject(root, false);
 				go.AddComponent(type);
 				PrefabLoader.BindBlanks(go);
@@ -102,17 +110,20 @@ namespace UnityEngine
 		}
 
 		static bool allLoaded;
+		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
 		// A type by full name (or by plain name) in any loaded assembly; the program's folder is loaded once if needed.
 		internal static Type FindType(string name)
 		{
+			if (types.TryGetValue(name, out Type found))
+				return found;
 			while (true)
 			{
 				Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
-				Type found = assemblies.Select(a => a.GetType(name, false)).FirstOrDefault(t => t != null)
+				found = assemblies.Select(a => a.GetType(name, false)).FirstOrDefault(t => t != null)
 					?? assemblies.SelectMany(TypesOf).FirstOrDefault(t => t.Name == name);
 				if (found != null || allLoaded)
-					return found;
+					break;
 				allLoaded = true;
 				foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
 				{
@@ -120,11 +131,14 @@ namespace UnityEngine
 					{
 						Assembly.LoadFrom(dll);
 					}
-					catch (BadImageFormatException)
+					catch (Exception e) when (e is BadImageFormatException || e is FileLoadException)
 					{
 					}
 				}
 			}
+			if (found != null)
+				types[name] = found;
+			return found;
 		}
 
 		static IEnumerable<Type> TypesOf(Assembly assembly)

@@ -90,16 +90,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public Component GetComponent(string type)
-		{
-			return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
-		}
-
 		public T[] GetComponents<T>() { return components.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -107,11 +97,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return (Component)Descendants(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
 		}
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -130,17 +115,6 @@ namespace UnityEngine
 					return found;
 			}
 			return default(T);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> found = new List<T>();
-			for (Transform t = tr; t != null; t = t.parent)
-			{
-				if (includeInactive || t.gameObject.activeInHierarchy)
-					found.AddRange(t.gameObject.GetComponents<T>());
-			}
-			return found.ToArray();
 		}
 
 		// This object and its descendants, parents first; inactive branches are skipped unless asked.
@@ -201,11 +175,6 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return World.Objects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return World.Objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}
 	}
 }

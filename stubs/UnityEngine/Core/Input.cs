@@ -9,8 +9,5 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 	}
 }

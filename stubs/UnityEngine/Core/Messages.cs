@@ -74,6 +74,12 @@ namespace UnityEngine
 			{
 				if (type.IsEnum)
 					return Enum.Parse(type, text, true);
+				// A vector as "x,y" or "x,y,z" (e.g. a joystick drag).
+				if (type == typeof(Vector2) || type == typeof(Vector3))
+				{
+					float[] v = Array.ConvertAll(text.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+					return type == typeof(Vector2) ? new Vector2(v[0], v[1]) : (object)new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
+				}
 				return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			return value;

@@ -10,7 +10,7 @@ namespace UnityEngine
 		{
 			if (!go.activeInHierarchy || !go.inScene)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
 			Coroutine coroutine = new Coroutine(this, routine);
@@ -19,12 +19,10 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo method = Messages.Find(GetType(), methodName, value == null ? 0 : 1);
-			IEnumerator routine = method?.Invoke(this, value == null ? null : new[] { value }) as IEnumerator;
+			MethodInfo method = Messages.Find(GetType(), methodName, 0);
+			IEnumerator routine = method?.Invoke(this, null) as IEnumerator;
 			if (routine == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
@@ -39,15 +37,6 @@ namespace UnityEngine
 				routine.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in World.coroutines.ToArray())
-			{
-				if (c.owner == this && c.routine == routine)
-					c.Stop();
-			}
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in World.coroutines.ToArray())
@@ -56,7 +45,5 @@ namespace UnityEngine
 					c.Stop();
 			}
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -46,11 +46,6 @@ namespace UnityEngine
 			return Cloner.Clone(original, t => { t.position = position; t.rotation = rotation; });
 		}
 
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Clone(original, t => t.SetParent(parent, false));
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Cloner.Clone(original, null);

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -54,7 +55,7 @@ namespace UnityEngine
 				}
 				return null;
 			}
-			if (wantsObject || type.IsAbstract)
+			if (wantsObject || type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
 				return null;
 			if (!loaded.TryGetValue((path, type.FullName), out Object placeholder))
 			{

@@ -70,36 +70,19 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform FindChild(string path) { return Find(path); }
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform)
-			{
-				if (t == p)
-					return true;
-			}
-			return false;
-		}
-
 		public void DetachChildren()
 		{
 			foreach (Transform child in children.ToList())
 				child.SetParent(null, true);
 		}
 
-		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-
-		public void SetSiblingIndex(int index)
+		public void SetAsLastSibling()
 		{
 			if (parentTransform == null)
 				return;
 			parentTransform.children.Remove(this);
-			parentTransform.children.Insert(System.Math.Clamp(index, 0, parentTransform.children.Count), this);
+			parentTransform.children.Add(this);
 		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public Vector3 localPosition
 		{
@@ -202,15 +185,6 @@ namespace UnityEngine
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
 		{
 			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			Quaternion delta = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self)
-				localRotationValue = localRotationValue * delta;
-			else
-				rotation = delta * rotation;
 		}
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self)

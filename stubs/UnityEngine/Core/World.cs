@@ -148,13 +148,12 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void CallAll(string method, object value)
+		internal static void CallAwake(string method)
 		{
 			foreach (Component c in awake.ToArray())
 			{
-				System.Reflection.MethodInfo m = c.destroyed ? null : Messages.Find(c.GetType(), method, 1);
-				if (m != null)
-					Messages.Invoke(m, c, new[] { value });
+				if (!c.destroyed)
+					Messages.Call(c, method);
 			}
 		}
 

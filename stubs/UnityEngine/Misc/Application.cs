@@ -32,6 +32,9 @@ namespace UnityEngine
 		// GAME_VERSION sets the version the game reports.
 		public static string version => Environment.GetEnvironmentVariable("GAME_VERSION") is string v && v.Length > 0 ? v : "1.0.0";
 
+		// Read by the start program, which paces frames; -1 is the platform default.
+		public static int targetFrameRate { get; set; } = -1;
+
 		public static string bundleIdentifier => "com.DefaultCompany.Game";
 
 		// GAME_DATA_PATH names the folder; by default "data" under the current directory. Created on first use.

@@ -54,7 +54,7 @@ namespace UnityEngine
 					continue;
 				foreach (Collider c in all)
 				{
-					if (c == this || c.isTrigger || !c.InWorld || c.gameObject == gameObject || c.gameObject.layer == UILayer)
+					if (c.isTrigger || !c.InWorld || Own(c) || c.gameObject.layer == UILayer)
 						continue;
 					Bounds cb = c.bounds;
 					if (!OverlapsBeside(b, cb, axis))
@@ -63,6 +63,9 @@ namespace UnityEngine
 						delta = MathF.Min(delta, MathF.Max(0f, cb.min[axis] - b.max[axis]));
 					else if (delta < 0f && b.min[axis] >= cb.max[axis] - Contact)
 						delta = MathF.Max(delta, MathF.Min(0f, cb.max[axis] - b.min[axis]));
+					// Sunk into something whose top is below the controller's middle (a floor): lifted onto it.
+					else if (delta < 0f && axis == 1 && b.center.y >= cb.max.y)
+						delta = MathF.Max(delta, cb.max.y - b.min.y);
 				}
 				Vector3 c0 = b.center;
 				c0[axis] += delta;
@@ -71,6 +74,15 @@ namespace UnityEngine
 			}
 			transform.position += moved;
 			UpdateTriggers(all, bounds);
+		}
+
+		// Colliders on this object or its children do not touch the controller.
+		bool Own(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+				if (t == transform)
+					return true;
+			return false;
 		}
 
 		// True when the boxes overlap (more than touching) on the two axes other than the one given.
@@ -92,7 +104,7 @@ namespace UnityEngine
 			HashSet<Collider> now = new HashSet<Collider>(ReferenceEqualityComparer.Instance);
 			foreach (Collider c in all)
 			{
-				if (c == this || !c.isTrigger || !c.InWorld || c.gameObject == gameObject || !c.bounds.Intersects(b))
+				if (!c.isTrigger || !c.InWorld || Own(c) || !c.bounds.Intersects(b))
 					continue;
 				now.Add(c);
 				if (!triggersInside.Contains(c))

@@ -23,10 +23,8 @@ namespace UnityEngine
 		}
 
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color green => new Color(0f, 1f, 0f, 1f);
 		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
 		public static bool operator ==(Color lhs, Color rhs) =>
 			MathF.Abs(lhs.r - rhs.r) + MathF.Abs(lhs.g - rhs.g) + MathF.Abs(lhs.b - rhs.b) + MathF.Abs(lhs.a - rhs.a) < 1E-05f;

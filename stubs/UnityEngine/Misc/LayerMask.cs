@@ -12,13 +12,6 @@ namespace UnityEngine
 			"Player", "Room Collision", "Camera Collision",
 		};
 
-		public int value;
-
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
-
-		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
-
-		public static implicit operator int(LayerMask mask) => mask.value;
-		public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
 	}
 }

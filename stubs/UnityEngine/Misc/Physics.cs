@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Vector3 normal;
-		public float distance;
 		public Collider collider;
 	}
 
@@ -25,7 +24,7 @@ namespace UnityEngine
 				if (b.Contains(start) || !b.IntersectSegment(start, dir, 1f, out float t, out Vector3 normal) || t >= best)
 					continue;
 				best = t;
-				hitInfo = new RaycastHit { point = start + dir * t, normal = normal, distance = dir.magnitude * t, collider = c };
+				hitInfo = new RaycastHit { point = start + dir * t, normal = normal, collider = c };
 			}
 			return hitInfo.collider != null;
 		}

@@ -10,10 +10,12 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
+			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
 		static Store store;
+		static string storePath;
 
 		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
@@ -21,41 +23,49 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (store == null)
+				if (store == null || storePath != FilePath)
+				{
+					storePath = FilePath;
 					store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : new Store();
+				}
 				return store;
 			}
 		}
 
-		public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
+		public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
 
 		public static int GetInt(string key, int defaultValue) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
 
-		public static int GetInt(string key) => GetInt(key, 0);
-
 		public static void SetInt(string key, int value)
 		{
-			Data.strings.Remove(key);
+			Remove(key);
 			Data.ints[key] = value;
+			Save();
+		}
+
+		public static float GetFloat(string key, float defaultValue) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
+
+		public static void SetFloat(string key, float value)
+		{
+			Remove(key);
+			Data.floats[key] = value;
 			Save();
 		}
 
 		public static string GetString(string key, string defaultValue) => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
 
-		public static string GetString(string key) => GetString(key, "");
-
 		public static void SetString(string key, string value)
 		{
-			Data.ints.Remove(key);
+			Remove(key);
 			Data.strings[key] = value;
 			Save();
 		}
 
-		public static void DeleteKey(string key)
+		static void Remove(string key)
 		{
 			Data.ints.Remove(key);
+			Data.floats.Remove(key);
 			Data.strings.Remove(key);
-			Save();
 		}
 
 		public static void Save()

@@ -16,6 +16,11 @@ namespace UnityEngine
 			this.height = height;
 		}
 
+		public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
+		public static bool operator !=(Rect a, Rect b) => !(a == b);
+
+		public override bool Equals(object other) => other is Rect r && this == r;
+		public override int GetHashCode() => System.HashCode.Combine(x, y, width, height);
 		public override string ToString() => string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 	}
 }

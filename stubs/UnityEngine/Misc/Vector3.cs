@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
 		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
-		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
 		public static Vector3 back => new Vector3(0f, 0f, -1f);
 
@@ -51,13 +50,6 @@ namespace UnityEngine
 		public void Normalize()
 		{
 			this = Normalize(this);
-		}
-
-		public void Set(float newX, float newY, float newZ)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
 		}
 
 		public static Vector3 Normalize(Vector3 value)
@@ -98,12 +90,6 @@ namespace UnityEngine
 
 		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) =>
 			inDirection - 2f * Dot(inNormal, inDirection) * inNormal;
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float s = Dot(onNormal, onNormal);
-			return s < Mathf.Epsilon ? zero : onNormal * (Dot(vector, onNormal) / s);
-		}
 
 		// Spherical interpolation: direction rotates, length is interpolated linearly.
 		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
