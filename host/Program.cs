@@ -77,11 +77,12 @@ public static class Program
 		string resources = Environment.GetEnvironmentVariable("GAME_RESOURCES") ?? Path.Combine(AppContext.BaseDirectory, "Resources");
 		foreach ((string scene, string root) in scenes)
 		{
+			// A scene prefab is the root with its inspector values, in place of the bare component.
 			List<string> roots = new List<string>();
-			if (root != null)
-				roots.Add(root);
 			if (File.Exists(Path.Combine(resources, "Scenes", scene + ".prefab")))
 				roots.Add("prefab:Scenes/" + scene);
+			else if (root != null)
+				roots.Add(root);
 			EngineLoop.RegisterScene(scene, roots.ToArray());
 		}
 	}
@@ -113,7 +114,7 @@ public static class Program
 				waitUntil = now + double.Parse(words[1], CultureInfo.InvariantCulture);
 				break;
 			case "send":
-				FindActive(words[1])?.SendMessage(words[2], rest, SendMessageOptions.RequireReceiver);
+				FindActive(words[1])?.SendMessage(words[2], words.Count > 3 ? string.Join(" ", words.Skip(3)) : null, SendMessageOptions.RequireReceiver);
 				break;
 			case "type":
 				Component input = FindActive(words[1])?.GetComponents<Component>().FirstOrDefault(c => IsType(c, "UIInput"));
@@ -177,11 +178,20 @@ public static class Program
 		return name.EndsWith("(Clone)") ? name.Substring(0, name.Length - "(Clone)".Length) : name;
 	}
 
-	// The active object of that name (an instance "(Clone)" counts); "A/B" is the child B of the active A.
+	// The active object of that name (an instance "(Clone)" counts); "A/B" is the child B of the active A;
+	// "A#2" is the second active A (the rows of a list share one name).
 	public static GameObject FindActive(string path)
 	{
 		string[] parts = path.Split('/');
-		GameObject found = ActiveObjects().FirstOrDefault(g => g.name == parts[0]) ?? ActiveObjects().FirstOrDefault(g => Plain(g.name) == parts[0]);
+		string name = parts[0];
+		int hash = name.LastIndexOf('#');
+		int index;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+			name = name.Substring(0, hash);
+		else
+			index = 1;
+		GameObject[] active = ActiveObjects();
+		GameObject found = active.Where(g => g.name == name).Concat(active.Where(g => g.name != name && Plain(g.name) == name)).ElementAtOrDefault(index - 1);
 		if (found != null && parts.Length > 1)
 		{
 			Transform child = found.transform.Find(string.Join("/", parts.Skip(1)));

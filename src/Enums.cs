@@ -102,6 +102,8 @@ public enum PriceType
 /// </summary>
 public enum ProductType
 {
+	// No tab: UIPanelItemStore starts at the default value and builds a tab only when it differs.
+	None,
 	Package,
 	Stamina,
 	Cube,

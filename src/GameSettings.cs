@@ -51,19 +51,27 @@ public class GameSettings
 	{
 		nativeWidth = Screen.width;
 		nativeHeight = Screen.height;
+		Load();
+	}
 
+	/// <summary>
+	/// Reads the stored settings again first, so a restart (CI) takes the device's settings.
+	/// </summary>
+	public void Apply()
+	{
+		Load();
+		ApplyFrame();
+		ApplyScreenSize();
+		ApplyVolume();
+	}
+
+	private void Load()
+	{
 		frame = PlayerPrefs.GetInt(keyFrame, frame30);
 		screenRate = PlayerPrefs.GetFloat(keyScreenRate, screenRateHigh);
 		isMute = PlayerPrefs.GetInt(keyMute, 0) != 0;
 		volumeMusic = PlayerPrefs.GetFloat(keyVolumeMusic, 1f);
 		volumeFx = PlayerPrefs.GetFloat(keyVolumeFx, 1f);
-	}
-
-	public void Apply()
-	{
-		ApplyFrame();
-		ApplyScreenSize();
-		ApplyVolume();
 	}
 
 	public void SetFrame(int value)

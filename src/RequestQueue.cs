@@ -181,9 +181,13 @@ public class RequestQueue : MonoSingleton<RequestQueue> {
 		}
 
 		/// <summary>
-		/// Clears only the running marker; queued entries are kept.
+		/// The running request (the head) was stopped before its Result, so it is dropped; the
+		/// queued entries are kept.
 		/// </summary>
 		public void UnInit() {
+			if (current != null && coroutineQueue.Count > 0) {
+				coroutineQueue.Dequeue();
+			}
 			current = null;
 		}
 

@@ -316,10 +316,11 @@ public class Tutorial : GameStage
 			localGame.ClearBattleTime();
 			localGame.ClearActorResult();
 			
-			// The previous enemy is only hidden, and a new one is created for the next battle
-			// room.
+			// The previous enemy is taken out of the battle and hidden, and a new one is created for
+			// the next battle room.
 			if (clientEnemy != null)
 			{
+				localGame.RemoveEnemy(clientEnemy);
 				clientEnemy.gameObject.SetActive(false);
 			}
 

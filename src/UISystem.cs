@@ -73,7 +73,7 @@ public class UISystem : MonoBehaviour
 		// unscaled.
 		if (mainCamera == null)
 		{
-			GameObject cameraObject = new GameObject("Camera", typeof(Camera));
+			GameObject cameraObject = new GameObject("Camera", typeof(Camera), typeof(UICamera));
 			cameraObject.transform.SetParent(cachedTransform, false);
 			mainCamera = cameraObject.GetComponent<Camera>();
 			mainCamera.orthographic = true;

@@ -162,8 +162,8 @@ namespace Common
                     itemInventory.LoadFromJsonData(jdata["itemInventory"]);
                     rankRecordInventory.LoadFromJsonData(jdata["rankRecordInventory"]);
                     missionInventory.LoadFromJsonData(jdata["missionInventory"]);
-                    dungeonClearInventory.LoadFromJsonData(jdata["dungeonClearInventory"]);
-                    advertisementInvnetory.LoadFromJsonData(jdata["advertisementInvnetory"]);
+                    dungeonClearInventory.LoadFromJsonData(jdata.ContainsKey("dungeonClearInventory") ? jdata["dungeonClearInventory"] : null);
+                    advertisementInvnetory.LoadFromJsonData(jdata.ContainsKey("advertisementInvnetory") ? jdata["advertisementInvnetory"] : null);
                 }
 			}
 		}

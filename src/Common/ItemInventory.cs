@@ -52,7 +52,7 @@ namespace Common
 			{
 				// Each list is read independently, so a save that has only some kinds fills just
 				// those.
-				JsonData jWeaponList = jdata["weaponList"];
+				JsonData jWeaponList = jdata.ContainsKey("weaponList") ? jdata["weaponList"] : null;
 				if(jWeaponList != null)
 				{
 					for(int i = 0; i < jWeaponList.Count; ++i)
@@ -62,7 +62,7 @@ namespace Common
 						weaponList.Add(data);
 					}
 				}
-				JsonData jArmorList = jdata["armorList"];
+				JsonData jArmorList = jdata.ContainsKey("armorList") ? jdata["armorList"] : null;
 				if(jArmorList != null)
 				{
 					for(int i = 0; i < jArmorList.Count; ++i)
@@ -72,7 +72,7 @@ namespace Common
 						armorList.Add(data);
 					}
 				}
-				JsonData jAvatarList = jdata["avatarList"];
+				JsonData jAvatarList = jdata.ContainsKey("avatarList") ? jdata["avatarList"] : null;
 				if(jAvatarList != null)
 				{
 					for(int i = 0; i < jAvatarList.Count; ++i)
@@ -82,7 +82,7 @@ namespace Common
 						avatarList.Add(data);
 					}
 				}
-				JsonData jCombinableList = jdata["combinableList"];
+				JsonData jCombinableList = jdata.ContainsKey("combinableList") ? jdata["combinableList"] : null;
 				if(jCombinableList != null)
 				{
 					for(int i = 0; i < jCombinableList.Count; ++i)
@@ -92,7 +92,7 @@ namespace Common
 						combinableList.Add(data);
 					}
 				}
-				JsonData jConsumableList = jdata["consumableList"];
+				JsonData jConsumableList = jdata.ContainsKey("consumableList") ? jdata["consumableList"] : null;
 				if(jConsumableList != null)
 				{
 					for(int i = 0; i < jConsumableList.Count; ++i)
@@ -102,7 +102,7 @@ namespace Common
 						consumableList.Add(data);
 					}
 				}
-				JsonData jAbilityList = jdata["abilityList"];
+				JsonData jAbilityList = jdata.ContainsKey("abilityList") ? jdata["abilityList"] : null;
 				if(jAbilityList != null)
 				{
 					for(int i = 0; i < jAbilityList.Count; ++i)

@@ -44,7 +44,7 @@ namespace Common
 					lastUpdateTime = (string)jdata["lastUpdateTime"];
 				}
 
-				JsonData jmissionList = jdata["missionList"];
+				JsonData jmissionList = jdata.ContainsKey("missionList") ? jdata["missionList"] : null;
 				if(jmissionList != null)
 				{
 					for(int i = 0; i < jmissionList.Count; ++i)
@@ -55,7 +55,7 @@ namespace Common
 					}
 				}
 
-				JsonData jachievementList = jdata["achievementList"];
+				JsonData jachievementList = jdata.ContainsKey("achievementList") ? jdata["achievementList"] : null;
 				if(jachievementList != null)
 				{
 					for(int i = 0; i < jachievementList.Count; ++i)

@@ -248,13 +248,15 @@ namespace GameServer
 			return account == null ? Fail("FailedSaveInvalidUserID") : answer(account);
 		}
 
-		// The client has no coupon error; FailedUnkown is the code it has for a refusal.
 		static object Coupon(Settings settings, State state, Account account, string code)
 		{
-			if (code == null || !settings.coupons.TryGetValue(code, out JsonArray items)
-				|| state.couponUses.TryGetValue(code, out var users) && users.Contains(account.userID))
+			if (code == null || !settings.coupons.TryGetValue(code, out JsonArray items))
 			{
-				return Fail("FailedUnkown");
+				return Fail("FailedInvalidCoupon");
+			}
+			if (state.couponUses.TryGetValue(code, out var users) && users.Contains(account.userID))
+			{
+				return Fail("FailedUsedCoupon");
 			}
 			if (!state.couponUses.ContainsKey(code))
 			{

@@ -84,6 +84,9 @@ namespace GameServer
 		public State ReadState() => Read<State>("state.json");
 		public void WriteState(State state) => Write("state.json", state);
 
+		/// <summary>logs.jsonl, one entry ({time, path, body}) a line.</summary>
+		public string[] ReadLogs() => File.Exists(Path("logs.jsonl")) ? File.ReadAllLines(Path("logs.jsonl")) : new string[0];
+
 		public void AppendLog(string path, JsonNode body) =>
 			File.AppendAllText(Path("logs.jsonl"), new JsonObject { ["time"] = DateTime.UtcNow.ToString("o"), ["path"] = path, ["body"] = body }.ToJsonString() + "\n");
 	}

@@ -16,9 +16,12 @@ public static class Play
 
 	public static GameServer.Server Server { get { return server; } }
 
-	// A new device (save and settings folder) and sign-in setting, then the first scene.
+	// A new device (save and settings folder, and the IDs a new process would not hold yet) and sign-in
+	// setting, then the first scene.
 	public static void Start(string scene = "CI", string googleAccount = null)
 	{
+		GameInfo.guestID = string.Empty;
+		GameInfo.googlePlusID = string.Empty;
 		if (server == null)
 		{
 			server = GameServer.Server.Start(0, NewFolder());
@@ -51,10 +54,12 @@ public static class Play
 		Thread.Sleep(1);
 	}
 
-	// Frames until the condition holds; false if it doesn't within that much game time.
+	// Frames until the condition holds; false if it doesn't within that much game time, nor within a third
+	// of it in real time (the server's replies take real time, however loaded the machine).
 	public static bool Until(Func<bool> done, float seconds = 30f)
 	{
-		for (float t = 0; t < seconds; t += Frame)
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		for (float t = 0; t < seconds || clock.Elapsed.TotalSeconds < seconds / 3; t += Frame)
 		{
 			if (done())
 				return true;

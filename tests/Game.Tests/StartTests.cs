@@ -1,16 +1,111 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// Start, terms, log in, create a character and enter the game, from a new device.
 public class StartTests
 {
+	static void OKGoogleLoginFailed()
+	{
+		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox")), Play.Screen());
+		Play.Send("Panel MessageBox", "OnOK");
+	}
+
+	static bool OK()
+	{
+		Play.Send("Panel MessageBox", "OnOK");
+		return false;
+	}
+
+	static bool Offers(string button)
+	{
+		return Play.Until(() => Program.FindActive(button) != null, 120f);
+	}
+
+	static void TypeName(string name)
+	{
+		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = name;
+		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
+	}
+
 	[Fact]
 	public void SplashShowsThenLoginLoadsAndAGuestIsOfferedToCreateACharacter()
 	{
 		Play.Start();
 		Assert.True(Play.Until(() => Play.Shows("Panel CI"), 1f), Play.Screen());
 		Assert.True(Play.Until(() => Play.Shows("Panel Login"), 6f), Play.Screen());
-		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox")), Play.Screen());
-		Play.Send("Panel MessageBox", "OnOK");
-		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null), Play.Screen());
+		OKGoogleLoginFailed();
+		Assert.True(Offers("Button Create Character"), Play.Screen());
+	}
+
+	[Fact]
+	public void AgreeingToBothTermsLoadsLoginAndASecondStartGoesStraightOn()
+	{
+		Play.Start("Policy");
+		Assert.True(Play.Until(() => Play.Shows("Panel Policy")), Play.Screen());
+		Play.Send("Panel Policy", "OnCheckService");
+		Assert.False(Play.Until(() => Play.Shows("Panel Login"), 2f));
+		Play.Send("Panel Policy", "OnCheckPrivate");
+		Assert.True(Play.Until(() => Play.Shows("Panel Login")), Play.Screen());
+
+		EngineLoop.LoadScene("Policy");
+		Assert.True(Play.Until(() => Play.Shows("Panel Login")), Play.Screen());
+	}
+
+	[Fact]
+	public void SignedInWithGoogleTheLoginGoesThroughGooglePlayAuth()
+	{
+		Play.Start(googleAccount: "alice");
+		Assert.True(Offers("Button Create Character"), Play.Screen());
+		Assert.DoesNotContain("failed_google_login", Play.Screen());
+		Assert.Contains(Play.Server.Store.ReadState().accounts, a => a.googleID == GameServer.Server.GoogleSub("local-token:alice"));
+	}
+
+	[Fact]
+	public void AServerExpectingAnotherVersionShowsItsError()
+	{
+		Play.Start();
+		GameServer.Settings settings = Play.Server.Store.ReadSettings();
+		settings.version = "9.9.9";
+		Play.Server.Store.WriteSettings(settings);
+		try
+		{
+			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedinvalidversion") || (Play.Screen().Contains("failed_google_login") && OK()), 120f), Play.Screen());
+		}
+		finally
+		{
+			settings.version = "1.0.0";
+			Play.Server.Store.WriteSettings(settings);
+		}
+	}
+
+	[Fact]
+	public void ANameIsCheckedThenTheCharacterIsCreatedAndEntersTheGameAfterARestart()
+	{
+		Play.Start();
+		OKGoogleLoginFailed();
+		Assert.True(Offers("Button Create Character"), Play.Screen());
+		Play.Send("Button Create Character", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter")), Play.Screen());
+		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
+		foreach ((string name, string message) in new[] { ("", "popup_message_18_2"), ("abcdefghijklmnopq", "popup_message_18_3"), ("ab#c", "popup_message_18_4"), ("xadminx", "popup_message_18_5") })
+		{
+			TypeName(name);
+			Assert.True(Play.Until(() => Play.Screen().Contains(message), 2f), name + "\n" + Play.Screen());
+			Play.Send("Panel MessageBox", "OnOK");
+			Assert.Null(GameInfo.equipWeapon);
+		}
+		TypeName("Hero");
+		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial"), 60f), Play.Screen());
+		Assert.Equal(10000, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+		Assert.NotNull(GameInfo.equipWeapon);
+
+		EngineLoop.Quit();
+		EngineLoop.LoadScene("CI");
+		OKGoogleLoginFailed();
+		Assert.True(Offers("Button Enter"), Play.Screen());
+		Play.Send("Button Enter", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial"), 60f), Play.Screen());
+		Assert.Contains(Play.Server.Store.ReadLogs(), l => l.Contains("UserLoginLog"));
 	}
 }

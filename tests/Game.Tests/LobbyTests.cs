@@ -1,0 +1,262 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The lobby's jobs on a new guest's character, who in the tutorial taps the advanced-ticket counter: that
+// moves to the lobby, opens the Character tab and Panel Reborn on top of it.
+public class LobbyTests
+{
+	static void NewPlayerInLobby(Action prepare = null)
+	{
+		Play.Start();
+		// The server answers in real time, which is a few frames of game time or, now and then, many.
+		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox"), 60f), Play.Screen());
+		Play.Send("Panel MessageBox", "OnOK");
+		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null, 60f), Play.Screen());
+		Play.Send("Button Create Character", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter"), 5f), Play.Screen());
+		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
+		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = "Lobbyist";
+		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel InGame"), 60f), Play.Screen());
+		prepare?.Invoke();
+		Play.Send("Panel InGame/Asset", "OpenAdvancedTicket");
+		Assert.True(Play.Until(() => Play.Shows("Panel Reborn"), 10f), Play.Screen());
+	}
+
+	static int Gold { get { return GameInfo.GetCurrencyCount(CurrencyType.Gold); } }
+
+	static string Text(string label)
+	{
+		return Program.FindActive(label).GetComponent<UILabel>().text;
+	}
+
+	// The lobby's cutscene object of that name is on.
+	static bool Playing(string sequence)
+	{
+		return Array.Exists(UnityEngine.Object.FindObjectsOfType<Sequence>(), s => s.name == sequence);
+	}
+
+	// The item button of row `row` in a panel's list ("Panel Ability/Scroll View/Grid").
+	static void ClickRow(string grid, int row, string button = "Button Item(Clone)")
+	{
+		Transform item = Program.FindActive(grid).transform.GetChild(row);
+		(item.Find(button) ?? item).gameObject.SendMessage("OnClick");
+		Play.Wait(Play.Frame);
+	}
+
+	[Fact]
+	public void TabsOpenTheirPanelsDragTurnsThePlayerAndGameStartGoesToTheCheckpointAndBack()
+	{
+		NewPlayerInLobby();
+		Play.Send("Panel Reborn/Button Back", "OnClick");
+		Assert.True(Play.Shows("Panel CharacterStatus"), Play.Screen());
+
+		Transform player = GameInfo.currentPlayer.cachedTransform;
+		Quaternion facing = player.rotation;
+		Play.Send("Panel CharacterRotation/Drag Area", "OnDrag", new Vector2(30f, 0f));
+		Assert.Equal(30f, Quaternion.Angle(facing, player.rotation), 1);
+
+		foreach ((string tab, string panel) in new[] { ("Ability", "Panel Ability"), ("Inventory", "Panel Inventory"), ("Shop", "Panel ItemStore"),
+			("Mission", "Panel Mission"), ("Ranking", "Panel Ranking"), ("Waypoint", "Panel Field Enter"), ("Character", "Panel CharacterStatus") })
+		{
+			Play.Send("Panel Main/Menu List/Tab " + tab, "OnClick");
+			Assert.True(Play.Shows(panel), tab + "\n" + Play.Screen());
+		}
+
+		Play.Send("Panel Main/Menu List/Tab GameStart", "OnClick");
+		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Button Lobby") != null, 10f), Play.Screen());
+		Play.Send("Panel Main/Button Lobby", "OnClick");
+		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Menu List") != null, 10f), Play.Screen());
+		Assert.True(Play.Shows("Panel CharacterRotation"), Play.Screen());
+	}
+
+	[Fact]
+	public void CharacterStatusShowsTheEquipmentAndTheLuaComputedPowers()
+	{
+		NewPlayerInLobby();
+		Play.Send("Panel Reborn/Button Back", "OnClick");
+
+		Assert.Matches(@"\[00FF00\][1-9]\d*\[-\]$", Text("Panel CharacterStatus/Battle Power"));
+		Assert.Matches(@"\[00FF00\][1-9]\d*\[-\]$", Text("Panel CharacterStatus/Survival Power"));
+		Assert.Equal(Utility.GetLevelText(GameInfo.equipWeapon.level), Text("Panel CharacterStatus/Slot Weapon/level"));
+		Assert.Equal(Utility.GetLevelText(GameInfo.equippedArmors[(int)ArmorType.Cloak].level), Text("Panel CharacterStatus/Slot Cloak/level"));
+	}
+
+	[Fact]
+	public void WeaponLevelAndEnhanceSpendGoldAndMaterialsButShortOfEitherSpendNothing()
+	{
+		WeaponInfo weapon = null;
+		UpgradeRequirement level = null, enhance = null;
+		NewPlayerInLobby(() =>
+		{
+			weapon = GameInfo.equipWeapon;
+			level = GameData.instance.GetEquipmentData(weapon, UpgradeType.Level).upgradeRequirement;
+			enhance = GameData.instance.GetEquipmentData(weapon, UpgradeType.Enhance).upgradeRequirement;
+			GameInfo.IncreaseItems(CreateSystem.CreateCombinable(level.ids[0], level.counts[0]), CreateSystem.CreateCombinable(enhance.ids[0], enhance.counts[0]));
+		});
+		Play.Send("Panel Reborn/Button Back", "OnClick");
+		Play.Send("Panel CharacterStatus/Slot Weapon", "OnClick");
+
+		int gold = Gold;
+		Play.Send("Panel ItemStatus/Buttons/Button LevelUp", "OnClick");
+		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
+		Assert.Equal(2, (int)weapon.level);
+		Assert.Equal(gold - level.gold, Gold);
+		Assert.Equal(0, GameInfo.GetCombinableCount(level.ids[0]));
+		Assert.Contains("Success", Play.Screen());
+		Play.Send("Panel Result Popup/Button Close", "OnClick");
+
+		gold = Gold;
+		Play.Send("Panel ItemUpgrade/Button Back", "OnClick");
+		Play.Send("Panel ItemStatus/Buttons/Button EnhanceUp", "OnClick");
+		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
+		Assert.Equal(1, (int)weapon.enhance + (int)weapon.enhanceFailCount);
+		Assert.Equal(gold - enhance.gold, Gold);
+		Assert.True(Play.Shows("Panel Result Popup"), Play.Screen());
+		Play.Send("Panel Result Popup/Button Close", "OnClick");
+
+		// Level 2 wants materials the player no longer has; then, with them, gold the player lacks.
+		UpgradeRequirement next = GameData.instance.GetEquipmentData(weapon, UpgradeType.Level).upgradeRequirement;
+		gold = Gold;
+		Play.Send("Panel ItemUpgrade/Button Back", "OnClick");
+		Play.Send("Panel ItemStatus/Buttons/Button LevelUp", "OnClick");
+		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
+		Assert.Contains(Localization.Get("character_popup_title_3"), Play.Screen());
+		Assert.Equal(2, (int)weapon.level);
+		Assert.Equal(gold, Gold);
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+
+		GameInfo.IncreaseItems(CreateSystem.CreateCombinable(next.ids[0], next.counts[0]));
+		GameInfo.DecreaseCurrency(CurrencyType.Gold, Gold - next.gold + 1);
+		gold = Gold;
+		Play.Send("Panel ItemUpgrade/Button Back", "OnClick");
+		Play.Send("Panel ItemStatus/Buttons/Button LevelUp", "OnClick");
+		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
+		Assert.True(Play.Shows("Panel MessageBox"), Play.Screen());
+		Assert.Contains(Localization.Get("not_enough_gold_message"), Play.Screen());
+		Assert.Equal(2, (int)weapon.level);
+		Assert.Equal(gold, Gold);
+		Assert.Equal(next.counts[0], GameInfo.GetCombinableCount(next.ids[0]));
+	}
+
+	[Fact]
+	public void InventoryListsEquipmentMaterialsAndConsumablesAndAnItemOpensItsPopup()
+	{
+		NewPlayerInLobby(() => GameInfo.IncreaseItems(CreateSystem.CreateCombinable(40001, 3), CreateSystem.CreateConsumable(50001, 2)));
+		Play.Send("Panel Main/Menu List/Tab Inventory", "OnClick");
+		Assert.True(Play.Until(() => Program.FindActive("Panel Inventory/Scroll View/Grid/Button Item(Clone)") != null, 1f), Play.Screen());
+
+		Transform grid = Program.FindActive("Panel Inventory/Scroll View/Grid").transform;
+		int shown = 0;
+		for (int i = 0; i < grid.childCount; i++)
+			shown += grid.GetChild(i).gameObject.activeSelf ? 1 : 0;
+		Assert.Equal(GameInfo.weaponList.Count + GameInfo.armorList.Count + GameInfo.avatarList.Count, shown);
+		ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
+		Assert.Equal(Utility.GetWeaponName(GameInfo.equipWeapon.id), Text("Panel ItemPopup/Window/Label Name"));
+		Play.Send("Panel ItemPopup/Button Close", "OnClick");
+
+		Play.Send("Panel Inventory/Tab Combinable", "OnClick");
+		ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
+		Assert.Equal(Utility.GetCombinableName(40001), Text("Panel ItemPopup/Window/Label Name"));
+		Play.Send("Panel ItemPopup/Button Close", "OnClick");
+
+		Play.Send("Panel Inventory/Tab Consumable", "OnClick");
+		ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
+		Assert.Equal(Utility.GetConsumableName(50001), Text("Panel ItemPopup/Window/Label Name"));
+	}
+
+	[Fact]
+	public void AbilityLevelAndGradeSpendMaterialsGoldAndCardsButAtTheCapOrShortOfMaterialSpendNothing()
+	{
+		AbilityData first = null, capped = null;
+		NewPlayerInLobby(() =>
+		{
+			first = AbilityTable.list[0].data;
+			capped = AbilityTable.list[1].data;
+			GameInfo.IncreaseItems(CreateSystem.CreateAbility(first.id, 3), CreateSystem.CreateAbility(capped.id, 1),
+				CreateSystem.CreateCombinable(first.combinableId, first.combinableCount));
+			GameInfo.GetAbilityInfo(capped.id).level = 20;
+		});
+		AbilityInfo ability = GameInfo.GetAbilityInfo(first.id);
+		Play.Send("Panel Main/Menu List/Tab Ability", "OnClick");
+
+		int gold = Gold, price = AbilityTable.GetPrice(first.id, 1), cards = AbilityTable.GetAbilityPrice(first.id, 1);
+		ClickRow("Panel Ability/Scroll View/Grid", 0);
+		Play.Send("Panel AbilityStatus/Buttons/Button LevelUp", "OnClick");
+		Play.Send("Panel AbilityUpgrade/Level/Button Upgrade", "OnClick");
+		Assert.Equal(2, (int)ability.level);
+		Assert.Equal(gold - price, Gold);
+		Assert.Equal(0, GameInfo.GetCombinableCount(first.combinableId));
+		Play.Send("Panel Result Popup/Button Close", "OnClick");
+		Play.Send("Panel AbilityUpgrade/Button Back", "OnClick");
+
+		Play.Send("Panel AbilityStatus/Buttons/Button GradeUp", "OnClick");
+		Play.Send("Panel AbilityUpgrade/Grade/Button Upgrade", "OnClick");
+		Assert.Equal(2, (int)ability.grade);
+		Assert.Equal(3 - cards, GameInfo.GetAbilityCount(first.id));
+		Play.Send("Panel Result Popup/Button Close", "OnClick");
+		Play.Send("Panel AbilityUpgrade/Button Back", "OnClick");
+
+		gold = Gold;
+		Play.Send("Panel AbilityStatus/Buttons/Button LevelUp", "OnClick");
+		Play.Send("Panel AbilityUpgrade/Level/Button Upgrade", "OnClick");
+		Assert.Contains(Localization.Get("ability_popup_title_1"), Play.Screen());
+		Assert.Equal(2, (int)ability.level);
+		Assert.Equal(gold, Gold);
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+		Play.Send("Panel AbilityUpgrade/Button Back", "OnClick");
+		Play.Send("Panel AbilityStatus/Button Back", "OnClick");
+
+		ClickRow("Panel Ability/Scroll View/Grid", 1);
+		Play.Send("Panel AbilityStatus/Buttons/Button LevelUp", "OnClick");
+		Assert.NotNull(Program.FindActive("Panel AbilityUpgrade/Button OK"));
+		Play.Send("Panel AbilityUpgrade", "OnUpgradeLevel");
+		Assert.Contains(Localization.Format("character_popup_title_2", Localization.Get("character_level")), Play.Screen());
+		Assert.Equal(20, (int)GameInfo.GetAbilityInfo(capped.id).level);
+		Assert.Equal(gold, Gold);
+	}
+
+	[Fact]
+	public void RebornRefusesBelowLevel20ThenPaidKeepsLevelsAndFreeResetsThemAfterTheCutscene()
+	{
+		NewPlayerInLobby();
+		Play.Send("Panel Reborn/Button Free", "OnClick");
+		Assert.Contains(Localization.Get("reborn_fail_title"), Play.Screen());
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+
+		GameInfo.UpdateLevelUp(GameData.instance.GetExp(20) - GameInfo.exp);
+		GameInfo.equipWeapon.level = 3;
+		RebornData data = GameData.instance.GetRebornData(GameInfo.GetRebornPointToRebornGrade());
+		CurrencyType currency = Utility.GetCurrencyType(data.buyType);
+		GameInfo.IncreaseCurrency(currency, data.price);
+		int paid = GameInfo.GetCurrencyCount(currency) - data.price;
+		Play.Send("Panel Reborn/Button Paid", "OnClick");
+		Play.Send("Panel Purchase Popup/Button OK", "OnClick");
+		Assert.Equal(20, GameInfo.level);
+		Assert.Equal(3, (int)GameInfo.equipWeapon.level);
+		Assert.Equal(1, (int)GameInfo.rebornCount);
+		foreach (ItemData reward in data.rewardItems)
+		{
+			if (reward.type == ItemType.Currency && reward.itemId == Utility.GetCurrencyIDFromType(currency))
+				paid += reward.count;
+		}
+		Assert.Equal(paid, GameInfo.GetCurrencyCount(currency));
+		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup"), 10f), Play.Screen());
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+
+		Play.Send("Panel Main/Menu List/Tab Character", "OnClick");
+		Play.Send("Panel CharacterStatus/Button Reborn", "OnClick");
+		Play.Send("Panel Reborn/Button Free", "OnClick");
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+		Assert.Equal(1, GameInfo.level);
+		Assert.Equal(1, (int)GameInfo.equipWeapon.level);
+		Assert.Equal(2, (int)GameInfo.rebornCount);
+		Assert.True(Play.Until(() => Playing("Sequence 1"), 5f), Play.Screen());
+		Assert.True(Play.Until(() => Playing("Sequence 2"), 5f), Play.Screen());
+		Assert.False(Play.Shows("Panel Reward Popup"), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup"), 10f), Play.Screen());
+		Assert.NotNull(Program.FindActive("Panel Main/Menu List"));
+		Assert.True(GameInfo.currentPlayer.cachedTransform.Find("Mesh").gameObject.activeSelf);
+	}
+}

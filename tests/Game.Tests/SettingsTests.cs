@@ -1,0 +1,285 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+// Settings, Google link, save and load, back key, server state, logs and town, on a new guest who has created a
+// character and left the tutorial for the checkpoint.
+public class SettingsTests
+{
+	// Game time to wait for a server reply (frames run faster than real time).
+	const float Net = 120f;
+
+	static void NewPlayerAtCheckpoint(string googleAccount = null)
+	{
+		Play.Start(googleAccount: googleAccount);
+		if (googleAccount == null)
+			OKGoogleLoginFailed();
+		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null, Net), Play.Screen());
+		Play.Send("Button Create Character", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter")), Play.Screen());
+		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
+		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = "Hero";
+		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial") && Ready()), Play.Screen());
+		Play.Send("Button Pause", "OnClick");
+		Play.Send("Panel Pause/Button Exit", "OnClick");
+		Play.Send("Panel MessageBox/Button Yes", "OnClick");
+		AtCheckpoint();
+		// The save on leaving the tutorial has reached the server (a request sent meanwhile would be refused).
+		Assert.True(Play.Until(() => ServerAccount().userData != null, Net), Play.Screen());
+		Play.Wait(0.5f);
+	}
+
+	static void AtCheckpoint()
+	{
+		Assert.True(Play.Until(() => Program.FindActive("Button Town") != null && Ready()), Play.Screen());
+	}
+
+	static bool Ready()
+	{
+		return !Loading.isLoading && ScreenFade.instance.isVisible;
+	}
+
+	// The game quits (saving on the device) and starts again at CI; the guest logs in and enters.
+	static void Restart(bool guest = true)
+	{
+		EngineLoop.Quit();
+		EngineLoop.LoadScene("CI");
+		Enter(guest);
+	}
+
+	static void OKGoogleLoginFailed()
+	{
+		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox")), Play.Screen());
+		Play.Send("Panel MessageBox", "OnOK");
+	}
+
+	static void Enter(bool guest = true)
+	{
+		if (guest)
+			OKGoogleLoginFailed();
+		Assert.True(Play.Until(() => Program.FindActive("Button Enter") != null, Net), Play.Screen());
+		Play.Send("Button Enter", "OnClick");
+		AtCheckpoint();
+	}
+
+	static void Key(KeyCode key)
+	{
+		EngineLoop.PressKey(key);
+		Play.Wait(Play.Frame);
+	}
+
+	static void OpenSettings()
+	{
+		Play.Send("Button Settings", "OnClick");
+		Assert.True(Play.Shows("Panel Settings"), Play.Screen());
+	}
+
+	static GameServer.Account ServerAccount()
+	{
+		return Play.Server.Store.ReadState().accounts.Find(a => a.userID == GameInfo.userID);
+	}
+
+	static bool IsOn(string toggle)
+	{
+		return Program.FindActive(toggle).GetComponent<UIToggleExtension>().value;
+	}
+
+	[Fact]
+	public void SettingsAreKeptAcrossARestartLanguageChangesAndSupportLinksOpen()
+	{
+		NewPlayerAtCheckpoint();
+		OpenSettings();
+		Assert.Contains("Guest ID: " + GameInfo.guestID, Play.Screen());
+		Play.Send("Toggle Low", "OnClick");
+		Play.Send("Toggle 24", "OnClick");
+		Play.Send("Toggle Mute", "OnClick");
+		Play.Send("Page GraphicSound", "SetVolumeBGM", "0.25");
+		Play.Send("Page GraphicSound", "SetVolumeEffect", "0.5");
+		Assert.Equal(24, Application.targetFrameRate);
+
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		foreach (string button in new[] { "Button Report", "Button Rate", "Button Terms", "Button Privacy" })
+			Play.Send(button, "OnClick");
+		Console.SetOut(console);
+		Assert.Contains("OpenURL mailto:support@gamestudio.example?subject=", output.ToString());
+		Assert.Contains("GuestID : " + GameInfo.guestID, output.ToString());
+		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", output.ToString());
+		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Terms+of+Use", output.ToString());
+		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Privacy+Policy", output.ToString());
+
+		Play.Send("Toggle Korean", "OnClick");
+		Assert.Equal("Korean", Localization.language);
+		Play.Send("Panel Settings", "OnClose");
+
+		Restart();
+		OpenSettings();
+		Assert.Contains("게스트 ID: " + GameInfo.guestID, Play.Screen());
+		Assert.True(IsOn("Toggle Low") && IsOn("Toggle 24") && IsOn("Toggle Mute") && IsOn("Toggle Korean"));
+		Assert.Equal(0.25f, Program.FindActive("Slider Music").GetComponent<UISlider>().value);
+		Assert.Equal(0.5f, Program.FindActive("Slider FX").GetComponent<UISlider>().value);
+		Assert.Equal(24, Application.targetFrameRate);
+		Play.Send("Toggle English", "OnClick");
+		Assert.Equal("English", Localization.language);
+	}
+
+	[Fact]
+	public void GoogleLinksFromTheInformationPageLogsOutAndAnAccountLinkedElsewhereIsRefused()
+	{
+		NewPlayerAtCheckpoint();
+		OpenSettings();
+		Environment.SetEnvironmentVariable("GAME_GOOGLE_ACCOUNT", "linker");
+		Play.Send("Page Information/Button Google", "OnClick");
+		string googleID = GameServer.Server.GoogleSub("local-token:linker");
+		Assert.True(Play.Until(() => Play.Screen().Contains("Google ID: " + googleID), Net), Play.Screen());
+		Assert.Equal(googleID, ServerAccount().googleID);
+
+		Play.Send("Page Information/Button Google", "OnClick");
+		Assert.Equal("", GameInfo.googlePlusID);
+		Assert.Contains("Guest ID: " + GameInfo.guestID, Play.Screen());
+
+		// That Google account already plays another game account.
+		Environment.SetEnvironmentVariable("GAME_GOOGLE_ACCOUNT", "elsewhere");
+		GameServer.State state = Play.Server.Store.ReadState();
+		state.accounts.Add(new GameServer.Account { userID = 1, googleID = GameServer.Server.GoogleSub("local-token:elsewhere") });
+		Play.Server.Store.WriteState(state);
+		Play.Send("Page Information/Button Google", "OnClick");
+		Assert.True(Play.Until(() => Play.Screen().Contains("error_faileddifferentgoogleaccount"), Net), Play.Screen());
+		Play.Send("Panel MessageBox/Button No", "OnClick");
+		Assert.Contains("Guest ID: " + GameInfo.guestID, Play.Screen());
+		Assert.Equal(googleID, ServerAccount().googleID);
+	}
+
+	[Fact]
+	public void ProgressComesBackFromTheServerOnANewDeviceAndAnOlderServerCopyIsNotApplied()
+	{
+		NewPlayerAtCheckpoint("saver");
+		GameInfo.IncreaseCurrency(CreateSystem.CreateCurrency(Utility.GetCurrencyIDFromType(CurrencyType.Gold), 500));
+		GameSave.Save();
+		Assert.True(Play.Until(() => ServerAccount().userData.Contains("\"coin\":10500"), Net), ServerAccount().userData);
+
+		// The same Google account on a new device: the server's copy.
+		Play.Start(googleAccount: "saver");
+		Enter(false);
+		Assert.Equal("Hero", GameInfo.userName);
+		Assert.Equal(10500, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+
+		// The server's copy is made a day older and poorer; the device's copy stays.
+		GameServer.State state = Play.Server.Store.ReadState();
+		GameServer.Account account = state.accounts.Find(a => a.userID == GameInfo.userID);
+		JsonNode data = JsonNode.Parse(account.userData);
+		data["lastSaveTime"] = DateTime.Parse((string)data["lastSaveTime"]).AddDays(-1).ToString();
+		data["currency"]["coin"] = 1;
+		account.userData = data.ToJsonString();
+		Play.Server.Store.WriteState(state);
+		Restart(false);
+		Assert.Equal(10500, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+	}
+
+	// The back key shows the panel, and again hides it.
+	static void EscapeToggles(string panel)
+	{
+		Key(KeyCode.Escape);
+		Assert.True(Play.Shows(panel), Play.Screen());
+		Key(KeyCode.Escape);
+		Assert.False(Play.Shows(panel), Play.Screen());
+	}
+
+	[Fact]
+	public void BackKeyTogglesGameEscapeAtTheCheckpointAndInTheLobbyAndPausesAndResumesInADungeon()
+	{
+		NewPlayerAtCheckpoint();
+		EscapeToggles("Panel GameEscape");
+		Play.Send("Button Lobby", "OnClick");
+		Assert.True(Play.Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Ready()), Play.Screen());
+		EscapeToggles("Panel GameEscape");
+
+		Play.Send("Tab GameStart", "OnClick");
+		AtCheckpoint();
+		Transform player = GameObject.FindGameObjectWithTag("Player").transform;
+		player.GetComponent<CharacterController>().Move(UnityEngine.Object.FindObjectOfType<PortalRoom>().transform.position - player.position);
+		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Enter")), Play.Screen());
+		Play.Send("Panel Dungeon Enter/Button Normal", "OnClick");
+		Assert.True(Play.Until(() => UnityEngine.Object.FindObjectOfType<Dungeon>() != null && Ready()), Play.Screen());
+		EscapeToggles("Panel Pause");
+	}
+
+	[Fact]
+	public void ABlockedUserAndAClosedServerAreToldSavedAndSentBackToCI()
+	{
+		NewPlayerAtCheckpoint();
+		GameServer.Settings settings = Play.Server.Store.ReadSettings();
+		try
+		{
+			settings.blockedUsers[GameInfo.userID] = DateTime.Now.AddDays(2).ToString("s");
+			Play.Server.Store.WriteSettings(settings);
+			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedblockuser"), Net), Play.Screen());
+			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "GameSave.json")));
+			Play.Send("Panel MessageBox/Button OK", "OnClick");
+			Assert.True(Play.Until(() => Play.Shows("Panel CI")), Play.Screen());
+
+			settings.blockedUsers.Clear();
+			Play.Server.Store.WriteSettings(settings);
+			Enter();
+			settings.closed = true;
+			Play.Server.Store.WriteSettings(settings);
+			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedcloseserver"), Net), Play.Screen());
+			Play.Send("Panel MessageBox/Button OK", "OnClick");
+			Assert.True(Play.Until(() => Play.Shows("Panel CI")), Play.Screen());
+		}
+		finally
+		{
+			settings.blockedUsers.Clear();
+			settings.closed = false;
+			Play.Server.Store.WriteSettings(settings);
+		}
+	}
+
+	[Fact]
+	public void LogsReachTheServerWithTheFieldsTheClientFills()
+	{
+		NewPlayerAtCheckpoint();
+		ActionManager.instance.BillingLog(AcquireCashType.product_91001_3300, "GooglePlay", "receipt");
+		ActionManager.instance.DungeonPlayLog(GameInfo.dungeonId, true, false);
+		ActionManager.instance.EquipmentLog(PartsType.Headgear, UpgradeType.Level, 2, true);
+		ActionManager.instance.AbilityLog(1, UpgradeType.Grade, 1);
+		ActionManager.instance.ShopLog(7);
+		ActionManager.instance.MissionLog(true, 3);
+		string[] expected =
+		{
+			"UserLoginLog firstLogin userLevel userGold userCash equipmentList abilityList",
+			"BillingLog billingType billingPay billingMarket billingCount receipt",
+			"DungeonPlayLog dungeonType dungeonID dungeonClear dungeonFail dungeonRestore useItem_1",
+			"EquipmentLog equipmentType equipmentSubType equipmentLevel success",
+			"AbilityLog abilityType abilitySubType",
+			"ShopLog buyType",
+			"MissionLog missionID missionType",
+		};
+		JsonNode Log(string path) => Play.Server.Store.ReadLogs().Select(l => JsonNode.Parse(l))
+			.LastOrDefault(l => (string)l["path"] == "/Collect/" + path && (int)l["body"]["userID"] == GameInfo.userID);
+		foreach (string fields in expected)
+		{
+			string[] words = fields.Split(' ');
+			Assert.True(Play.Until(() => Log(words[0]) != null, Net), words[0]);
+			JsonObject body = Log(words[0])["body"].AsObject();
+			Assert.All(words.Skip(1), field => Assert.True(body.ContainsKey(field), words[0] + " has no " + field));
+		}
+		Assert.Equal("Headgear", (string)Log("EquipmentLog")["body"]["equipmentType"]);
+		Assert.Equal(10000, (int)Log("ShopLog")["body"]["userGold"]);
+	}
+
+	[Fact]
+	public void TownLoadsThroughLoading()
+	{
+		NewPlayerAtCheckpoint();
+		Play.Send("Button Town", "OnClick");
+		Assert.True(Play.Until(() => Loading.isLoading), Play.Screen());
+		Assert.True(Play.Until(() => !Loading.isLoading && SceneLoad.Instance.sceneName == "Town"), Play.Screen());
+		Assert.Null(UnityEngine.Object.FindObjectOfType<CheckPoint>());
+	}
+}
