@@ -87,7 +87,7 @@ public class StoreTests : IDisposable
 
 		StandardPurchasingModule.TestApproveNextPurchase();
 		Buy(0);
-		Assert.Equal(30, Count(CurrencyType.Cube));
+		Assert.True(Play.Until(() => Count(CurrencyType.Cube) == 30, 5f), Play.Screen());
 		Assert.Equal(1, GameInfo.billingCount);
 		Assert.Equal(0, receipts.GetCountOfReceiptData());
 		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
