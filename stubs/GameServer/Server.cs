@@ -69,6 +69,17 @@ namespace GameServer
 
 		public void Dispose() => Stop();
 
+		/// <summary>Changes the state between requests, so that no request's write undoes the change.</summary>
+		public void EditState(Action<State> edit)
+		{
+			lock (gate)
+			{
+				State state = Store.ReadState();
+				edit(state);
+				Store.WriteState(state);
+			}
+		}
+
 		void Loop()
 		{
 			while (true)

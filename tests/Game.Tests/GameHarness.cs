@@ -22,6 +22,7 @@ public static class Play
 	{
 		GameInfo.guestID = string.Empty;
 		GameInfo.googlePlusID = string.Empty;
+		GameInfo.lastRankingListUpdateTime = DateTime.MinValue;
 		if (server == null)
 		{
 			server = GameServer.Server.Start(0, NewFolder());

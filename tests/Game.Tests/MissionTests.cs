@@ -1,0 +1,299 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+// Missions, achievements, rankings, the season reward and coupons, on a new player with a character who
+// skips the tutorial and walks from the checkpoint into the lobby.
+public class MissionTests
+{
+	// prepare runs at the splash screen, before any request reaches the server stand-in.
+	static void NewPlayerInLobby(string googleAccount = null, Action prepare = null)
+	{
+		// A new device knows no guest yet and has downloaded no ranking list (the process keeps the last test's).
+		GameInfo.guestID = string.Empty;
+		GameInfo.lastRankingListUpdateTime = DateTime.MinValue;
+		Play.Start(googleAccount: googleAccount);
+		prepare?.Invoke();
+		if (googleAccount == null)
+		{
+			Assert.True(Play.Until(() => Play.Shows("Panel MessageBox"), 300f), Play.Screen());
+			Play.Send("Panel MessageBox/Button OK", "OnClick");
+		}
+		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null, 300f), Play.Screen());
+		Play.Send("Button Create Character", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter"), 5f), Play.Screen());
+		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
+		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = "Ranker";
+		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial") && !Loading.isLoading && ScreenFade.instance.isVisible, 10f), Play.Screen());
+		Play.Send("Button Pause", "OnClick");
+		Play.Send("Panel Pause/Button Exit", "OnClick");
+		Play.Send("Panel MessageBox/Button Yes", "OnClick");
+		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Button Lobby") != null, 10f), Play.Screen());
+		Play.Send("Panel Main/Button Lobby", "OnClick");
+		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Menu List") != null, 10f), Play.Screen());
+		Play.Wait(0.5f);
+	}
+
+	// A coupon on the server stand-in: its code as the client sends it (ABCD-1234-EFGH-5678) and its rewards.
+	static string NewCoupon(params (string type, int itemId, int count)[] items)
+	{
+		string code = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpper();
+		GameServer.Settings settings = Play.Server.Store.ReadSettings();
+		JsonArray rewards = new JsonArray();
+		foreach ((string type, int itemId, int count) in items)
+			rewards.Add(new JsonObject { ["type"] = type, ["itemId"] = itemId, ["grade"] = 0, ["count"] = count });
+		settings.coupons[code.Insert(4, "-").Insert(9, "-").Insert(14, "-")] = rewards;
+		Play.Server.Store.WriteSettings(settings);
+		return code;
+	}
+
+	static void OpenCouponPanel()
+	{
+		Play.Send("Panel Main/Button Settings", "OnClick");
+		Play.Send("Panel Settings/Page Information/Button Coupon", "OnClick");
+		Assert.True(Play.Shows("Panel CouponRegistration"), Play.Screen());
+	}
+
+	static void Register(string typed)
+	{
+		Program.FindActive("Panel CouponRegistration/Input Coupon").GetComponent<UIInput>().value = typed;
+		Play.Send("Panel CouponRegistration/Button Register", "OnClick");
+		Play.Until(() => Play.Shows("Panel Reward Popup") || Play.Shows("Panel MessageBox"), 300f);
+	}
+
+	static void RedeemCoupon(string code)
+	{
+		OpenCouponPanel();
+		Register(code);
+		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Play.Send("Panel CouponRegistration/Button Close", "OnClick");
+	}
+
+	static void OpenTab(string tab)
+	{
+		Play.Send("Panel Main/Menu List/Tab " + tab, "OnClick");
+		Play.Wait(0.2f);
+	}
+
+	// The first reward button shown in the mission panel's list; null when none is.
+	static GameObject ReadyReward()
+	{
+		Transform grid = Program.FindActive("Panel Mission/Scroll View/Grid").transform;
+		for (int i = 0; i < grid.childCount; ++i)
+		{
+			GameObject button = grid.GetChild(i).Find("Button Reward").gameObject;
+			if (button.activeInHierarchy)
+				return button;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void AMissionDoneShowsItsPopupAndLogIsRewardedOnceAndResetsWithTheDayOrWeek()
+	{
+		NewPlayerInLobby();
+		OpenTab("Shop");
+		Play.Send("Panel ItemStore/Tab Stamina", "OnClick");
+		Program.FindActive("Panel ItemStore/Scroll View/Grid").transform.GetChild(1).Find("Button Buy").gameObject.SendMessage("OnClick");
+		Play.Send("Panel MessageBox/Button Yes", "OnClick");
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel Clear Popup"), 2f), Play.Screen());
+		Assert.Contains("weekly_mission_complete", Play.Screen());
+		Assert.True(Play.Until(() => Play.Server.Store.ReadLogs().Any(l => l.Contains("/Collect/MissionLog") && l.Contains("\"missionID\":4")), 300f));
+
+		OpenTab("Mission");
+		Play.Send("Panel Mission/Tab Weekly", "OnClick");
+		Assert.Contains("1000/1000", Play.Screen());
+		int gold = GameInfo.GetCurrencyCount(CurrencyType.Gold);
+		ReadyReward().SendMessage("OnClick");
+		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
+		Assert.Equal(100, GameInfo.exp);
+		Assert.Equal(gold + 1000, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Assert.Null(ReadyReward());
+
+		// The next day: weekly missions start again only when that day is a Monday.
+		MissionSystem missions = Singleton<MissionSystem>.Instance;
+		MissionInfo weekly = missions.missionList.Find(m => m.id == 4);
+		missions.lastUpdateTime = DateTime.Now.AddDays(-1);
+		Play.Wait(0.1f);
+		Assert.Equal(DateTime.Now.DayOfWeek != DayOfWeek.Monday, (bool)weekly.isReward);
+
+		// Last played on a Saturday, back after the Monday.
+		DateTime monday = DateTime.Now.Date.AddDays(-Utility.ConvertDayOfWeek(DateTime.Now.DayOfWeek));
+		missions.lastUpdateTime = monday.AddDays(-2);
+		Play.Wait(0.1f);
+		Assert.False(weekly.isReward);
+		Assert.Equal(0, (int)weekly.value);
+		Assert.Contains("0/1000", Play.Screen());
+	}
+
+	[Fact]
+	public void AnAchievementPhaseIsRewardedThenTheNextShowsAndMilestonesReachGooglePlay()
+	{
+		List<string> log = new List<string>();
+		Application.LogCallback onLog = (text, stack, type) => log.Add(text);
+		Application.logMessageReceived += onLog;
+		try
+		{
+			NewPlayerInLobby("achiever");
+			RedeemCoupon(NewCoupon(("Ability", 60002, 1)));
+			Assert.True(Play.Until(() => Play.Shows("Panel Clear Popup"), 2f), Play.Screen());
+			Assert.Contains("achievements_name_3_1", Play.Screen());
+			Assert.True(PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_STATS_TYPE_1").IsUnlocked);
+
+			OpenTab("Mission");
+			Play.Send("Panel Mission/Tab Achievement", "OnClick");
+			int gold = GameInfo.GetCurrencyCount(CurrencyType.Gold);
+			ReadyReward().SendMessage("OnClick");
+			Assert.Equal(gold + 500, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+			Play.Send("Panel Reward Popup/Button OK", "OnClick");
+			Assert.Contains("achievements_name_3_2", Play.Screen());
+			Assert.Null(ReadyReward());
+
+			Play.Send("Panel Mission/Button Google Achievements", "OnClick");
+			Assert.Contains("Achievement ACHIEVEMENT_ID_STATS_TYPE_1: 100%", log);
+		}
+		finally
+		{
+			Application.logMessageReceived -= onLog;
+		}
+	}
+
+	// Two other players in the season's three lists.
+	static void SeedRanking(string season)
+	{
+		Play.Server.EditState(state =>
+		{
+			state.rankings[season] = new Dictionary<string, Dictionary<int, GameServer.RankEntry>>();
+			foreach (string type in new[] { "AreaRecord", "Level", "Reborn" })
+			{
+				state.rankings[season][type] = new Dictionary<int, GameServer.RankEntry>
+				{
+					[11] = new GameServer.RankEntry { name = "Alice", score = 20000 },
+					[12] = new GameServer.RankEntry { name = "Bob", score = 3 },
+				};
+			}
+		});
+	}
+
+	static bool ServerScore(string type, int score)
+	{
+		return Play.Server.Store.ReadState().rankings.Values.Any(s => s.TryGetValue(type, out var table) && table.TryGetValue(GameInfo.userID, out var e) && e.score == score);
+	}
+
+	[Fact]
+	public void RankingShowsMyRanksTheSeasonCountdownEachListFromTheServerAndTheRewardTable()
+	{
+		NewPlayerInLobby(prepare: () => SeedRanking(Play.Server.Store.ReadSettings().seasonName));
+		RedeemCoupon(NewCoupon(("Exp", 0, GameData.instance.GetExp(20))));
+		Assert.True(Play.Until(() => ServerScore("Level", GameData.instance.GetExp(20)), 300f));
+		OpenTab("Character");
+		Play.Send("Panel CharacterStatus/Button Reborn", "OnClick");
+		Play.Send("Panel Reborn/Button Free", "OnClick");
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+		Assert.True(Play.Until(() => ServerScore("Reborn", 1), 300f));
+		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup"), 300f), Play.Screen());
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+
+		OpenTab("Ranking");
+		Assert.Contains("Season ends in", Play.Screen());
+		Assert.Contains("Alice", Play.Screen());
+		Assert.Contains("Bob", Play.Screen());
+		Play.Send("Panel Ranking/Tab Ranking Reborn", "OnClick");
+		Assert.True(Play.Until(() => Play.Screen().Contains("Ranker\n1 reborns"), 300f), Play.Screen());
+
+		// My ranks as the list downloaded on opening has them: second in the level list.
+		OpenTab("Mission");
+		OpenTab("Ranking");
+		Assert.Contains("#2 (", Play.Screen());
+
+		Play.Send("Panel Ranking/Tab Reward Level", "OnClick");
+		Assert.Contains("rank_reward_1", Play.Screen());
+		Assert.Contains("Rank 10 and above", Play.Screen());
+		Assert.Contains("Top 100%", Play.Screen());
+	}
+
+	[Fact]
+	public void AfterTheSeasonClosesItsResultShowsAndItsRewardIsGrantedOnce()
+	{
+		GameServer.Settings original = null;
+		string season = "Season " + Guid.NewGuid().ToString("N").Substring(0, 6);
+		try
+		{
+			NewPlayerInLobby(prepare: () =>
+			{
+				original = Play.Server.Store.ReadSettings();
+				GameServer.Settings settings = Play.Server.Store.ReadSettings();
+				settings.seasonName = season;
+				Play.Server.Store.WriteSettings(settings);
+			});
+			// More exp than the other tests' players, whose late pushes may land in this season too.
+			RedeemCoupon(NewCoupon(("Exp", 0, 1000000)));
+			Assert.True(Play.Until(() => GameInfo.rankKeyLevel.lastRecordSeasonName == season, 300f));
+
+			// The season closes: the server starts the next one and the client's close time passes.
+			GameServer.Settings next = Play.Server.Store.ReadSettings();
+			next.seasonName = season + " next";
+			Play.Server.Store.WriteSettings(next);
+			RankingManager.Instance.finishTime = UnbiasedTime.Instance.Now();
+			Assert.True(Play.Until(() => GameInfo.rankKeyLevel.prevRecordSeasonName == season, 300f));
+
+			OpenTab("Ranking");
+			Assert.True(Play.Until(() => Play.Shows("Panel Season Result"), 300f), Play.Screen());
+			Assert.Contains("#1 (", Play.Screen());
+			int cubes = GameInfo.GetCurrencyCount(CurrencyType.Cube);
+			Play.Send("Panel Season Result/Button Reward", "OnClick");
+			Assert.Equal(cubes + 50, GameInfo.GetCurrencyCount(CurrencyType.Cube));
+			Play.Send("Panel Reward Popup/Button OK", "OnClick");
+			Assert.Null(Program.FindActive("Panel Season Result/Button Reward"));
+			Assert.False(GameInfo.IsExistRankReward());
+		}
+		finally
+		{
+			if (original != null)
+				Play.Server.Store.WriteSettings(original);
+		}
+	}
+
+	[Fact]
+	public void ACouponFromTheSettingsIsGrantedAndShowsItsRewards()
+	{
+		NewPlayerInLobby();
+		string code = NewCoupon(("Currency", 91000, 7));
+		OpenCouponPanel();
+		Register(code.ToLower().Insert(8, " "));
+		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
+		Assert.Equal(7, GameInfo.GetCurrencyCount(CurrencyType.Cube));
+		Assert.Equal("", Program.FindActive("Panel CouponRegistration/Input Coupon").GetComponent<UIInput>().value);
+	}
+
+	[Fact]
+	public void ATooShortCouponIsRefusedOnTheDeviceAndAUsedOrUnknownOneShowsTheServersMessage()
+	{
+		NewPlayerInLobby();
+		string code = NewCoupon(("Currency", 91000, 7));
+		OpenCouponPanel();
+		Register("abcd-1234");
+		Assert.Contains("coupon_inbox_message", Play.Screen());
+		Assert.DoesNotContain("Error", Play.Screen());
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+
+		Register(code);
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Register(code);
+		Assert.Contains("error_failedusedcoupon", Play.Screen());
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+		Register("ZZZZ0000ZZZZ0000");
+		Assert.Contains("error_failedinvalidcoupon", Play.Screen());
+		Play.Send("Panel MessageBox/Button OK", "OnClick");
+		Assert.Equal(7, GameInfo.GetCurrencyCount(CurrencyType.Cube));
+		Assert.True(Play.Shows("Panel CouponRegistration"), Play.Screen());
+	}
+}
