@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The avatar model of an actor: shows or hides its mesh, holds the weapon model
-/// (Weapon/<WeaponType>_<resourceNumber>) at the weapon point and shows the hit flash for a
+/// (Weapon/&lt;WeaponType&gt;_&lt;resourceNumber&gt;) at the weapon point and shows the hit flash for a
 /// moment.
 /// </summary>
 public class AvatarController : MonoBehaviour

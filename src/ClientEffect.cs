@@ -2,7 +2,7 @@ using System;
 using NLua;
 
 /// <summary>
-/// Client twin of ServerEffect: runs the same Effect/<name> script in the client Lua state.
+/// Client twin of ServerEffect: runs the same Effect/&lt;name&gt; script in the client Lua state.
 /// </summary>
 public class ClientEffect
 {

@@ -24,7 +24,7 @@ public class ScreenFade
 		}
 	}
 
-	public float alpha { get; private set; }
+	private float alpha;
 
 	// Each fade takes a new number, and a fade stops once a later one has started.
 	private int fadeNumber;

@@ -23,12 +23,10 @@ namespace CsvFile
 	public class CsvFileReader : CsvFileCommon, IDisposable
 	{
 		StreamReader reader;
-		EmptyLineBehavior emptyLineBehavior;
 
 		public CsvFileReader(Stream stream, EmptyLineBehavior emptyLineBehavior = EmptyLineBehavior.NoColumns)
 		{
 			reader = new StreamReader(stream, Encoding.UTF8, true);
-			this.emptyLineBehavior = emptyLineBehavior;
 		}
 
 		/// <summary>
@@ -43,7 +41,7 @@ namespace CsvFile
 			{
 				return false;
 			}
-			if (line.Length == 0 && emptyLineBehavior == EmptyLineBehavior.NoColumns)
+			if (line.Length == 0)
 			{
 				return true;
 			}

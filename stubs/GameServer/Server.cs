@@ -9,7 +9,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-	public class Server : IDisposable
+	public class Server
 	{
 		// RankType by its int value, as the client indexes rankData and rankList.
 		static readonly string[] rankTypes = { "AreaRecord", "Level", "Reborn" };
@@ -28,9 +28,7 @@ namespace GameServer
 		static readonly JsonSerializerOptions replyOptions = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		readonly HttpListener listener = new();
-		readonly Thread thread;
 		readonly object gate = new();
-		volatile bool stopping;
 
 		public int Port { get; }
 		/// <summary>The base URL, e.g. for GAME_AUTH_SERVER_URL.</summary>
@@ -44,8 +42,7 @@ namespace GameServer
 			listener.Prefixes.Add($"http://127.0.0.1:{port}/");
 			listener.Prefixes.Add($"http://localhost:{port}/");
 			listener.Start();
-			thread = new Thread(Loop) { IsBackground = true };
-			thread.Start();
+			new Thread(Loop) { IsBackground = true }.Start();
 		}
 
 		/// <summary>Starts serving; port 0 picks a free loopback port.</summary>
@@ -59,15 +56,6 @@ namespace GameServer
 			probe.Stop();
 			return port;
 		}
-
-		public void Stop()
-		{
-			stopping = true;
-			listener.Close();
-			thread.Join();
-		}
-
-		public void Dispose() => Stop();
 
 		/// <summary>Changes the state between requests, so that no request's write undoes the change.</summary>
 		public void EditState(Action<State> edit)
@@ -84,16 +72,7 @@ namespace GameServer
 		{
 			while (true)
 			{
-				HttpListenerContext context;
-				try
-				{
-					context = listener.GetContext();
-				}
-				catch (Exception) when (stopping)
-				{
-					return;
-				}
-				Handle(context);
+				Handle(listener.GetContext());
 			}
 		}
 

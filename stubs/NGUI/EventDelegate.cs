@@ -18,12 +18,6 @@ public class EventDelegate
 		mCallback = call;
 	}
 
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		this.target = target;
-		this.methodName = methodName;
-	}
-
 	public void Execute()
 	{
 		if (mCallback != null)

@@ -42,16 +42,5 @@ public class UITooltip : MonoBehaviour
 
 	protected virtual void SetText(string tooltipText)
 	{
-		if (text != null && !string.IsNullOrEmpty(tooltipText))
-		{
-			mTarget = 1f;
-			mTooltip = UICamera.tooltipObject;
-			text.text = tooltipText;
-		}
-		else
-		{
-			mTooltip = null;
-			mTarget = 0f;
-		}
 	}
 }

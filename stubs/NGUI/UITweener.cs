@@ -35,16 +35,6 @@ public class UITweener : MonoBehaviour
 	public void ResetToBeginning()
 	{
 		mFactor = (mDirection < 0f) ? 1f : 0f;
-		Sample(mFactor, false);
-	}
-
-	public void Sample(float factor, bool isFinished)
-	{
-		OnUpdate(Mathf.Clamp01(factor), isFinished);
-	}
-
-	protected virtual void OnUpdate(float factor, bool isFinished)
-	{
 	}
 
 	void Update()
@@ -53,13 +43,8 @@ public class UITweener : MonoBehaviour
 		if (duration <= 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
-			Sample(mFactor, true);
 			enabled = false;
 			EventDelegate.Execute(onFinished);
-		}
-		else
-		{
-			Sample(mFactor, false);
 		}
 	}
 }

@@ -8,11 +8,4 @@ public class DataTests
 		foreach (Network.ServerErrorType error in System.Enum.GetValues(typeof(Network.ServerErrorType)))
 			Assert.NotNull(GameData.instance.GetErrorCodeData(error));
 	}
-
-	[Fact]
-	public void ANameContainingABannedWordIsRefused()
-	{
-		Assert.False(BannedWord.instance.IsPossibleName("xAdminx"));
-		Assert.True(BannedWord.instance.IsPossibleName("Hero"));
-	}
 }

@@ -29,12 +29,6 @@ public class FightTests
 		return Object.FindObjectsOfType<GameObject>().Any(g => g.name == name || g.name == name + "(Clone)");
 	}
 
-	// The scene of that root is loaded and faded in (portals and the pause button wait for that).
-	static bool Arrived<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>() != null && !Loading.isLoading && ScreenFade.instance.isVisible && Player() != null;
-	}
-
 	static bool InScene<T>() where T : Object
 	{
 		return Object.FindObjectOfType<T>() != null;
@@ -49,11 +43,6 @@ public class FightTests
 				return record.score;
 		}
 		return -1;
-	}
-
-	static int Count(CurrencyType type)
-	{
-		return GameInfo.GetCurrencyCount(type);
 	}
 
 	// The auto toggle ends on, so the stage hears it and walks to the chest and the open portal.
@@ -71,40 +60,6 @@ public class FightTests
 		Play.Send("Joystick", "OnDrag", new Vector2(0f, 50f));
 	}
 
-	// A new guest creates a character and lands in the Tutorial; gifts (if any) wait on the server for it.
-	static void NewCharacter(string gift = null)
-	{
-		Play.Start();
-		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox"), 40f), Play.Screen());
-		if (gift != null)
-		{
-			GameServer.State state = Play.Server.Store.ReadState();
-			state.gifts[GameInfo.userID] = new List<JsonNode> { JsonNode.Parse(gift) };
-			Play.Server.Store.WriteState(state);
-		}
-		Play.Send("Panel MessageBox/Button OK", "OnClick");
-		Assert.True(Play.Until(() => Active("Button Create Character"), 120f), Play.Screen());
-		Play.Send("Button Create Character", "OnClick");
-		Assert.True(Play.Until(() => Active("Button Select Avatar")), Play.Screen());
-		Play.Send("Button Select Avatar", "OnClick");
-		Program.FindActive("Input Name").GetComponent<UIInput>().value = "Fighter";
-		Play.Send("Button Create", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial") && Arrived<Tutorial>()), Play.Screen());
-	}
-
-	// Skipping the tutorial (pause, exit, yes) goes to the Checkpoint with no reward.
-	static void SkipTutorial()
-	{
-		int gold = Count(CurrencyType.Gold);
-		Play.Send("Button Pause", "OnClick");
-		Play.Send("Panel Pause/Button Exit", "OnClick");
-		Assert.Contains(Localization.Get("tutorial_exit_msg"), Play.Screen());
-		Play.Send("Panel MessageBox/Button Yes", "OnClick");
-		Assert.True(Play.Until(() => Arrived<CheckPoint>()), Play.Screen());
-		Assert.True(GameInfo.tutorialClear);
-		Assert.Equal(gold, Count(CurrencyType.Gold));
-	}
-
 	// From the Checkpoint into its room portal, which opens Panel Dungeon Enter.
 	static void ToDungeonEnter()
 	{
@@ -118,25 +73,25 @@ public class FightTests
 	{
 		ToDungeonEnter();
 		Play.Send("Button Normal", "OnClick");
-		Assert.True(Play.Until(() => Arrived<Dungeon>() && LiveEnemy() != null), Play.Screen());
+		Assert.True(Play.Until(() => Play.Arrived<Dungeon>() && LiveEnemy() != null), Play.Screen());
 	}
 
 	[Fact]
 	public void TutorialRoomsAreFoughtToTheExitWhichGrantsReward7ThenOkGoesToTheCheckpoint()
 	{
-		NewCharacter();
-		int gold = Count(CurrencyType.Gold);
+		Play.NewCharacter();
+		int gold = Play.Count(CurrencyType.Gold);
 		Auto();
 		for (int room = 0; room < 2; room++)
 		{
 			Assert.True(Play.Until(() => LiveEnemy() != null), Play.Screen());
 			Walk();
-			Assert.True(Play.Until(() => LiveEnemy() == null && WayOpen(), 90f), Play.Screen());
+			Assert.True(Play.Until(() => LiveEnemy() == null && WayOpen()), Play.Screen());
 			Auto();
 		}
-		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial Result"), 60f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial Result")), Play.Screen());
 		Assert.True(GameInfo.tutorialClear);
-		Assert.Equal(gold + 1000, Count(CurrencyType.Gold));
+		Assert.Equal(gold + 1000, Play.Count(CurrencyType.Gold));
 		Play.Send("Panel Tutorial Result/Button OK", "OnClick");
 		Assert.True(Play.Until(() => InScene<CheckPoint>()), Play.Screen());
 	}
@@ -144,10 +99,17 @@ public class FightTests
 	[Fact]
 	public void ArrivingAtTheCheckpointGrantsTheServersGiftsAndItsRoomPortalOpensDungeonEnter()
 	{
-		NewCharacter("{\"rewardType\":\"Event\",\"rewardItemList\":[{\"type\":\"Currency\",\"itemId\":91000,\"grade\":0,\"count\":3}]}");
-		SkipTutorial();
+		Play.Start();
+		// A gift waits on the server once the guest is known, before the login downloads the gifts.
+		Assert.True(Play.Until(() => GameInfo.guestID != string.Empty), Play.Screen());
+		Play.Server.EditState(state => state.gifts[GameInfo.userID] = new List<JsonNode> { JsonNode.Parse("{\"rewardType\":\"Event\",\"rewardItemList\":[{\"type\":\"Currency\",\"itemId\":91000,\"grade\":0,\"count\":3}]}") });
+		Play.CreateCharacter();
+		int gold = Play.Count(CurrencyType.Gold);
+		Play.AtCheckpoint();
+		Assert.True(GameInfo.tutorialClear);
+		Assert.Equal(gold, Play.Count(CurrencyType.Gold));
 		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup")), Play.Screen());
-		Assert.Equal(3, Count(CurrencyType.Cube));
+		Assert.Equal(3, Play.Count(CurrencyType.Cube));
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 		ToDungeonEnter();
 		Assert.Contains(Localization.Get("dungeon_name_101"), Play.Screen());
@@ -156,10 +118,9 @@ public class FightTests
 	[Fact]
 	public void TheWaypointTabListsFieldsAClosedOneSaysSoAndADungeonButtonMovesToItsCheckpoint()
 	{
-		NewCharacter();
-		SkipTutorial();
-		Play.Send("Button Lobby", "OnClick");
-		Assert.True(Play.Until(() => Active("Tab Waypoint")), Play.Screen());
+		Play.NewCharacter();
+		Play.AtCheckpoint();
+		Play.InLobby();
 		Play.Send("Tab Waypoint", "OnClick");
 		Assert.True(Play.Shows("Panel Field Enter"), Play.Screen());
 		Play.Send("Field 2", "OnClick");
@@ -169,15 +130,15 @@ public class FightTests
 		Assert.True(Play.Shows("Panel Dungeon Scroll List"), Play.Screen());
 		Play.Send("1. Dungeon", "OnClick");
 		Play.Send("Panel MessageBox/Button Yes", "OnClick");
-		Assert.True(Play.Until(() => Arrived<CheckPoint>()), Play.Screen());
+		Assert.True(Play.Until(() => Play.Arrived<CheckPoint>()), Play.Screen());
 		Assert.Equal(101, GameInfo.dungeonId);
 	}
 
 	[Fact]
 	public void TooLittleStaminaAsksToBuyElseAConsumableIsBoughtPickedAndTheAdvancedDungeonEntered()
 	{
-		NewCharacter();
-		SkipTutorial();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		ToDungeonEnter();
 		GameInfo.UpdateCurrency(CurrencyType.Stamina, 4);
 		Play.Send("Button Normal", "OnClick");
@@ -185,23 +146,23 @@ public class FightTests
 		Play.Send("Panel MessageBox/Button No", "OnClick");
 		GameInfo.UpdateCurrency(CurrencyType.Stamina, 60);
 
-		int gold = Count(CurrencyType.Gold);
+		int gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Button Consumable/Button Buy", "OnClick");
-		Assert.Equal(gold - 300, Count(CurrencyType.Gold));
+		Assert.Equal(gold - 300, Play.Count(CurrencyType.Gold));
 		Play.Send("Button Consumable/Button Choice", "OnClick");
 		Play.Send("Button Advanced", "OnClick");
-		Assert.True(Play.Until(() => Arrived<Dungeon>() && LiveEnemy() != null), Play.Screen());
+		Assert.True(Play.Until(() => Play.Arrived<Dungeon>() && LiveEnemy() != null), Play.Screen());
 		Assert.True(GameInfo.isAdvanced);
 		Assert.Equal(1511, GameInfo.dungeonRoomId);
 		Assert.Equal(new List<int> { 50001 }, GameInfo.usedConsumableList);
-		Assert.Equal(59, Count(CurrencyType.Stamina));
+		Assert.Equal(59, Play.Count(CurrencyType.Stamina));
 	}
 
 	[Fact]
 	public void AFightThroughBothRoomsOpensTheChestAndTheExitWhichGivesTheVictoryRankingAndOneVideoBonus()
 	{
-		NewCharacter();
-		SkipTutorial();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		EnterDungeon();
 		Walk();
 		Assert.True(Play.Until(() => Player().isPlayBattle), Play.Screen());
@@ -209,25 +170,25 @@ public class FightTests
 		Assert.Equal(1, Player().GetNumber("stance"));
 		Play.Send("Skill 1", "OnPress", true);
 		Assert.True(Play.Until(() => Player().currentStateName == "Slash", 5f), Play.Screen());
-		Assert.True(Play.Until(() => LiveEnemy() == null && WayOpen(), 90f), Play.Screen());
+		Assert.True(Play.Until(() => LiveEnemy() == null && WayOpen()), Play.Screen());
 		Auto();
-		Assert.True(Play.Until(() => GameInfo.dungeonRoomId == 1012 && LiveEnemy() != null, 30f), Play.Screen());
+		Assert.True(Play.Until(() => GameInfo.dungeonRoomId == 1012 && LiveEnemy() != null), Play.Screen());
 		Assert.Single(GameInfo.treasureList);
-		Assert.True(Play.Until(() => Play.Screen().Contains(Localization.Get("dungeon_end_title")), 120f), Play.Screen());
-		int gold = Count(CurrencyType.Gold);
+		Assert.True(Play.Until(() => Play.Screen().Contains(Localization.Get("dungeon_end_title"))), Play.Screen());
+		int gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Panel MessageBox/Button Yes", "OnClick");
 		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Victory")), Play.Screen());
 		Assert.Equal(60, GameInfo.exp);
-		Assert.True(Count(CurrencyType.Gold) >= gold + 300);
+		Assert.True(Play.Count(CurrencyType.Gold) >= gold + 300);
 		Assert.Equal(102, GameInfo.dungeonId);
-		Assert.True(Play.Until(() => Play.Shows("Panel Level Up"), 10f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Level Up")), Play.Screen());
 		Assert.True(Play.Until(() => AreaRecord() == GameInfo.GetDungeonBestScore(101)), "area record " + AreaRecord());
 
 		Play.Send("Panel Level Up/Button Close", "OnClick");
-		gold = Count(CurrencyType.Gold);
+		gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Button Ads", "OnClick");
 		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup")), Play.Screen());
-		Assert.Equal(gold + 500, Count(CurrencyType.Gold));
+		Assert.Equal(gold + 500, Play.Count(CurrencyType.Gold));
 		Assert.False(Active("Button Ads"));
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 		Play.Send("Panel Dungeon Victory/Button Exit", "OnClick");
@@ -237,20 +198,22 @@ public class FightTests
 	[Fact]
 	public void ALostFightOffersOneRevivalByVideoThenExitGoesToTheCheckpoint()
 	{
-		NewCharacter();
-		SkipTutorial();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
+		// Too weak to win: combat rolls are random, and the goblin must win both rounds.
 		GameInfo.currentStats.hp = 40;
+		GameInfo.currentStats.attackPower = 1;
 		GameInfo.IncreaseCurrency(CurrencyType.Cube, 1);
 		EnterDungeon();
 		Walk();
-		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Defeat"), 60f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Defeat")), Play.Screen());
 		Assert.True(Active("Button Revive Cube"));
 		Play.Send("Button Revive AD", "OnClick");
 		Assert.True(Play.Until(() => !Play.Shows("Panel Dungeon Defeat") && Player().hp > 0 && Player().isPlayBattle), Play.Screen());
 		Assert.Equal(0, (int)GameInfo.reviveCount);
-		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Defeat"), 90f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Defeat")), Play.Screen());
 		Assert.False(Active("Button Revive AD"));
-		Assert.Equal(1, Count(CurrencyType.Cube));
+		Assert.Equal(1, Play.Count(CurrencyType.Cube));
 		Play.Send("Panel Dungeon Defeat/Button Exit", "OnClick");
 		Assert.True(Play.Until(() => InScene<CheckPoint>()), Play.Screen());
 	}
@@ -258,8 +221,8 @@ public class FightTests
 	[Fact]
 	public void PauseStopsTheFightResumeGoesOnAndGivingUpReturnsToTheCheckpoint()
 	{
-		NewCharacter();
-		SkipTutorial();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		EnterDungeon();
 		Walk();
 		Assert.True(Play.Until(() => Player().isPlayBattle), Play.Screen());
@@ -269,7 +232,7 @@ public class FightTests
 		Play.Wait(5f);
 		Assert.Equal(hp, LiveEnemy().hp + Player().hp);
 		Play.Send("Button Resume", "OnClick");
-		Assert.True(Play.Until(() => LiveEnemy().hp + Player().hp != hp, 10f), Play.Screen());
+		Assert.True(Play.Until(() => LiveEnemy().hp + Player().hp != hp), Play.Screen());
 		Play.Send("Button Pause", "OnClick");
 		Play.Send("Panel Pause/Button Checkpoint", "OnClick");
 		Assert.True(Play.Until(() => InScene<CheckPoint>()), Play.Screen());
@@ -280,6 +243,6 @@ public class FightTests
 	{
 		Play.Start("Colosseum");
 		Assert.True(Play.Until(() => Player() != null && Player().isPlayBattle), Play.Screen());
-		Assert.True(Play.Until(() => LiveEnemy() == null, 90f), Play.Screen());
+		Assert.True(Play.Until(() => LiveEnemy() == null), Play.Screen());
 	}
 }

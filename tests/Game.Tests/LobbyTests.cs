@@ -6,25 +6,11 @@ using Xunit;
 // moves to the lobby, opens the Character tab and Panel Reborn on top of it.
 public class LobbyTests
 {
-	static void NewPlayerInLobby(Action prepare = null)
+	static void TicketCounter()
 	{
-		Play.Start();
-		// The server answers in real time, which is a few frames of game time or, now and then, many.
-		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox"), 60f), Play.Screen());
-		Play.Send("Panel MessageBox", "OnOK");
-		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null, 60f), Play.Screen());
-		Play.Send("Button Create Character", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter"), 5f), Play.Screen());
-		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
-		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = "Lobbyist";
-		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel InGame"), 60f), Play.Screen());
-		prepare?.Invoke();
 		Play.Send("Panel InGame/Asset", "OpenAdvancedTicket");
-		Assert.True(Play.Until(() => Play.Shows("Panel Reborn"), 10f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Reborn")), Play.Screen());
 	}
-
-	static int Gold { get { return GameInfo.GetCurrencyCount(CurrencyType.Gold); } }
 
 	static string Text(string label)
 	{
@@ -48,7 +34,8 @@ public class LobbyTests
 	[Fact]
 	public void TabsOpenTheirPanelsDragTurnsThePlayerAndGameStartGoesToTheCheckpointAndBack()
 	{
-		NewPlayerInLobby();
+		Play.NewCharacter();
+		TicketCounter();
 		Play.Send("Panel Reborn/Button Back", "OnClick");
 		Assert.True(Play.Shows("Panel CharacterStatus"), Play.Screen());
 
@@ -65,16 +52,16 @@ public class LobbyTests
 		}
 
 		Play.Send("Panel Main/Menu List/Tab GameStart", "OnClick");
-		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Button Lobby") != null, 10f), Play.Screen());
-		Play.Send("Panel Main/Button Lobby", "OnClick");
-		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Menu List") != null, 10f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Arrived<CheckPoint>()), Play.Screen());
+		Play.InLobby();
 		Assert.True(Play.Shows("Panel CharacterRotation"), Play.Screen());
 	}
 
 	[Fact]
 	public void CharacterStatusShowsTheEquipmentAndTheLuaComputedPowers()
 	{
-		NewPlayerInLobby();
+		Play.NewCharacter();
+		TicketCounter();
 		Play.Send("Panel Reborn/Button Back", "OnClick");
 
 		Assert.Matches(@"\[00FF00\][1-9]\d*\[-\]$", Text("Panel CharacterStatus/Battle Power"));
@@ -86,64 +73,63 @@ public class LobbyTests
 	[Fact]
 	public void WeaponLevelAndEnhanceSpendGoldAndMaterialsButShortOfEitherSpendNothing()
 	{
-		WeaponInfo weapon = null;
-		UpgradeRequirement level = null, enhance = null;
-		NewPlayerInLobby(() =>
-		{
-			weapon = GameInfo.equipWeapon;
-			level = GameData.instance.GetEquipmentData(weapon, UpgradeType.Level).upgradeRequirement;
-			enhance = GameData.instance.GetEquipmentData(weapon, UpgradeType.Enhance).upgradeRequirement;
-			GameInfo.IncreaseItems(CreateSystem.CreateCombinable(level.ids[0], level.counts[0]), CreateSystem.CreateCombinable(enhance.ids[0], enhance.counts[0]));
-		});
+		Play.NewCharacter();
+		WeaponInfo weapon = GameInfo.equipWeapon;
+		UpgradeRequirement level = GameData.instance.GetEquipmentData(weapon, UpgradeType.Level).upgradeRequirement;
+		UpgradeRequirement enhance = GameData.instance.GetEquipmentData(weapon, UpgradeType.Enhance).upgradeRequirement;
+		GameInfo.IncreaseItems(CreateSystem.CreateCombinable(level.ids[0], level.counts[0]), CreateSystem.CreateCombinable(enhance.ids[0], enhance.counts[0]));
+		TicketCounter();
 		Play.Send("Panel Reborn/Button Back", "OnClick");
 		Play.Send("Panel CharacterStatus/Slot Weapon", "OnClick");
 
-		int gold = Gold;
+		int gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Panel ItemStatus/Buttons/Button LevelUp", "OnClick");
 		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
 		Assert.Equal(2, (int)weapon.level);
-		Assert.Equal(gold - level.gold, Gold);
+		Assert.Equal(gold - level.gold, Play.Count(CurrencyType.Gold));
 		Assert.Equal(0, GameInfo.GetCombinableCount(level.ids[0]));
 		Assert.Contains("Success", Play.Screen());
 		Play.Send("Panel Result Popup/Button Close", "OnClick");
 
-		gold = Gold;
+		gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Panel ItemUpgrade/Button Back", "OnClick");
 		Play.Send("Panel ItemStatus/Buttons/Button EnhanceUp", "OnClick");
 		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
 		Assert.Equal(1, (int)weapon.enhance + (int)weapon.enhanceFailCount);
-		Assert.Equal(gold - enhance.gold, Gold);
+		Assert.Equal(gold - enhance.gold, Play.Count(CurrencyType.Gold));
 		Assert.True(Play.Shows("Panel Result Popup"), Play.Screen());
 		Play.Send("Panel Result Popup/Button Close", "OnClick");
 
 		// Level 2 wants materials the player no longer has; then, with them, gold the player lacks.
 		UpgradeRequirement next = GameData.instance.GetEquipmentData(weapon, UpgradeType.Level).upgradeRequirement;
-		gold = Gold;
+		gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Panel ItemUpgrade/Button Back", "OnClick");
 		Play.Send("Panel ItemStatus/Buttons/Button LevelUp", "OnClick");
 		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
 		Assert.Contains(Localization.Get("character_popup_title_3"), Play.Screen());
 		Assert.Equal(2, (int)weapon.level);
-		Assert.Equal(gold, Gold);
+		Assert.Equal(gold, Play.Count(CurrencyType.Gold));
 		Play.Send("Panel MessageBox/Button OK", "OnClick");
 
 		GameInfo.IncreaseItems(CreateSystem.CreateCombinable(next.ids[0], next.counts[0]));
-		GameInfo.DecreaseCurrency(CurrencyType.Gold, Gold - next.gold + 1);
-		gold = Gold;
+		GameInfo.DecreaseCurrency(CurrencyType.Gold, Play.Count(CurrencyType.Gold) - next.gold + 1);
+		gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Panel ItemUpgrade/Button Back", "OnClick");
 		Play.Send("Panel ItemStatus/Buttons/Button LevelUp", "OnClick");
 		Play.Send("Panel ItemUpgrade/Button Upgrade", "OnClick");
 		Assert.True(Play.Shows("Panel MessageBox"), Play.Screen());
 		Assert.Contains(Localization.Get("not_enough_gold_message"), Play.Screen());
 		Assert.Equal(2, (int)weapon.level);
-		Assert.Equal(gold, Gold);
+		Assert.Equal(gold, Play.Count(CurrencyType.Gold));
 		Assert.Equal(next.counts[0], GameInfo.GetCombinableCount(next.ids[0]));
 	}
 
 	[Fact]
 	public void InventoryListsEquipmentMaterialsAndConsumablesAndAnItemOpensItsPopup()
 	{
-		NewPlayerInLobby(() => GameInfo.IncreaseItems(CreateSystem.CreateCombinable(40001, 3), CreateSystem.CreateConsumable(50001, 2)));
+		Play.NewCharacter();
+		GameInfo.IncreaseItems(CreateSystem.CreateCombinable(40001, 3), CreateSystem.CreateConsumable(50001, 2));
+		TicketCounter();
 		Play.Send("Panel Main/Menu List/Tab Inventory", "OnClick");
 		Assert.True(Play.Until(() => Program.FindActive("Panel Inventory/Scroll View/Grid/Button Item(Clone)") != null, 1f), Play.Screen());
 
@@ -169,24 +155,21 @@ public class LobbyTests
 	[Fact]
 	public void AbilityLevelAndGradeSpendMaterialsGoldAndCardsButAtTheCapOrShortOfMaterialSpendNothing()
 	{
-		AbilityData first = null, capped = null;
-		NewPlayerInLobby(() =>
-		{
-			first = AbilityTable.list[0].data;
-			capped = AbilityTable.list[1].data;
-			GameInfo.IncreaseItems(CreateSystem.CreateAbility(first.id, 3), CreateSystem.CreateAbility(capped.id, 1),
-				CreateSystem.CreateCombinable(first.combinableId, first.combinableCount));
-			GameInfo.GetAbilityInfo(capped.id).level = 20;
-		});
+		Play.NewCharacter();
+		AbilityData first = AbilityTable.list[0].data, capped = AbilityTable.list[1].data;
+		GameInfo.IncreaseItems(CreateSystem.CreateAbility(first.id, 3), CreateSystem.CreateAbility(capped.id, 1),
+			CreateSystem.CreateCombinable(first.combinableId, first.combinableCount));
+		GameInfo.GetAbilityInfo(capped.id).level = 20;
+		TicketCounter();
 		AbilityInfo ability = GameInfo.GetAbilityInfo(first.id);
 		Play.Send("Panel Main/Menu List/Tab Ability", "OnClick");
 
-		int gold = Gold, price = AbilityTable.GetPrice(first.id, 1), cards = AbilityTable.GetAbilityPrice(first.id, 1);
+		int gold = Play.Count(CurrencyType.Gold), price = AbilityTable.GetPrice(first.id, 1), cards = AbilityTable.GetAbilityPrice(first.id, 1);
 		ClickRow("Panel Ability/Scroll View/Grid", 0);
 		Play.Send("Panel AbilityStatus/Buttons/Button LevelUp", "OnClick");
 		Play.Send("Panel AbilityUpgrade/Level/Button Upgrade", "OnClick");
 		Assert.Equal(2, (int)ability.level);
-		Assert.Equal(gold - price, Gold);
+		Assert.Equal(gold - price, Play.Count(CurrencyType.Gold));
 		Assert.Equal(0, GameInfo.GetCombinableCount(first.combinableId));
 		Play.Send("Panel Result Popup/Button Close", "OnClick");
 		Play.Send("Panel AbilityUpgrade/Button Back", "OnClick");
@@ -198,12 +181,12 @@ public class LobbyTests
 		Play.Send("Panel Result Popup/Button Close", "OnClick");
 		Play.Send("Panel AbilityUpgrade/Button Back", "OnClick");
 
-		gold = Gold;
+		gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Panel AbilityStatus/Buttons/Button LevelUp", "OnClick");
 		Play.Send("Panel AbilityUpgrade/Level/Button Upgrade", "OnClick");
 		Assert.Contains(Localization.Get("ability_popup_title_1"), Play.Screen());
 		Assert.Equal(2, (int)ability.level);
-		Assert.Equal(gold, Gold);
+		Assert.Equal(gold, Play.Count(CurrencyType.Gold));
 		Play.Send("Panel MessageBox/Button OK", "OnClick");
 		Play.Send("Panel AbilityUpgrade/Button Back", "OnClick");
 		Play.Send("Panel AbilityStatus/Button Back", "OnClick");
@@ -214,13 +197,14 @@ public class LobbyTests
 		Play.Send("Panel AbilityUpgrade", "OnUpgradeLevel");
 		Assert.Contains(Localization.Format("character_popup_title_2", Localization.Get("character_level")), Play.Screen());
 		Assert.Equal(20, (int)GameInfo.GetAbilityInfo(capped.id).level);
-		Assert.Equal(gold, Gold);
+		Assert.Equal(gold, Play.Count(CurrencyType.Gold));
 	}
 
 	[Fact]
 	public void RebornRefusesBelowLevel20ThenPaidKeepsLevelsAndFreeResetsThemAfterTheCutscene()
 	{
-		NewPlayerInLobby();
+		Play.NewCharacter();
+		TicketCounter();
 		Play.Send("Panel Reborn/Button Free", "OnClick");
 		Assert.Contains(Localization.Get("reborn_fail_title"), Play.Screen());
 		Play.Send("Panel MessageBox/Button OK", "OnClick");
@@ -242,7 +226,7 @@ public class LobbyTests
 				paid += reward.count;
 		}
 		Assert.Equal(paid, GameInfo.GetCurrencyCount(currency));
-		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup"), 10f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup")), Play.Screen());
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 
 		Play.Send("Panel Main/Menu List/Tab Character", "OnClick");
@@ -255,7 +239,7 @@ public class LobbyTests
 		Assert.True(Play.Until(() => Playing("Sequence 1"), 5f), Play.Screen());
 		Assert.True(Play.Until(() => Playing("Sequence 2"), 5f), Play.Screen());
 		Assert.False(Play.Shows("Panel Reward Popup"), Play.Screen());
-		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup"), 10f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup")), Play.Screen());
 		Assert.NotNull(Program.FindActive("Panel Main/Menu List"));
 		Assert.True(GameInfo.currentPlayer.cachedTransform.Find("Mesh").gameObject.activeSelf);
 	}

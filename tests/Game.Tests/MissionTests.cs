@@ -10,33 +10,12 @@ using Xunit;
 // skips the tutorial and walks from the checkpoint into the lobby.
 public class MissionTests
 {
-	// prepare runs at the splash screen, before any request reaches the server stand-in.
-	static void NewPlayerInLobby(string googleAccount = null, Action prepare = null)
+	// From the login screen of a new device: a character who skipped the tutorial, in the lobby.
+	static void CharacterInLobby()
 	{
-		// A new device knows no guest yet and has downloaded no ranking list (the process keeps the last test's).
-		GameInfo.guestID = string.Empty;
-		GameInfo.lastRankingListUpdateTime = DateTime.MinValue;
-		Play.Start(googleAccount: googleAccount);
-		prepare?.Invoke();
-		if (googleAccount == null)
-		{
-			Assert.True(Play.Until(() => Play.Shows("Panel MessageBox"), 300f), Play.Screen());
-			Play.Send("Panel MessageBox/Button OK", "OnClick");
-		}
-		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null, 300f), Play.Screen());
-		Play.Send("Button Create Character", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter"), 5f), Play.Screen());
-		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
-		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = "Ranker";
-		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial") && !Loading.isLoading && ScreenFade.instance.isVisible, 10f), Play.Screen());
-		Play.Send("Button Pause", "OnClick");
-		Play.Send("Panel Pause/Button Exit", "OnClick");
-		Play.Send("Panel MessageBox/Button Yes", "OnClick");
-		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Button Lobby") != null, 10f), Play.Screen());
-		Play.Send("Panel Main/Button Lobby", "OnClick");
-		Assert.True(Play.Until(() => Program.FindActive("Panel Main/Menu List") != null, 10f), Play.Screen());
-		Play.Wait(0.5f);
+		Play.CreateCharacter();
+		Play.AtCheckpoint();
+		Play.InLobby();
 	}
 
 	// A coupon on the server stand-in: its code as the client sends it (ABCD-1234-EFGH-5678) and its rewards.
@@ -63,7 +42,7 @@ public class MissionTests
 	{
 		Program.FindActive("Panel CouponRegistration/Input Coupon").GetComponent<UIInput>().value = typed;
 		Play.Send("Panel CouponRegistration/Button Register", "OnClick");
-		Play.Until(() => Play.Shows("Panel Reward Popup") || Play.Shows("Panel MessageBox"), 300f);
+		Play.Until(() => Play.Shows("Panel Reward Popup") || Play.Shows("Panel MessageBox"));
 	}
 
 	static void RedeemCoupon(string code)
@@ -97,7 +76,8 @@ public class MissionTests
 	[Fact]
 	public void AMissionDoneShowsItsPopupAndLogIsRewardedOnceAndResetsWithTheDayOrWeek()
 	{
-		NewPlayerInLobby();
+		Play.Start();
+		CharacterInLobby();
 		OpenTab("Shop");
 		Play.Send("Panel ItemStore/Tab Stamina", "OnClick");
 		Program.FindActive("Panel ItemStore/Scroll View/Grid").transform.GetChild(1).Find("Button Buy").gameObject.SendMessage("OnClick");
@@ -105,16 +85,16 @@ public class MissionTests
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 		Assert.True(Play.Until(() => Play.Shows("Panel Clear Popup"), 2f), Play.Screen());
 		Assert.Contains("weekly_mission_complete", Play.Screen());
-		Assert.True(Play.Until(() => Play.Server.Store.ReadLogs().Any(l => l.Contains("/Collect/MissionLog") && l.Contains("\"missionID\":4")), 300f));
+		Assert.True(Play.Until(() => Play.Server.Store.ReadLogs().Any(l => l.Contains("/Collect/MissionLog") && l.Contains("\"missionID\":4"))));
 
 		OpenTab("Mission");
 		Play.Send("Panel Mission/Tab Weekly", "OnClick");
 		Assert.Contains("1000/1000", Play.Screen());
-		int gold = GameInfo.GetCurrencyCount(CurrencyType.Gold);
+		int gold = Play.Count(CurrencyType.Gold);
 		ReadyReward().SendMessage("OnClick");
 		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
 		Assert.Equal(100, GameInfo.exp);
-		Assert.Equal(gold + 1000, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+		Assert.Equal(gold + 1000, Play.Count(CurrencyType.Gold));
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 		Assert.Null(ReadyReward());
 
@@ -137,33 +117,24 @@ public class MissionTests
 	[Fact]
 	public void AnAchievementPhaseIsRewardedThenTheNextShowsAndMilestonesReachGooglePlay()
 	{
-		List<string> log = new List<string>();
-		Application.LogCallback onLog = (text, stack, type) => log.Add(text);
-		Application.logMessageReceived += onLog;
-		try
-		{
-			NewPlayerInLobby("achiever");
-			RedeemCoupon(NewCoupon(("Ability", 60002, 1)));
-			Assert.True(Play.Until(() => Play.Shows("Panel Clear Popup"), 2f), Play.Screen());
-			Assert.Contains("achievements_name_3_1", Play.Screen());
-			Assert.True(PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_STATS_TYPE_1").IsUnlocked);
+		Play.Start(googleAccount: "achiever");
+		CharacterInLobby();
+		RedeemCoupon(NewCoupon(("Ability", 60002, 1)));
+		Assert.True(Play.Until(() => Play.Shows("Panel Clear Popup"), 2f), Play.Screen());
+		Assert.Contains("achievements_name_3_1", Play.Screen());
+		Assert.True(PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_STATS_TYPE_1").IsUnlocked);
 
-			OpenTab("Mission");
-			Play.Send("Panel Mission/Tab Achievement", "OnClick");
-			int gold = GameInfo.GetCurrencyCount(CurrencyType.Gold);
-			ReadyReward().SendMessage("OnClick");
-			Assert.Equal(gold + 500, GameInfo.GetCurrencyCount(CurrencyType.Gold));
-			Play.Send("Panel Reward Popup/Button OK", "OnClick");
-			Assert.Contains("achievements_name_3_2", Play.Screen());
-			Assert.Null(ReadyReward());
+		OpenTab("Mission");
+		Play.Send("Panel Mission/Tab Achievement", "OnClick");
+		int gold = Play.Count(CurrencyType.Gold);
+		ReadyReward().SendMessage("OnClick");
+		Assert.Equal(gold + 500, Play.Count(CurrencyType.Gold));
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Assert.Contains("achievements_name_3_2", Play.Screen());
+		Assert.Null(ReadyReward());
 
-			Play.Send("Panel Mission/Button Google Achievements", "OnClick");
-			Assert.Contains("Achievement ACHIEVEMENT_ID_STATS_TYPE_1: 100%", log);
-		}
-		finally
-		{
-			Application.logMessageReceived -= onLog;
-		}
+		Play.Send("Panel Mission/Button Google Achievements", "OnClick");
+		Assert.Contains("Achievement ACHIEVEMENT_ID_STATS_TYPE_1: 100%\n", Play.Output());
 	}
 
 	// Two other players in the season's three lists.
@@ -191,15 +162,17 @@ public class MissionTests
 	[Fact]
 	public void RankingShowsMyRanksTheSeasonCountdownEachListFromTheServerAndTheRewardTable()
 	{
-		NewPlayerInLobby(prepare: () => SeedRanking(Play.Server.Store.ReadSettings().seasonName));
+		Play.Start();
+		SeedRanking(Play.Server.Store.ReadSettings().seasonName);
+		CharacterInLobby();
 		RedeemCoupon(NewCoupon(("Exp", 0, GameData.instance.GetExp(20))));
-		Assert.True(Play.Until(() => ServerScore("Level", GameData.instance.GetExp(20)), 300f));
+		Assert.True(Play.Until(() => ServerScore("Level", GameData.instance.GetExp(20))));
 		OpenTab("Character");
 		Play.Send("Panel CharacterStatus/Button Reborn", "OnClick");
 		Play.Send("Panel Reborn/Button Free", "OnClick");
 		Play.Send("Panel MessageBox/Button OK", "OnClick");
-		Assert.True(Play.Until(() => ServerScore("Reborn", 1), 300f));
-		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup"), 300f), Play.Screen());
+		Assert.True(Play.Until(() => ServerScore("Reborn", 1)));
+		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup")), Play.Screen());
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 
 		OpenTab("Ranking");
@@ -207,7 +180,7 @@ public class MissionTests
 		Assert.Contains("Alice", Play.Screen());
 		Assert.Contains("Bob", Play.Screen());
 		Play.Send("Panel Ranking/Tab Ranking Reborn", "OnClick");
-		Assert.True(Play.Until(() => Play.Screen().Contains("Ranker\n1 reborns"), 300f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Screen().Contains("Hero\n1 reborns")), Play.Screen());
 
 		// My ranks as the list downloaded on opening has them: second in the level list.
 		OpenTab("Mission");
@@ -227,30 +200,29 @@ public class MissionTests
 		string season = "Season " + Guid.NewGuid().ToString("N").Substring(0, 6);
 		try
 		{
-			NewPlayerInLobby(prepare: () =>
-			{
-				original = Play.Server.Store.ReadSettings();
-				GameServer.Settings settings = Play.Server.Store.ReadSettings();
-				settings.seasonName = season;
-				Play.Server.Store.WriteSettings(settings);
-			});
+			Play.Start();
+			original = Play.Server.Store.ReadSettings();
+			GameServer.Settings settings = Play.Server.Store.ReadSettings();
+			settings.seasonName = season;
+			Play.Server.Store.WriteSettings(settings);
+			CharacterInLobby();
 			// More exp than the other tests' players, whose late pushes may land in this season too.
 			RedeemCoupon(NewCoupon(("Exp", 0, 1000000)));
-			Assert.True(Play.Until(() => GameInfo.rankKeyLevel.lastRecordSeasonName == season, 300f));
+			Assert.True(Play.Until(() => GameInfo.rankKeyLevel.lastRecordSeasonName == season));
 
 			// The season closes: the server starts the next one and the client's close time passes.
 			GameServer.Settings next = Play.Server.Store.ReadSettings();
 			next.seasonName = season + " next";
 			Play.Server.Store.WriteSettings(next);
 			RankingManager.Instance.finishTime = UnbiasedTime.Instance.Now();
-			Assert.True(Play.Until(() => GameInfo.rankKeyLevel.prevRecordSeasonName == season, 300f));
+			Assert.True(Play.Until(() => GameInfo.rankKeyLevel.prevRecordSeasonName == season));
 
 			OpenTab("Ranking");
-			Assert.True(Play.Until(() => Play.Shows("Panel Season Result"), 300f), Play.Screen());
+			Assert.True(Play.Until(() => Play.Shows("Panel Season Result")), Play.Screen());
 			Assert.Contains("#1 (", Play.Screen());
-			int cubes = GameInfo.GetCurrencyCount(CurrencyType.Cube);
+			int cubes = Play.Count(CurrencyType.Cube);
 			Play.Send("Panel Season Result/Button Reward", "OnClick");
-			Assert.Equal(cubes + 50, GameInfo.GetCurrencyCount(CurrencyType.Cube));
+			Assert.Equal(cubes + 50, Play.Count(CurrencyType.Cube));
 			Play.Send("Panel Reward Popup/Button OK", "OnClick");
 			Assert.Null(Program.FindActive("Panel Season Result/Button Reward"));
 			Assert.False(GameInfo.IsExistRankReward());
@@ -265,19 +237,21 @@ public class MissionTests
 	[Fact]
 	public void ACouponFromTheSettingsIsGrantedAndShowsItsRewards()
 	{
-		NewPlayerInLobby();
+		Play.Start();
+		CharacterInLobby();
 		string code = NewCoupon(("Currency", 91000, 7));
 		OpenCouponPanel();
 		Register(code.ToLower().Insert(8, " "));
 		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
-		Assert.Equal(7, GameInfo.GetCurrencyCount(CurrencyType.Cube));
+		Assert.Equal(7, Play.Count(CurrencyType.Cube));
 		Assert.Equal("", Program.FindActive("Panel CouponRegistration/Input Coupon").GetComponent<UIInput>().value);
 	}
 
 	[Fact]
 	public void ATooShortCouponIsRefusedOnTheDeviceAndAUsedOrUnknownOneShowsTheServersMessage()
 	{
-		NewPlayerInLobby();
+		Play.Start();
+		CharacterInLobby();
 		string code = NewCoupon(("Currency", 91000, 7));
 		OpenCouponPanel();
 		Register("abcd-1234");
@@ -293,7 +267,7 @@ public class MissionTests
 		Register("ZZZZ0000ZZZZ0000");
 		Assert.Contains("error_failedinvalidcoupon", Play.Screen());
 		Play.Send("Panel MessageBox/Button OK", "OnClick");
-		Assert.Equal(7, GameInfo.GetCurrencyCount(CurrencyType.Cube));
+		Assert.Equal(7, Play.Count(CurrencyType.Cube));
 		Assert.True(Play.Shows("Panel CouponRegistration"), Play.Screen());
 	}
 }

@@ -9,63 +9,6 @@ using Xunit;
 // character and left the tutorial for the checkpoint.
 public class SettingsTests
 {
-	// Game time to wait for a server reply (frames run faster than real time).
-	const float Net = 120f;
-
-	static void NewPlayerAtCheckpoint(string googleAccount = null)
-	{
-		Play.Start(googleAccount: googleAccount);
-		if (googleAccount == null)
-			OKGoogleLoginFailed();
-		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null, Net), Play.Screen());
-		Play.Send("Button Create Character", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter")), Play.Screen());
-		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
-		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = "Hero";
-		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial") && Ready()), Play.Screen());
-		Play.Send("Button Pause", "OnClick");
-		Play.Send("Panel Pause/Button Exit", "OnClick");
-		Play.Send("Panel MessageBox/Button Yes", "OnClick");
-		AtCheckpoint();
-		// The save on leaving the tutorial has reached the server (a request sent meanwhile would be refused).
-		Assert.True(Play.Until(() => ServerAccount().userData != null, Net), Play.Screen());
-		Play.Wait(0.5f);
-	}
-
-	static void AtCheckpoint()
-	{
-		Assert.True(Play.Until(() => Program.FindActive("Button Town") != null && Ready()), Play.Screen());
-	}
-
-	static bool Ready()
-	{
-		return !Loading.isLoading && ScreenFade.instance.isVisible;
-	}
-
-	// The game quits (saving on the device) and starts again at CI; the guest logs in and enters.
-	static void Restart(bool guest = true)
-	{
-		EngineLoop.Quit();
-		EngineLoop.LoadScene("CI");
-		Enter(guest);
-	}
-
-	static void OKGoogleLoginFailed()
-	{
-		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox")), Play.Screen());
-		Play.Send("Panel MessageBox", "OnOK");
-	}
-
-	static void Enter(bool guest = true)
-	{
-		if (guest)
-			OKGoogleLoginFailed();
-		Assert.True(Play.Until(() => Program.FindActive("Button Enter") != null, Net), Play.Screen());
-		Play.Send("Button Enter", "OnClick");
-		AtCheckpoint();
-	}
-
 	static void Key(KeyCode key)
 	{
 		EngineLoop.PressKey(key);
@@ -91,7 +34,8 @@ public class SettingsTests
 	[Fact]
 	public void SettingsAreKeptAcrossARestartLanguageChangesAndSupportLinksOpen()
 	{
-		NewPlayerAtCheckpoint();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		OpenSettings();
 		Assert.Contains("Guest ID: " + GameInfo.guestID, Play.Screen());
 		Play.Send("Toggle Low", "OnClick");
@@ -101,23 +45,19 @@ public class SettingsTests
 		Play.Send("Page GraphicSound", "SetVolumeEffect", "0.5");
 		Assert.Equal(24, Application.targetFrameRate);
 
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
 		foreach (string button in new[] { "Button Report", "Button Rate", "Button Terms", "Button Privacy" })
 			Play.Send(button, "OnClick");
-		Console.SetOut(console);
-		Assert.Contains("OpenURL mailto:support@gamestudio.example?subject=", output.ToString());
-		Assert.Contains("GuestID : " + GameInfo.guestID, output.ToString());
-		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", output.ToString());
-		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Terms+of+Use", output.ToString());
-		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Privacy+Policy", output.ToString());
+		Assert.Contains("OpenURL mailto:support@gamestudio.example?subject=", Play.Output());
+		Assert.Contains("GuestID : " + GameInfo.guestID, Play.Output());
+		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", Play.Output());
+		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Terms+of+Use", Play.Output());
+		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Privacy+Policy", Play.Output());
 
 		Play.Send("Toggle Korean", "OnClick");
 		Assert.Equal("Korean", Localization.language);
 		Play.Send("Panel Settings", "OnClose");
 
-		Restart();
+		Play.Restart();
 		OpenSettings();
 		Assert.Contains("게스트 ID: " + GameInfo.guestID, Play.Screen());
 		Assert.True(IsOn("Toggle Low") && IsOn("Toggle 24") && IsOn("Toggle Mute") && IsOn("Toggle Korean"));
@@ -131,12 +71,13 @@ public class SettingsTests
 	[Fact]
 	public void GoogleLinksFromTheInformationPageLogsOutAndAnAccountLinkedElsewhereIsRefused()
 	{
-		NewPlayerAtCheckpoint();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		OpenSettings();
 		Environment.SetEnvironmentVariable("GAME_GOOGLE_ACCOUNT", "linker");
 		Play.Send("Page Information/Button Google", "OnClick");
 		string googleID = GameServer.Server.GoogleSub("local-token:linker");
-		Assert.True(Play.Until(() => Play.Screen().Contains("Google ID: " + googleID), Net), Play.Screen());
+		Assert.True(Play.Until(() => Play.Screen().Contains("Google ID: " + googleID)), Play.Screen());
 		Assert.Equal(googleID, ServerAccount().googleID);
 
 		Play.Send("Page Information/Button Google", "OnClick");
@@ -149,7 +90,7 @@ public class SettingsTests
 		state.accounts.Add(new GameServer.Account { userID = 1, googleID = GameServer.Server.GoogleSub("local-token:elsewhere") });
 		Play.Server.Store.WriteState(state);
 		Play.Send("Page Information/Button Google", "OnClick");
-		Assert.True(Play.Until(() => Play.Screen().Contains("error_faileddifferentgoogleaccount"), Net), Play.Screen());
+		Assert.True(Play.Until(() => Play.Screen().Contains("error_faileddifferentgoogleaccount")), Play.Screen());
 		Play.Send("Panel MessageBox/Button No", "OnClick");
 		Assert.Contains("Guest ID: " + GameInfo.guestID, Play.Screen());
 		Assert.Equal(googleID, ServerAccount().googleID);
@@ -158,16 +99,17 @@ public class SettingsTests
 	[Fact]
 	public void ProgressComesBackFromTheServerOnANewDeviceAndAnOlderServerCopyIsNotApplied()
 	{
-		NewPlayerAtCheckpoint("saver");
+		Play.NewCharacter("saver");
+		Play.AtCheckpoint();
 		GameInfo.IncreaseCurrency(CreateSystem.CreateCurrency(Utility.GetCurrencyIDFromType(CurrencyType.Gold), 500));
 		GameSave.Save();
-		Assert.True(Play.Until(() => ServerAccount().userData.Contains("\"coin\":10500"), Net), ServerAccount().userData);
+		Assert.True(Play.Until(() => ServerAccount().userData.Contains("\"coin\":10500")), ServerAccount().userData);
 
 		// The same Google account on a new device: the server's copy.
 		Play.Start(googleAccount: "saver");
-		Enter(false);
+		Play.Enter();
 		Assert.Equal("Hero", GameInfo.userName);
-		Assert.Equal(10500, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+		Assert.Equal(10500, Play.Count(CurrencyType.Gold));
 
 		// The server's copy is made a day older and poorer; the device's copy stays.
 		GameServer.State state = Play.Server.Store.ReadState();
@@ -177,8 +119,8 @@ public class SettingsTests
 		data["currency"]["coin"] = 1;
 		account.userData = data.ToJsonString();
 		Play.Server.Store.WriteState(state);
-		Restart(false);
-		Assert.Equal(10500, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+		Play.Restart();
+		Assert.Equal(10500, Play.Count(CurrencyType.Gold));
 	}
 
 	// The back key shows the panel, and again hides it.
@@ -193,42 +135,43 @@ public class SettingsTests
 	[Fact]
 	public void BackKeyTogglesGameEscapeAtTheCheckpointAndInTheLobbyAndPausesAndResumesInADungeon()
 	{
-		NewPlayerAtCheckpoint();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		EscapeToggles("Panel GameEscape");
-		Play.Send("Button Lobby", "OnClick");
-		Assert.True(Play.Until(() => UnityEngine.Object.FindObjectOfType<Lobby>() != null && Ready()), Play.Screen());
+		Play.InLobby();
 		EscapeToggles("Panel GameEscape");
 
 		Play.Send("Tab GameStart", "OnClick");
-		AtCheckpoint();
+		Assert.True(Play.Until(() => Play.Arrived<CheckPoint>()), Play.Screen());
 		Transform player = GameObject.FindGameObjectWithTag("Player").transform;
 		player.GetComponent<CharacterController>().Move(UnityEngine.Object.FindObjectOfType<PortalRoom>().transform.position - player.position);
 		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Enter")), Play.Screen());
 		Play.Send("Panel Dungeon Enter/Button Normal", "OnClick");
-		Assert.True(Play.Until(() => UnityEngine.Object.FindObjectOfType<Dungeon>() != null && Ready()), Play.Screen());
+		Assert.True(Play.Until(() => Play.Arrived<Dungeon>()), Play.Screen());
 		EscapeToggles("Panel Pause");
 	}
 
 	[Fact]
 	public void ABlockedUserAndAClosedServerAreToldSavedAndSentBackToCI()
 	{
-		NewPlayerAtCheckpoint();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		GameServer.Settings settings = Play.Server.Store.ReadSettings();
 		try
 		{
 			settings.blockedUsers[GameInfo.userID] = DateTime.Now.AddDays(2).ToString("s");
 			Play.Server.Store.WriteSettings(settings);
-			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedblockuser"), Net), Play.Screen());
+			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedblockuser")), Play.Screen());
 			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "GameSave.json")));
 			Play.Send("Panel MessageBox/Button OK", "OnClick");
 			Assert.True(Play.Until(() => Play.Shows("Panel CI")), Play.Screen());
 
 			settings.blockedUsers.Clear();
 			Play.Server.Store.WriteSettings(settings);
-			Enter();
+			Play.Enter();
 			settings.closed = true;
 			Play.Server.Store.WriteSettings(settings);
-			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedcloseserver"), Net), Play.Screen());
+			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedcloseserver")), Play.Screen());
 			Play.Send("Panel MessageBox/Button OK", "OnClick");
 			Assert.True(Play.Until(() => Play.Shows("Panel CI")), Play.Screen());
 		}
@@ -243,7 +186,8 @@ public class SettingsTests
 	[Fact]
 	public void LogsReachTheServerWithTheFieldsTheClientFills()
 	{
-		NewPlayerAtCheckpoint();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		ActionManager.instance.BillingLog(AcquireCashType.product_91001_3300, "GooglePlay", "receipt");
 		ActionManager.instance.DungeonPlayLog(GameInfo.dungeonId, true, false);
 		ActionManager.instance.EquipmentLog(PartsType.Headgear, UpgradeType.Level, 2, true);
@@ -265,7 +209,7 @@ public class SettingsTests
 		foreach (string fields in expected)
 		{
 			string[] words = fields.Split(' ');
-			Assert.True(Play.Until(() => Log(words[0]) != null, Net), words[0]);
+			Assert.True(Play.Until(() => Log(words[0]) != null), words[0]);
 			JsonObject body = Log(words[0])["body"].AsObject();
 			Assert.All(words.Skip(1), field => Assert.True(body.ContainsKey(field), words[0] + " has no " + field));
 		}
@@ -276,7 +220,8 @@ public class SettingsTests
 	[Fact]
 	public void TownLoadsThroughLoading()
 	{
-		NewPlayerAtCheckpoint();
+		Play.NewCharacter();
+		Play.AtCheckpoint();
 		Play.Send("Button Town", "OnClick");
 		Assert.True(Play.Until(() => Loading.isLoading), Play.Screen());
 		Assert.True(Play.Until(() => !Loading.isLoading && SceneLoad.Instance.sceneName == "Town"), Play.Screen());

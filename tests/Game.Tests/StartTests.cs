@@ -5,12 +5,6 @@ using Xunit;
 // Start, terms, log in, create a character and enter the game, from a new device.
 public class StartTests
 {
-	static void OKGoogleLoginFailed()
-	{
-		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox")), Play.Screen());
-		Play.Send("Panel MessageBox", "OnOK");
-	}
-
 	static bool OK()
 	{
 		Play.Send("Panel MessageBox", "OnOK");
@@ -19,7 +13,7 @@ public class StartTests
 
 	static bool Offers(string button)
 	{
-		return Play.Until(() => Program.FindActive(button) != null, 120f);
+		return Play.Until(() => Program.FindActive(button) != null);
 	}
 
 	static void TypeName(string name)
@@ -34,7 +28,7 @@ public class StartTests
 		Play.Start();
 		Assert.True(Play.Until(() => Play.Shows("Panel CI"), 1f), Play.Screen());
 		Assert.True(Play.Until(() => Play.Shows("Panel Login"), 6f), Play.Screen());
-		OKGoogleLoginFailed();
+		Play.OKGoogleLoginFailed();
 		Assert.True(Offers("Button Create Character"), Play.Screen());
 	}
 
@@ -70,7 +64,7 @@ public class StartTests
 		Play.Server.Store.WriteSettings(settings);
 		try
 		{
-			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedinvalidversion") || (Play.Screen().Contains("failed_google_login") && OK()), 120f), Play.Screen());
+			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedinvalidversion") || (Play.Screen().Contains("failed_google_login") && OK())), Play.Screen());
 		}
 		finally
 		{
@@ -83,7 +77,7 @@ public class StartTests
 	public void ANameIsCheckedThenTheCharacterIsCreatedAndEntersTheGameAfterARestart()
 	{
 		Play.Start();
-		OKGoogleLoginFailed();
+		Play.OKGoogleLoginFailed();
 		Assert.True(Offers("Button Create Character"), Play.Screen());
 		Play.Send("Button Create Character", "OnClick");
 		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter")), Play.Screen());
@@ -96,16 +90,12 @@ public class StartTests
 			Assert.Null(GameInfo.equipWeapon);
 		}
 		TypeName("Hero");
-		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial"), 60f), Play.Screen());
-		Assert.Equal(10000, GameInfo.GetCurrencyCount(CurrencyType.Gold));
+		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial")), Play.Screen());
+		Assert.Equal(10000, Play.Count(CurrencyType.Gold));
 		Assert.NotNull(GameInfo.equipWeapon);
 
-		EngineLoop.Quit();
-		EngineLoop.LoadScene("CI");
-		OKGoogleLoginFailed();
-		Assert.True(Offers("Button Enter"), Play.Screen());
-		Play.Send("Button Enter", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial"), 60f), Play.Screen());
-		Assert.Contains(Play.Server.Store.ReadLogs(), l => l.Contains("UserLoginLog"));
+		Play.Restart();
+		Assert.True(Play.Shows("Panel Tutorial"), Play.Screen());
+		Assert.True(Play.Until(() => Play.Server.Store.ReadLogs().Any(l => l.Contains("UserLoginLog\",\"body\":{\"userID\":" + GameInfo.userID + ",\"firstLogin\":false"))));
 	}
 }

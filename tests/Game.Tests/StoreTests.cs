@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -6,31 +5,11 @@ using Xunit;
 
 // The store, real-money purchases, ads and stamina, on a new guest with a character who opens the store
 // from the currency bar (which takes the tutorial to the lobby's Shop tab).
-public class StoreTests : IDisposable
+public class StoreTests
 {
-	// A new device has no guest id, but the game keeps the last one in memory across a restart at CI.
-	public StoreTests()
-	{
-		GameInfo.guestID = string.Empty;
-	}
-
-	public void Dispose()
-	{
-		GameInfo.guestID = string.Empty;
-	}
-
 	static void NewPlayerInStore(string shortcut)
 	{
-		Play.Start();
-		Assert.True(Play.Until(() => Play.Shows("Panel MessageBox")), Play.Screen());
-		Play.Send("Panel MessageBox", "OnOK");
-		Assert.True(Play.Until(() => Program.FindActive("Button Create Character") != null), Play.Screen());
-		Play.Send("Button Create Character", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter")), Play.Screen());
-		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
-		Program.FindActive("Panel CreateCharacter/Tab Name/Input Name").GetComponent<UIInput>().value = "Shopper";
-		Play.Send("Panel CreateCharacter/Tab Name/Button Create", "OnClick");
-		Assert.True(Play.Until(() => Play.Shows("Panel InGame")), Play.Screen());
+		Play.NewCharacter();
 		Play.Send("Panel InGame/Asset", shortcut);
 		Assert.True(Play.Until(() => Play.Shows("Panel ItemStore")), Play.Screen());
 		Play.Wait(0.2f);
@@ -44,11 +23,6 @@ public class StoreTests : IDisposable
 		Play.Wait(Play.Frame);
 	}
 
-	static int Count(CurrencyType type)
-	{
-		return GameInfo.GetCurrencyCount(type);
-	}
-
 	[Fact]
 	public void GameMoneyBuysAfterConfirmingAndShortOfCubesOffersTheCubeTab()
 	{
@@ -59,7 +33,7 @@ public class StoreTests : IDisposable
 		Buy(1);
 		Assert.True(Play.Shows("Panel MessageBox"), Play.Screen());
 		Play.Send("Panel MessageBox/Button Yes", "OnClick");
-		Assert.Equal(9000, Count(CurrencyType.Gold));
+		Assert.Equal(9000, Play.Count(CurrencyType.Gold));
 		Assert.Equal(5, Rechargeable.Instance.expandCount);
 		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
@@ -70,7 +44,7 @@ public class StoreTests : IDisposable
 		Play.Send("Panel MessageBox/Button Yes", "OnClick");
 		Play.Wait(0.2f);
 		Assert.Contains("product_reward_4", Play.Screen());
-		Assert.Equal(9000, Count(CurrencyType.Gold));
+		Assert.Equal(9000, Play.Count(CurrencyType.Gold));
 		Assert.Equal(5, Rechargeable.Instance.expandCount);
 	}
 
@@ -82,12 +56,12 @@ public class StoreTests : IDisposable
 
 		Buy(0);
 		Assert.False(Play.Shows("Panel Connecting"), Play.Screen());
-		Assert.Equal(0, Count(CurrencyType.Cube));
+		Assert.Equal(0, Play.Count(CurrencyType.Cube));
 		Assert.Equal(0, receipts.GetCountOfReceiptData());
 
 		StandardPurchasingModule.TestApproveNextPurchase();
 		Buy(0);
-		Assert.True(Play.Until(() => Count(CurrencyType.Cube) == 30, 5f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Count(CurrencyType.Cube) == 30, 5f), Play.Screen());
 		Assert.Equal(1, GameInfo.billingCount);
 		Assert.Equal(0, receipts.GetCountOfReceiptData());
 		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
@@ -98,41 +72,31 @@ public class StoreTests : IDisposable
 		IAPProcessor.Instance.onSuccess = null;
 		IAPProcessor.Instance.PurchaseByIAPType((int)AcquireCashType.product_91002_5500);
 		Assert.Equal(1, receipts.GetCountOfReceiptData());
-		Assert.Equal(30, Count(CurrencyType.Cube));
+		Assert.Equal(30, Play.Count(CurrencyType.Cube));
 
 		Play.Send("Panel Main/Menu List/Tab GameStart", "OnClick");
-		Assert.True(Play.Until(() => Count(CurrencyType.Cube) == 85), Play.Screen());
+		Assert.True(Play.Until(() => Play.Count(CurrencyType.Cube) == 85), Play.Screen());
 		Assert.Equal(0, receipts.GetCountOfReceiptData());
 	}
 
 	[Fact]
 	public void AnAdProductPlaysTheVideoGrantsAndCoolsDownAndTheStoreShowsTheBannerAndOfferWall()
 	{
-		List<string> log = new List<string>();
-		Application.LogCallback onLog = (text, stack, type) => log.Add(text);
-		Application.logMessageReceived += onLog;
-		try
-		{
-			NewPlayerInStore("OpenStoreCube");
-			Assert.Contains("[Ads] banner shown", log);
+		NewPlayerInStore("OpenStoreCube");
+		Assert.Contains("[Ads] banner shown\n", Play.Output());
 
-			Buy(2);
-			Assert.Equal(0, Count(CurrencyType.Cube));
-			Assert.True(Play.Until(() => Count(CurrencyType.Cube) == 1, 3f), Play.Screen());
-			Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
-			Play.Send("Panel Reward Popup/Button OK", "OnClick");
-			Assert.DoesNotContain("ad_reward", Play.Screen());
-			Buy(2);
-			Play.Wait(2f);
-			Assert.Equal(1, Count(CurrencyType.Cube));
+		Buy(2);
+		Assert.Equal(0, Play.Count(CurrencyType.Cube));
+		Assert.True(Play.Until(() => Play.Count(CurrencyType.Cube) == 1, 3f), Play.Screen());
+		Assert.True(Play.Shows("Panel Reward Popup"), Play.Screen());
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Assert.DoesNotContain("ad_reward", Play.Screen());
+		Buy(2);
+		Play.Wait(2f);
+		Assert.Equal(1, Play.Count(CurrencyType.Cube));
 
-			Play.Send("Panel ItemStore/Tab FreeGem", "OnClick");
-			Assert.Contains("[Tapjoy] offer wall opened: Offerwall", log);
-		}
-		finally
-		{
-			Application.logMessageReceived -= onLog;
-		}
+		Play.Send("Panel ItemStore/Tab FreeGem", "OnClick");
+		Assert.Contains("[Tapjoy] offer wall opened: Offerwall\n", Play.Output());
 	}
 
 	[Fact]

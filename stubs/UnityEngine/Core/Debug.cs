@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		Error,
 		Assert,
-		Warning,
 		Log,
 		Exception
 	}
@@ -29,9 +28,7 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(LogType.Log, message?.ToString() ?? "Null", ""); }
-		public static void LogWarning(object message) { Write(LogType.Warning, message?.ToString() ?? "Null", ""); }
 		public static void LogError(object message) { Write(LogType.Error, message?.ToString() ?? "Null", ""); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
 	}
 }

@@ -70,11 +70,8 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-				{
-					if (required != null && GetComponent(required) == null)
-						AddComponent(required);
-				}
+				if (GetComponent(require.m_Type0) == null)
+					AddComponent(require.m_Type0);
 			}
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.go = this;
@@ -92,29 +89,13 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() { return components.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray(); }
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-		}
+		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = tr; t != null; t = t.parent)
-			{
-				T found = t.gameObject.GetComponent<T>();
-				if (t.gameObject.activeInHierarchy && found != null)
-					return found;
-			}
-			return default(T);
 		}
 
 		// This object and its descendants, parents first; inactive branches are skipped unless asked.
@@ -131,7 +112,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -141,35 +121,13 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			bool received = false;
 			foreach (GameObject g in Descendants(false).ToList())
-				received |= Messages.Send(g, methodName, parameter);
+				received |= Messages.Send(g, methodName, null);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public static GameObject Find(string name)
-		{
-			if (name.Contains('/'))
-			{
-				string path = name.TrimStart('/');
-				int slash = path.IndexOf('/');
-				string rootName = slash < 0 ? path : path.Substring(0, slash);
-				foreach (GameObject root in World.Roots().Where(g => g.name == rootName && g.activeInHierarchy))
-				{
-					Transform found = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
-					if (found != null && found.gameObject.activeInHierarchy)
-						return found.gameObject;
-				}
-				return null;
-			}
-			return World.Objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)

@@ -1,6 +1,5 @@
 // Stand-in for Unity's MonoBehaviour (headless).
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -17,18 +16,6 @@ namespace UnityEngine
 			World.coroutines.Add(coroutine);
 			coroutine.Step();
 			return coroutine;
-		}
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo method = Messages.Find(GetType(), methodName, 0);
-			IEnumerator routine = method?.Invoke(this, null) as IEnumerator;
-			if (routine == null)
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			return StartCoroutine(routine);
 		}
 
 		public void StopCoroutine(Coroutine routine)

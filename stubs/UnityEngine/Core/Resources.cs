@@ -32,7 +32,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		// A prefab (as a GameObject asset, not in the scene), else a text file as TextAsset; missing art of another
 		// asset type (sound, texture, material...) is a blank placeholder.
@@ -76,10 +75,6 @@ namespace UnityEngine
 			loaded[(path, extension)] = asset;
 			return asset;
 		}
-
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
 
 		public static Object[] LoadAll(string path, Type type)
 		{

@@ -8,16 +8,12 @@ namespace UnityEngine
 	{
 		Once = 1,
 		Loop = 2,
-		PingPong = 4,
 		Default = 0,
-		ClampForever = 8,
-		Clamp = 1,
 	}
 
 	public enum AnimationCullingType
 	{
 		AlwaysAnimate = 0,
-		BasedOnRenderers = 1,
 	}
 
 	public class AnimationClip : Object
@@ -57,28 +53,11 @@ namespace UnityEngine
 		public AnimationClip clip { get; }
 		public string name { get; }
 		public float length => clip.length;
-		public float weight { get; set; }
 
 		public WrapMode wrapMode
 		{
 			get { return wrapMode_; }
 			set { wrapMode_ = value; }
-		}
-
-		public bool enabled
-		{
-			get
-			{
-				owner.Advance();
-				return enabled_;
-			}
-			set
-			{
-				owner.Advance();
-				if (value && !enabled_)
-					baseClock = Time.time;
-				enabled_ = value;
-			}
 		}
 
 		public float time
@@ -134,7 +113,6 @@ namespace UnityEngine
 				baseTime = RawTime(clock);
 			baseClock = clock;
 			enabled_ = true;
-			weight = 1f;
 		}
 
 		// A clip that ended stops and rewinds, as Unity does.

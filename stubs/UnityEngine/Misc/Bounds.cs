@@ -20,12 +20,6 @@ namespace UnityEngine
 			set { extents_ = value * 0.5f; }
 		}
 
-		public Vector3 extents
-		{
-			get { return extents_; }
-			set { extents_ = value; }
-		}
-
 		public Vector3 min => center - extents_;
 		public Vector3 max => center + extents_;
 

@@ -88,18 +88,6 @@ namespace UnityEngine
 		[SerializeField]
 		float m_Radius = 0.5f;
 
-		public Vector3 center
-		{
-			get { return m_Center; }
-			set { m_Center = value; }
-		}
-
-		public float radius
-		{
-			get { return m_Radius; }
-			set { m_Radius = value; }
-		}
-
 		public override Bounds bounds => WorldBounds(m_Center, new Vector3(m_Radius, m_Radius, m_Radius));
 	}
 }

@@ -65,14 +65,12 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(h));
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		public static Quaternion LookRotation(Vector3 forward)
 		{
 			Vector3 fz = forward.normalized;
 			if (fz.sqrMagnitude == 0f)
 				return identity;
-			Vector3 rx = Vector3.Cross(upwards, fz);
+			Vector3 rx = Vector3.Cross(Vector3.up, fz);
 			if (rx.sqrMagnitude < 1E-10f)
 				return FromToRotation(Vector3.forward, fz);
 			rx.Normalize();
@@ -169,14 +167,6 @@ namespace UnityEngine
 			float wa = MathF.Sin((1f - t) * theta) / sin;
 			float wb = MathF.Sin(t * theta) / sin;
 			return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f)
-				return to;
-			return SlerpUnclamped(from, to, MathF.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

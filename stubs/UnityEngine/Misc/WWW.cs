@@ -16,25 +16,17 @@ namespace UnityEngine
 		byte[] bytes_ = new byte[0];
 		string error_;
 
-		public WWW(string url) : this(url, null)
-		{
-		}
-
-		// With postData the request is a POST of those bytes, otherwise a GET.
-		public WWW(string url, byte[] postData)
+		public WWW(string url)
 		{
 			this.url = url;
-			task = Fetch(postData);
+			task = Fetch();
 		}
 
-		async Task Fetch(byte[] postData)
+		async Task Fetch()
 		{
 			try
 			{
-				using HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-				if (postData != null)
-					request.Content = new ByteArrayContent(postData);
-				using HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false);
+				using HttpResponseMessage response = await client.GetAsync(url).ConfigureAwait(false);
 				bytes_ = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 				if (!response.IsSuccessStatusCode)
 					error_ = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -50,7 +42,6 @@ namespace UnityEngine
 
 		// Null when the request succeeded.
 		public string error => isDone ? error_ : null;
-		public byte[] bytes => isDone ? bytes_ : new byte[0];
 		public string text => isDone ? new UTF8Encoding(false).GetString(bytes_).TrimStart('\uFEFF') : "";
 	}
 }

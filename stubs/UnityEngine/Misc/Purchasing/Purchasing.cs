@@ -13,8 +13,6 @@ namespace UnityEngine.Purchasing
 	public enum ProductType
 	{
 		Consumable,
-		NonConsumable,
-		Subscription,
 	}
 
 	public enum InitializationFailureReason
@@ -27,19 +25,13 @@ namespace UnityEngine.Purchasing
 	public enum PurchaseFailureReason
 	{
 		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
 		PaymentDeclined,
-		DuplicateTransaction,
 		Unknown,
 	}
 
 	public enum PurchaseProcessingResult
 	{
 		Complete,
-		Pending,
 	}
 
 	public interface IPurchasingModule
@@ -113,7 +105,6 @@ namespace UnityEngine.Purchasing
 		}
 
 		public string id { get; }
-		public string storeSpecificId => id;
 		public ProductType type { get; }
 	}
 
