@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate (headless): a callback, or a method (no arguments) named on a target.
+// Stand-in for NGUI's EventDelegate (headless): a callback, or a method named on a target, given the values of its parameters.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -8,8 +8,31 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
+	// A field of a script on obj, read when the delegate runs.
+	[System.Serializable]
+	public class Parameter
+	{
+		public GameObject obj;
+		public string field;
+
+		public object value
+		{
+			get
+			{
+				foreach (Component c in obj.GetComponents<Component>())
+				{
+					FieldInfo info = c.GetType().GetField(this.field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					if (info != null)
+						return info.GetValue(c);
+				}
+				return null;
+			}
+		}
+	}
+
 	public MonoBehaviour target;
 	public string methodName;
+	public List<Parameter> parameters;
 
 	Callback mCallback;
 
@@ -28,11 +51,15 @@ public class EventDelegate
 		{
 			for (System.Type type = target.GetType(); type != null; type = type.BaseType)
 			{
-				MethodInfo method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-				if (method != null)
+				int count = parameters == null ? 0 : parameters.Count;
+				foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
-					return;
+					if (method.Name == methodName && method.GetParameters().Length == count)
+					{
+						object[] values = count == 0 ? null : parameters.ConvertAll(p => p.value).ToArray();
+						method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, values, null);
+						return;
+					}
 				}
 			}
 			// A prefab binds the target as its object's first script; the method may be on another one there.

@@ -74,13 +74,17 @@ public class StartTests
 	}
 
 	[Fact]
-	public void ANameIsCheckedThenTheCharacterIsCreatedAndEntersTheGameAfterARestart()
+	public void TheSecondAvatarAfterItsVideoAndACheckedNameCreateTheCharacterWhichEntersTheGameAfterARestart()
 	{
 		Play.Start();
 		Play.OKGoogleLoginFailed();
 		Assert.True(Offers("Button Create Character"), Play.Screen());
 		Play.Send("Button Create Character", "OnClick");
 		Assert.True(Play.Until(() => Play.Shows("Panel CreateCharacter")), Play.Screen());
+		Assert.Null(Program.FindActive("Panel CreateCharacter/Tab Avatar/Avatar 2/Toggle Avatar 2"));
+		Play.Send("Panel CreateCharacter/Tab Avatar/Avatar 2/Button Ads 2", "OnClick");
+		Assert.True(Play.Until(() => Program.FindActive("Panel CreateCharacter/Tab Avatar/Avatar 2/Toggle Avatar 2") != null, 3f), Play.Screen());
+		Play.Send("Panel CreateCharacter/Tab Avatar/Avatar 2/Toggle Avatar 2", "OnClick");
 		Play.Send("Panel CreateCharacter/Tab Avatar/Button Select Avatar", "OnClick");
 		foreach ((string name, string message) in new[] { ("", "popup_message_18_2"), ("abcdefghijklmnopq", "popup_message_18_3"), ("ab#c", "popup_message_18_4"), ("xadminx", "popup_message_18_5") })
 		{
@@ -93,6 +97,7 @@ public class StartTests
 		Assert.True(Play.Until(() => Play.Shows("Panel Tutorial")), Play.Screen());
 		Assert.Equal(10000, Play.Count(CurrencyType.Gold));
 		Assert.NotNull(GameInfo.equipWeapon);
+		Assert.Equal(31002, GameInfo.equipAvatar.id);
 
 		Play.Restart();
 		Assert.True(Play.Shows("Panel Tutorial"), Play.Screen());
