@@ -93,7 +93,7 @@ public static class Program
 		{
 			return Execute(line, now, ref waitUntil);
 		}
-		catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException)
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is IndexOutOfRangeException)
 		{
 			Console.WriteLine("host: " + e.Message);
 			return true;
@@ -128,6 +128,9 @@ public static class Program
 				break;
 			case "show":
 				Console.Write(Screen());
+				break;
+			case "env":
+				Environment.SetEnvironmentVariable(words[1], rest);
 				break;
 			case "quit":
 				return false;

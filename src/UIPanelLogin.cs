@@ -41,7 +41,7 @@ public class UIPanelLogin : UIPanelBase, Network.EventListener {
 			// message is closed with OK. A message box is not shown if one is already open, so
 			// boxes do not stack.
 			if (Util.MonoSingleton<SocialManager>.Instance.isLogin == false) {
-				if (UISystem.instance.IsActivePanel("Panel MessageBox") == false) {
+				if (returnConnectAuth && UISystem.instance.IsActivePanel("Panel MessageBox") == false) {
 					Utility.ShowMessageBox (Localization.Get ("failed_google_login_title"), Localization.Get ("failed_google_login"), MessageBoxType.OK, () => {
 						returnConnectAuth = false;
 					});

@@ -69,10 +69,10 @@ public class FightTests
 		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Enter"), 2f), Play.Screen());
 	}
 
-	static void EnterDungeon()
+	static void EnterDungeon(string button = "Button Normal")
 	{
 		ToDungeonEnter();
-		Play.Send("Button Normal", "OnClick");
+		Play.Send(button, "OnClick");
 		Assert.True(Play.Until(() => Play.Arrived<Dungeon>() && LiveEnemy() != null), Play.Screen());
 	}
 
@@ -200,11 +200,9 @@ public class FightTests
 	{
 		Play.NewCharacter();
 		Play.AtCheckpoint();
-		// Too weak to win: combat rolls are random, and the goblin must win both rounds.
-		GameInfo.currentStats.hp = 40;
-		GameInfo.currentStats.attackPower = 1;
 		GameInfo.IncreaseCurrency(CurrencyType.Cube, 1);
-		EnterDungeon();
+		// The advanced dungeon's monster is too strong for a new character.
+		EnterDungeon("Button Advanced");
 		Walk();
 		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Defeat")), Play.Screen());
 		Assert.True(Active("Button Revive Cube"));
