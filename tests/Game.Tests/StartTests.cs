@@ -30,6 +30,8 @@ public class StartTests
 		Assert.True(Play.Until(() => Play.Shows("Panel Login"), 6f), Play.Screen());
 		Play.OKGoogleLoginFailed();
 		Assert.True(Offers("Button Create Character"), Play.Screen());
+		Play.Wait(1f);
+		Assert.False(Play.Shows("Panel MessageBox"), Play.Screen());
 	}
 
 	[Fact]
