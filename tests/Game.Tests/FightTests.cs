@@ -239,7 +239,9 @@ public class FightTests
 	[Fact]
 	public void TheColosseumPracticeFightRunsToTheMonstersDeath()
 	{
-		Play.Start("Colosseum");
+		// The singletons come from CI's prefabs, as for the tests that start there (they outlive a test).
+		Play.Start();
+		EngineLoop.LoadScene("Colosseum");
 		Assert.True(Play.Until(() => Player() != null && Player().isPlayBattle), Play.Screen());
 		Assert.True(Play.Until(() => LiveEnemy() == null), Play.Screen());
 	}

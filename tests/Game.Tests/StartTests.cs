@@ -37,7 +37,9 @@ public class StartTests
 	[Fact]
 	public void AgreeingToBothTermsLoadsLoginAndASecondStartGoesStraightOn()
 	{
-		Play.Start("Policy");
+		// The singletons come from CI's prefabs, as for the tests that start there (they outlive a test).
+		Play.Start();
+		EngineLoop.LoadScene("Policy");
 		Assert.True(Play.Until(() => Play.Shows("Panel Policy")), Play.Screen());
 		Play.Send("Panel Policy", "OnCheckService");
 		Assert.False(Play.Until(() => Play.Shows("Panel Login"), 2f));
