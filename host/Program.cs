@@ -117,11 +117,11 @@ public static class Program
 				FindActive(words[1])?.SendMessage(words[2], words.Count > 3 ? string.Join(" ", words.Skip(3)) : null, SendMessageOptions.RequireReceiver);
 				break;
 			case "type":
-				Component input = FindActive(words[1])?.GetComponents<Component>().FirstOrDefault(c => IsType(c, "UIInput"));
+				UIInput input = FindActive(words[1])?.GetComponent<UIInput>();
 				if (input == null)
 					Console.WriteLine("host: no UIInput on " + words[1]);
 				else
-					input.GetType().GetProperty("value").SetValue(input, rest ?? "");
+					input.value = rest ?? "";
 				break;
 			case "key":
 				EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -205,16 +205,6 @@ public static class Program
 		return found;
 	}
 
-	static bool IsType(Component c, string name)
-	{
-		for (Type t = c.GetType(); t != null; t = t.BaseType)
-		{
-			if (t.Name == name)
-				return true;
-		}
-		return false;
-	}
-
 	static bool IsPanel(GameObject g)
 	{
 		return g.name.StartsWith("Panel ");
@@ -228,19 +218,17 @@ public static class Program
 		foreach (GameObject panel in ActiveObjects().Where(IsPanel))
 		{
 			screen.AppendLine("[" + Plain(panel.name) + "]");
-			foreach (Component label in panel.GetComponentsInChildren<Component>().Where(c => IsType(c, "UILabel")))
+			foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
 			{
-				if (label is Behaviour b && !b.enabled)
+				if (!label.enabled)
 					continue;
 				Transform owner = label.transform;
 				while (!IsPanel(owner.gameObject))
 					owner = owner.parent;
 				if (owner.gameObject != panel)
 					continue;
-				MemberInfo member = label.GetType().GetMember("text").First();
-				string text = member is PropertyInfo p ? (string)p.GetValue(label) : (string)((FieldInfo)member).GetValue(label);
-				if (!string.IsNullOrEmpty(text))
-					screen.AppendLine(text.Replace("\r", "").Replace("\n", "\\n"));
+				if (!string.IsNullOrEmpty(label.text))
+					screen.AppendLine(label.text.Replace("\r", "").Replace("\n", "\\n"));
 			}
 		}
 		return screen.ToString();
