@@ -166,6 +166,14 @@ public static class Play
 		return Program.Screen();
 	}
 
+	// The button of row `row` (0 = first) in a panel's list ("Panel Ability/Scroll View/Grid"), or the row itself.
+	public static void ClickRow(string grid, int row, string button)
+	{
+		Transform item = Program.FindActive(grid).transform.GetChild(row);
+		(item.Find(button) ?? item).gameObject.SendMessage("OnClick");
+		Wait(Frame);
+	}
+
 	// The host's `send`: a message to the active object of that name ("A/B" for a child).
 	public static void Send(string target, string method, object argument = null)
 	{

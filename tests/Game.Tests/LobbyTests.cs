@@ -23,14 +23,6 @@ public class LobbyTests
 		return Array.Exists(UnityEngine.Object.FindObjectsOfType<Sequence>(), s => s.name == sequence);
 	}
 
-	// The item button of row `row` in a panel's list ("Panel Ability/Scroll View/Grid").
-	static void ClickRow(string grid, int row, string button = "Button Item(Clone)")
-	{
-		Transform item = Program.FindActive(grid).transform.GetChild(row);
-		(item.Find(button) ?? item).gameObject.SendMessage("OnClick");
-		Play.Wait(Play.Frame);
-	}
-
 	[Fact]
 	public void TabsOpenTheirPanelsDragTurnsThePlayerAndGameStartGoesToTheCheckpointAndBack()
 	{
@@ -138,17 +130,17 @@ public class LobbyTests
 		for (int i = 0; i < grid.childCount; i++)
 			shown += grid.GetChild(i).gameObject.activeSelf ? 1 : 0;
 		Assert.Equal(GameInfo.weaponList.Count + GameInfo.armorList.Count + GameInfo.avatarList.Count, shown);
-		ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
+		Play.ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
 		Assert.Equal(Utility.GetWeaponName(GameInfo.equipWeapon.id), Text("Panel ItemPopup/Window/Label Name"));
 		Play.Send("Panel ItemPopup/Button Close", "OnClick");
 
 		Play.Send("Panel Inventory/Tab Combinable", "OnClick");
-		ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
+		Play.ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
 		Assert.Equal(Utility.GetCombinableName(40001), Text("Panel ItemPopup/Window/Label Name"));
 		Play.Send("Panel ItemPopup/Button Close", "OnClick");
 
 		Play.Send("Panel Inventory/Tab Consumable", "OnClick");
-		ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
+		Play.ClickRow("Panel Inventory/Scroll View/Grid", 0, "");
 		Assert.Equal(Utility.GetConsumableName(50001), Text("Panel ItemPopup/Window/Label Name"));
 	}
 
@@ -165,7 +157,7 @@ public class LobbyTests
 		Play.Send("Panel Main/Menu List/Tab Ability", "OnClick");
 
 		int gold = Play.Count(CurrencyType.Gold), price = AbilityTable.GetPrice(first.id, 1), cards = AbilityTable.GetAbilityPrice(first.id, 1);
-		ClickRow("Panel Ability/Scroll View/Grid", 0);
+		Play.ClickRow("Panel Ability/Scroll View/Grid", 0, "Button Item(Clone)");
 		Play.Send("Panel AbilityStatus/Buttons/Button LevelUp", "OnClick");
 		Play.Send("Panel AbilityUpgrade/Level/Button Upgrade", "OnClick");
 		Assert.Equal(2, (int)ability.level);
@@ -191,7 +183,7 @@ public class LobbyTests
 		Play.Send("Panel AbilityUpgrade/Button Back", "OnClick");
 		Play.Send("Panel AbilityStatus/Button Back", "OnClick");
 
-		ClickRow("Panel Ability/Scroll View/Grid", 1);
+		Play.ClickRow("Panel Ability/Scroll View/Grid", 1, "Button Item(Clone)");
 		Play.Send("Panel AbilityStatus/Buttons/Button LevelUp", "OnClick");
 		Assert.NotNull(Program.FindActive("Panel AbilityUpgrade/Button OK"));
 		Play.Send("Panel AbilityUpgrade", "OnUpgradeLevel");

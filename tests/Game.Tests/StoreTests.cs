@@ -18,9 +18,7 @@ public class StoreTests
 	// The buy button of the store's row (0 = first) on the tab shown.
 	static void Buy(int row)
 	{
-		Transform grid = Program.FindActive("Panel ItemStore/Scroll View/Grid").transform;
-		grid.GetChild(row).Find("Button Buy").gameObject.SendMessage("OnClick");
-		Play.Wait(Play.Frame);
+		Play.ClickRow("Panel ItemStore/Scroll View/Grid", row, "Button Buy");
 	}
 
 	[Fact]
