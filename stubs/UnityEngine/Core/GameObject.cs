@@ -70,8 +70,8 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				if (GetComponent(require.m_Type0) == null)
-					AddComponent(require.m_Type0);
+				if (GetComponent(require.requiredComponent) == null)
+					AddComponent(require.requiredComponent);
 			}
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.go = this;

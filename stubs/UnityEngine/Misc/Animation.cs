@@ -19,18 +19,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		// A clip with no animation data (as here) still lasts this long.
-		[SerializeField]
-		float m_Length = 0.5f;
-		[SerializeField]
-		WrapMode m_WrapMode;
-
-		public float length => m_Length;
-
-		public WrapMode wrapMode
-		{
-			get { return m_WrapMode; }
-			set { m_WrapMode = value; }
-		}
+		public float length => 0.5f;
 	}
 
 	public class AnimationState
@@ -47,7 +36,6 @@ namespace UnityEngine
 			this.owner = owner;
 			this.clip = clip;
 			this.name = name;
-			wrapMode_ = clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode;
 		}
 
 		public AnimationClip clip { get; }
@@ -127,49 +115,41 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		[SerializeField]
-		AnimationClip m_Animation;
+		AnimationClip clipValue;
 		[SerializeField]
-		AnimationClip[] m_Animations;
+		AnimationClip[] clips;
 		[SerializeField]
-		bool m_PlayAutomatically = true;
+		bool playAutomaticallyValue = true;
 		[SerializeField]
-		bool m_AnimatePhysics;
+		bool animatePhysicsValue;
 		[SerializeField]
-		AnimationCullingType m_CullingType;
-		[SerializeField]
-		WrapMode m_WrapMode;
+		AnimationCullingType cullingTypeValue;
 
 		List<AnimationState> states;
 		readonly Queue<string> queued = new Queue<string>();
 
 		public AnimationClip clip
 		{
-			get { return m_Animation; }
-			set { m_Animation = value; }
+			get { return clipValue; }
+			set { clipValue = value; }
 		}
 
 		public bool playAutomatically
 		{
-			get { return m_PlayAutomatically; }
-			set { m_PlayAutomatically = value; }
+			get { return playAutomaticallyValue; }
+			set { playAutomaticallyValue = value; }
 		}
 
 		public bool animatePhysics
 		{
-			get { return m_AnimatePhysics; }
-			set { m_AnimatePhysics = value; }
+			get { return animatePhysicsValue; }
+			set { animatePhysicsValue = value; }
 		}
 
 		public AnimationCullingType cullingType
 		{
-			get { return m_CullingType; }
-			set { m_CullingType = value; }
-		}
-
-		public WrapMode wrapMode
-		{
-			get { return m_WrapMode; }
-			set { m_WrapMode = value; }
+			get { return cullingTypeValue; }
+			set { cullingTypeValue = value; }
 		}
 
 		List<AnimationState> States
@@ -179,12 +159,12 @@ namespace UnityEngine
 				if (states == null)
 				{
 					states = new List<AnimationState>();
-					if (m_Animations != null)
-						foreach (AnimationClip c in m_Animations)
+					if (clips != null)
+						foreach (AnimationClip c in clips)
 							if (c != null)
 								AddClip(c, c.name);
-					if (m_Animation != null && Find(m_Animation.name) == null)
-						AddClip(m_Animation, m_Animation.name);
+					if (clipValue != null && Find(clipValue.name) == null)
+						AddClip(clipValue, clipValue.name);
 				}
 				return states;
 			}
@@ -228,7 +208,7 @@ namespace UnityEngine
 
 		public bool Play()
 		{
-			return m_Animation != null && Play(m_Animation.name);
+			return clipValue != null && Play(clipValue.name);
 		}
 
 		// Stops the others; a state already playing goes on without rewinding, as in Unity.
@@ -316,7 +296,7 @@ namespace UnityEngine
 
 		void OnEnable()
 		{
-			if (m_PlayAutomatically)
+			if (playAutomaticallyValue)
 				Play();
 		}
 	}

@@ -8,28 +8,28 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		[SerializeField]
-		AudioClip m_audioClip;
+		AudioClip clipValue;
 		[SerializeField]
-		bool m_PlayOnAwake = true;
+		bool playOnAwakeValue = true;
 		[SerializeField]
-		float m_Volume = 1f;
+		float volumeValue = 1f;
 
 		public AudioClip clip
 		{
-			get { return m_audioClip; }
-			set { m_audioClip = value; }
+			get { return clipValue; }
+			set { clipValue = value; }
 		}
 
 		public bool playOnAwake
 		{
-			get { return m_PlayOnAwake; }
-			set { m_PlayOnAwake = value; }
+			get { return playOnAwakeValue; }
+			set { playOnAwakeValue = value; }
 		}
 
 		public float volume
 		{
-			get { return m_Volume; }
-			set { m_Volume = Mathf.Clamp01(value); }
+			get { return volumeValue; }
+			set { volumeValue = Mathf.Clamp01(value); }
 		}
 
 		// Headless: a sound ends as soon as it starts.

@@ -6,17 +6,17 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		[SerializeField]
-		float m_FieldOfView = 60f;
+		float fieldOfViewValue = 60f;
 		[SerializeField]
-		bool m_Orthographic;
+		bool orthographicValue;
 		[SerializeField]
-		float m_OrthographicSize = 5f;
+		float orthographicSizeValue = 5f;
 		[SerializeField]
-		float m_Depth;
+		float depthValue;
 		[SerializeField]
-		int m_CullingMask = -1;
+		int cullingMaskValue = -1;
 		[SerializeField]
-		Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
+		Rect rectValue = new Rect(0f, 0f, 1f, 1f);
 
 		// The enabled camera tagged "MainCamera".
 		public static Camera main
@@ -35,48 +35,48 @@ namespace UnityEngine
 
 		public float fieldOfView
 		{
-			get { return m_FieldOfView; }
-			set { m_FieldOfView = value; }
+			get { return fieldOfViewValue; }
+			set { fieldOfViewValue = value; }
 		}
 
 		public bool orthographic
 		{
-			get { return m_Orthographic; }
-			set { m_Orthographic = value; }
+			get { return orthographicValue; }
+			set { orthographicValue = value; }
 		}
 
 		public float orthographicSize
 		{
-			get { return m_OrthographicSize; }
-			set { m_OrthographicSize = value; }
+			get { return orthographicSizeValue; }
+			set { orthographicSizeValue = value; }
 		}
 
 		public float depth
 		{
-			get { return m_Depth; }
-			set { m_Depth = value; }
+			get { return depthValue; }
+			set { depthValue = value; }
 		}
 
 		public int cullingMask
 		{
-			get { return m_CullingMask; }
-			set { m_CullingMask = value; }
+			get { return cullingMaskValue; }
+			set { cullingMaskValue = value; }
 		}
 
 		public Rect rect
 		{
-			get { return m_Rect; }
-			set { m_Rect = value; }
+			get { return rectValue; }
+			set { rectValue = value; }
 		}
 
 		public RenderTexture targetTexture { get; set; }
 
-		public float pixelWidth => targetTexture != null ? targetTexture.width * m_Rect.width : Screen.width * m_Rect.width;
-		public float pixelHeight => targetTexture != null ? targetTexture.height * m_Rect.height : Screen.height * m_Rect.height;
+		public float pixelWidth => targetTexture != null ? targetTexture.width * rectValue.width : Screen.width * rectValue.width;
+		public float pixelHeight => targetTexture != null ? targetTexture.height * rectValue.height : Screen.height * rectValue.height;
 		public float aspect => pixelWidth / pixelHeight;
 
 		// Half height of the view at distance z in front of the camera.
-		float HalfHeight(float z) => m_Orthographic ? m_OrthographicSize : MathF.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad) * z;
+		float HalfHeight(float z) => orthographicValue ? orthographicSizeValue : MathF.Tan(fieldOfViewValue * 0.5f * Mathf.Deg2Rad) * z;
 
 		// The camera looks along its transform's forward (+z), with up (+y) as the top of the view.
 		public Vector3 WorldToViewportPoint(Vector3 position)
@@ -96,12 +96,12 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(m_Rect.x * Screen.width + v.x * pixelWidth, m_Rect.y * Screen.height + v.y * pixelHeight, v.z);
+			return new Vector3(rectValue.x * Screen.width + v.x * pixelWidth, rectValue.y * Screen.height + v.y * pixelHeight, v.z);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
-			Vector3 v = new Vector3((position.x - m_Rect.x * Screen.width) / pixelWidth, (position.y - m_Rect.y * Screen.height) / pixelHeight, position.z);
+			Vector3 v = new Vector3((position.x - rectValue.x * Screen.width) / pixelWidth, (position.y - rectValue.y * Screen.height) / pixelHeight, position.z);
 			return ViewportToWorldPoint(v);
 		}
 	}

@@ -11,33 +11,33 @@ namespace UnityEngine
 		const float Contact = 1E-04f;
 
 		[SerializeField]
-		Vector3 m_Center;
+		Vector3 centerValue;
 		[SerializeField]
-		float m_Radius = 0.5f;
+		float radiusValue = 0.5f;
 		[SerializeField]
-		float m_Height = 2f;
+		float heightValue = 2f;
 
 		readonly HashSet<Collider> triggersInside = new HashSet<Collider>(ReferenceEqualityComparer.Instance);
 
 		public Vector3 center
 		{
-			get { return m_Center; }
-			set { m_Center = value; }
+			get { return centerValue; }
+			set { centerValue = value; }
 		}
 
 		public float radius
 		{
-			get { return m_Radius; }
-			set { m_Radius = value; }
+			get { return radiusValue; }
+			set { radiusValue = value; }
 		}
 
 		public float height
 		{
-			get { return m_Height; }
-			set { m_Height = value; }
+			get { return heightValue; }
+			set { heightValue = value; }
 		}
 
-		public override Bounds bounds => WorldBounds(m_Center, new Vector3(m_Radius, MathF.Max(m_Height * 0.5f, m_Radius), m_Radius));
+		public override Bounds bounds => WorldBounds(centerValue, new Vector3(radiusValue, MathF.Max(heightValue * 0.5f, radiusValue), radiusValue));
 
 		public void Move(Vector3 motion)
 		{

@@ -6,32 +6,32 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		[SerializeField]
-		bool m_Enabled = true;
+		bool enabledValue = true;
 		[SerializeField]
-		bool m_IsTrigger;
+		bool isTriggerValue;
 
 		public bool enabled
 		{
-			get { return m_Enabled; }
+			get { return enabledValue; }
 			set
 			{
-				m_Enabled = value;
+				enabledValue = value;
 				World.RefreshComponent(this);
 			}
 		}
 
-		internal override bool IsEnabled => m_Enabled;
+		internal override bool IsEnabled => enabledValue;
 
 		public bool isTrigger
 		{
-			get { return m_IsTrigger; }
-			set { m_IsTrigger = value; }
+			get { return isTriggerValue; }
+			set { isTriggerValue = value; }
 		}
 
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
 		// An enabled collider on an active object takes part in queries and contacts.
-		internal bool InWorld => this != null && m_Enabled && gameObject.activeInHierarchy;
+		internal bool InWorld => this != null && enabledValue && gameObject.activeInHierarchy;
 
 		// World axis-aligned box around the local box (center, extents) of this collider's transform.
 		protected Bounds WorldBounds(Vector3 localCenter, Vector3 localExtents)
@@ -62,32 +62,32 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		[SerializeField]
-		Vector3 m_Center;
+		Vector3 centerValue;
 		[SerializeField]
-		Vector3 m_Size = Vector3.one;
+		Vector3 sizeValue = Vector3.one;
 
 		public Vector3 center
 		{
-			get { return m_Center; }
-			set { m_Center = value; }
+			get { return centerValue; }
+			set { centerValue = value; }
 		}
 
 		public Vector3 size
 		{
-			get { return m_Size; }
-			set { m_Size = value; }
+			get { return sizeValue; }
+			set { sizeValue = value; }
 		}
 
-		public override Bounds bounds => WorldBounds(m_Center, m_Size * 0.5f);
+		public override Bounds bounds => WorldBounds(centerValue, sizeValue * 0.5f);
 	}
 
 	public class SphereCollider : Collider
 	{
 		[SerializeField]
-		Vector3 m_Center;
+		Vector3 center;
 		[SerializeField]
-		float m_Radius = 0.5f;
+		float radius = 0.5f;
 
-		public override Bounds bounds => WorldBounds(m_Center, new Vector3(m_Radius, m_Radius, m_Radius));
+		public override Bounds bounds => WorldBounds(center, new Vector3(radius, radius, radius));
 	}
 }

@@ -82,12 +82,12 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField]
-		Material m_Material;
+		Material sharedMaterialValue;
 
 		public Material sharedMaterial
 		{
-			get { return m_Material; }
-			set { m_Material = value; }
+			get { return sharedMaterialValue; }
+			set { sharedMaterialValue = value; }
 		}
 	}
 
@@ -98,13 +98,13 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		Mesh m_Mesh;
+		Mesh meshValue;
 
 		// Unity hands out an instance of the shared mesh; a blank one is made when there is none.
 		public Mesh mesh
 		{
-			get { return m_Mesh ??= new Mesh(); }
-			set { m_Mesh = value; }
+			get { return meshValue ??= new Mesh(); }
+			set { meshValue = value; }
 		}
 	}
 
