@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (auth, game, ranking, log): HTTP on loopback, one answer per path, from the data folder's state.
+// Stand-in for the game's servers (auth, game, ranking, log) and Google's token-info address: HTTP on loopback, one answer per path, from the data folder's state.
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera (headless): the UI cameras and the last touch the start program reports.
+// Stand-in for NGUI's UICamera (headless): the UI cameras; no touch is reported, so the touch positions stay at zero.
 using System.Collections.Generic;
 using UnityEngine;
 

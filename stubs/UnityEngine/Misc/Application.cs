@@ -27,7 +27,7 @@ namespace UnityEngine
 		// GAME_VERSION sets the version the game reports.
 		public static string version => Environment.GetEnvironmentVariable("GAME_VERSION") is string v && v.Length > 0 ? v : "1.0.0";
 
-		// Read by the start program, which paces frames; -1 is the platform default.
+		// Stored only: the start program runs a fixed 30 frames a second; -1 is the platform default.
 		public static int targetFrameRate { get; set; } = -1;
 
 		public static string bundleIdentifier => "com.DefaultCompany.Game";

@@ -110,7 +110,7 @@ namespace UnityEngine.Purchasing
 
 	public class ProductMetadata
 	{
-		// No store answers here: Unity's own test store shows this price for every product.
+		// No store answers here: every product shows this price.
 		public string localizedPriceString => "$0.01";
 	}
 
