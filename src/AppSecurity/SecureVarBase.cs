@@ -17,6 +17,7 @@ namespace AppSecurity
 
 		const int RowCount = 4;
 		const int SlotCount = 4;
+		static readonly Random _random = new Random();
 
 		protected BitStorage[,] _bitStrg = new BitStorage[RowCount, SlotCount];
 		readonly int _row;
@@ -30,7 +31,7 @@ namespace AppSecurity
 					_bitStrg[row, slot] = new BitStorage();
 				}
 			}
-			_row = Random.Shared.Next(RowCount);
+			_row = _random.Next(RowCount);
 		}
 
 		/// <summary>
@@ -56,7 +57,7 @@ namespace AppSecurity
 		{
 			row = _row;
 			before = FindActiveSlot();
-			select = Random.Shared.Next(SlotCount - 1);
+			select = _random.Next(SlotCount - 1);
 			if (select >= before && before != -1)
 			{
 				select++;

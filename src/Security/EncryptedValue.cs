@@ -7,9 +7,11 @@ namespace Security
 
 	static class EncryptedValueKey
 	{
+		static readonly Random random = new Random();
+
 		public static int Next()
 		{
-			return Random.Shared.Next();
+			return random.Next();
 		}
 	}
 
