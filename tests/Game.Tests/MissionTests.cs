@@ -85,6 +85,7 @@ public class MissionTests
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 		Assert.True(Play.Until(() => Play.Shows("Panel Clear Popup"), 2f), Play.Screen());
 		Assert.Contains("weekly_mission_complete", Play.Screen());
+		Assert.Contains("Mission\n!\n", Play.Screen());
 		Assert.True(Play.Until(() => Play.Server.Store.ReadLogs().Any(l => l.Contains("/Collect/MissionLog") && l.Contains("\"missionID\":4"))));
 
 		OpenTab("Mission");
@@ -97,6 +98,12 @@ public class MissionTests
 		Assert.Equal(gold + 1000, Play.Count(CurrencyType.Gold));
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 		Assert.Null(ReadyReward());
+		// The reward's exp reached level 2, an achievement: the badge goes once that is taken too.
+		Play.Send("Panel Mission/Tab Achievement", "OnClick");
+		ReadyReward().SendMessage("OnClick");
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Assert.DoesNotContain("Mission\n!", Play.Screen());
+		Play.Send("Panel Mission/Tab Weekly", "OnClick");
 
 		// The next day: weekly missions start again only when that day is a Monday.
 		MissionSystem missions = Singleton<MissionSystem>.Instance;
