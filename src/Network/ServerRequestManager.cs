@@ -397,6 +397,7 @@ namespace Network {
             packet.userID = user_id;
             packet.abilityType = ability_type;
             packet.abilitySubType = ability_subtype;
+            packet.abilityLevel = ability_level;
             packet.userLevel = user_level;
             packet.userGold = user_gold;
             packet.userCash = user_cash;

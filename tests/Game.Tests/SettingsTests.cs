@@ -214,6 +214,7 @@ public class SettingsTests
 			Assert.All(words.Skip(1), field => Assert.True(body.ContainsKey(field), words[0] + " has no " + field));
 		}
 		Assert.Equal("Headgear", (string)Log("EquipmentLog")["body"]["equipmentType"]);
+		Assert.Equal(1, (int)Log("AbilityLog")["body"]["abilityLevel"]);
 		Assert.Equal(10000, (int)Log("ShopLog")["body"]["userGold"]);
 	}
 

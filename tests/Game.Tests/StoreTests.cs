@@ -53,6 +53,7 @@ public class StoreTests
 		IAPReceiptManager receipts = Util.MonoSingleton<IAPReceiptManager>.Instance;
 
 		Buy(0);
+		Assert.Contains("[Billing] purchase declined: ", Play.Output());
 		Assert.False(Play.Shows("Panel Connecting"), Play.Screen());
 		Assert.Equal(0, Play.Count(CurrencyType.Cube));
 		Assert.Equal(0, receipts.GetCountOfReceiptData());

@@ -231,6 +231,7 @@ namespace UnityEngine.Purchasing
 			{
 				if (!StandardPurchasingModule.TakeApproval())
 				{
+					Debug.Log("[Billing] purchase declined: " + product.definition.id);
 					listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 					return;
 				}
