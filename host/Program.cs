@@ -126,6 +126,9 @@ public static class Program
 			case "key":
 				EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
 				break;
+			case "pause":
+				EngineLoop.Pause();
+				break;
 			case "show":
 				Console.Write(Screen());
 				break;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -102,7 +103,9 @@ public class SettingsTests
 		Play.NewCharacter("saver");
 		Play.AtCheckpoint();
 		GameInfo.IncreaseCurrency(CreateSystem.CreateCurrency(Utility.GetCurrencyIDFromType(CurrencyType.Gold), 500));
-		GameSave.Save();
+		// Ten seconds after the last save, the app goes to the background.
+		typeof(GameSave).GetField("lastSaveTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, DateTime.MinValue);
+		EngineLoop.Pause();
 		Assert.True(Play.Until(() => ServerAccount().userData.Contains("\"coin\":10500")), ServerAccount().userData);
 
 		// The same Google account on a new device: the server's copy.
@@ -149,6 +152,9 @@ public class SettingsTests
 		Play.Send("Panel Dungeon Enter/Button Normal", "OnClick");
 		Assert.True(Play.Until(() => Play.Arrived<Dungeon>()), Play.Screen());
 		EscapeToggles("Panel Pause");
+		EngineLoop.Pause();
+		Assert.True(Play.Shows("Panel Pause"), Play.Screen());
+		Play.Send("Button Resume", "OnClick");
 	}
 
 	[Fact]

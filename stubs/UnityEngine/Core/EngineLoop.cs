@@ -40,6 +40,22 @@ namespace UnityEngine
 		// Ends the run: OnApplicationQuit to every component that has one.
 		public static void Quit() { World.CallAwake("OnApplicationQuit"); }
 
+		static bool resumePending;
+
+		// The app goes to the background: OnApplicationPause(true) to every component of every active object now,
+		// and OnApplicationPause(false) at the start of the next frame, as it comes back.
+		public static void Pause()
+		{
+			SendToActive("OnApplicationPause", true);
+			resumePending = true;
+		}
+
+		static void SendToActive(string method, object value)
+		{
+			foreach (GameObject go in World.Objects().Where(g => g.activeInHierarchy))
+				Messages.Send(go, method, value);
+		}
+
 		// One frame: Start for new components, FixedUpdate steps, Update, coroutines, LateUpdate, then the
 		// destroys and scene loads asked for during the frame.
 		public static void Step(float dt)
@@ -51,6 +67,11 @@ namespace UnityEngine
 			Input.down.Clear();
 			Input.down.UnionWith(pressed);
 			pressed.Clear();
+			if (resumePending)
+			{
+				resumePending = false;
+				SendToActive("OnApplicationPause", false);
+			}
 
 			World.RunStarts();
 			while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
