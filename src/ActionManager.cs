@@ -317,7 +317,11 @@ public class ActionManager
 
 		GameInfo.DecreaseCurrency(CurrencyType.Stamina, Mathf.Max(0, data.enterCost - 1));
 		GameInfo.dungeonResultInfo.Clear();
-		GameInfo.dungeonId = Utility.GetNextDungeonId(GameInfo.dungeonId);
+		int nextDungeonId = Utility.GetNextDungeonId(GameInfo.dungeonId);
+		if(nextDungeonId > 0)
+		{
+			GameInfo.dungeonId = nextDungeonId;
+		}
 
 		int rank = 180 + (GameInfo.isAdvanced ? 180 : 0) - time + (id * 10);
 		if(!GameInfo.isInfinite)

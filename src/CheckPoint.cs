@@ -78,14 +78,15 @@ public class CheckPoint : StageBase {
 					yield return null;
 				}
 			}
+			GameInfo.rewardItemList.Clear();
 		}
 	}
 
 	IEnumerator ClearReceiptDataList() {
-		// The count is read once. Each receipt waits for its callback and, if it yields items, for
-		// its popup to close.
+		// From the last receipt back, as each one granted leaves the list. Each receipt waits for its
+		// callback and, if it yields items, for its popup to close.
 		int max = MonoSingleton<IAPReceiptManager>.Instance.GetCountOfReceiptData();
-		for (int i = 0; i < max; i++) {
+		for (int i = max - 1; i >= 0; i--) {
 			IAPReceiptData data = MonoSingleton<IAPReceiptManager>.Instance.GetReceiptDataByIndex(i);
 			if (data != null) {
 				bool wait = true;

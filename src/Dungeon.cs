@@ -649,6 +649,8 @@ public class Dungeon : GameStage
 		// 플레이어 객체 부활
 		localGame.RevivalActor(isAD, clientPlayer.remoteId);
 		localGame.ResetSkillCooldown();
+		localGame.ClearBattleTime();
+		localGame.ClearActorResult();
 
 		if(null != UISkillController.current)
 		{

@@ -1215,9 +1215,9 @@ public class GameInfo
     static public int GetLastDungeonId()
     {
         // Only fills in dungeonId when it is not set yet; a positive id is returned unchanged.
-        // With clears recorded, it picks the dungeon after the last entry in the clear list. The
-        // next id is used only when it is positive; otherwise dungeonId stays at its current
-        // value. With no clears, it falls back to the first dungeon in the data list.
+        // With clears recorded, it picks the dungeon after the last entry in the clear list, or
+        // that entry itself when no next one exists. With no clears, it falls back to the first
+        // dungeon in the data list.
         if ( dungeonId <= 0 )
         {
             if ( dungeonClearList.Count > 0 )
@@ -1226,6 +1226,9 @@ public class GameInfo
                 if ( nextLevel > 0 )
                 {
                     dungeonId = nextLevel;
+                }else
+                {
+                    dungeonId = dungeonClearList[dungeonClearList.Count-1].id;
                 }
             }else
             {

@@ -34,7 +34,7 @@ public class UIPanelNormalDungeonEnter : UIPanelDungeonEnter {
 
 	public override void OnBack () {
 		// Sends 0 to DungeonChoice before hiding.
-		Messenger<int>.Broadcast("DungeonChoice", 0);
+		Messenger<int>.Broadcast("DungeonChoice", 0, MessengerMode.DONT_REQUIRE_LISTENER);
 		UISystem.instance.HidePanel(cachedTransform);
 	}
 

@@ -97,13 +97,16 @@ public class FightTests
 	}
 
 	[Fact]
-	public void ArrivingAtTheCheckpointGrantsTheServersGiftsAndItsRoomPortalOpensDungeonEnter()
+	public void ArrivingAtTheCheckpointGrantsTheServersGiftsAndPendingPurchasesOnceAndItsRoomPortalOpensDungeonEnter()
 	{
 		Play.Start();
 		// A gift waits on the server once the guest is known, before the login downloads the gifts.
 		Assert.True(Play.Until(() => GameInfo.guestID != string.Empty), Play.Screen());
 		Play.Server.EditState(state => state.gifts[GameInfo.userID] = new List<JsonNode> { JsonNode.Parse("{\"rewardType\":\"Event\",\"rewardItemList\":[{\"type\":\"Currency\",\"itemId\":91000,\"grade\":0,\"count\":3}]}") });
 		Play.CreateCharacter();
+		// Two purchases whose items were not granted yet (30 and 55 Cubes).
+		IAPReceiptManager.Instance.AddReceiptData(AcquireCashType.product_91001_3300, "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\"}");
+		IAPReceiptManager.Instance.AddReceiptData(AcquireCashType.product_91002_5500, "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t2\"}");
 		int gold = Play.Count(CurrencyType.Gold);
 		Play.AtCheckpoint();
 		Assert.True(GameInfo.tutorialClear);
@@ -111,8 +114,22 @@ public class FightTests
 		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup")), Play.Screen());
 		Assert.Equal(3, Play.Count(CurrencyType.Cube));
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Assert.True(Play.Until(() => Play.Count(CurrencyType.Cube) > 3 && Play.Shows("Panel Reward Popup")), Play.Screen());
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
+		Assert.True(Play.Until(() => Play.Count(CurrencyType.Cube) == 88 && Play.Shows("Panel Reward Popup")), Play.Screen());
+		Play.Send("Panel Reward Popup/Button OK", "OnClick");
 		ToDungeonEnter();
 		Assert.Contains(Localization.Get("dungeon_name_101"), Play.Screen());
+		Play.Send("Panel Dungeon Enter/Button Back", "OnClick");
+		Assert.False(Play.Shows("Panel Dungeon Enter"), Play.Screen());
+
+		// Arriving again grants nothing more.
+		Play.InLobby();
+		Play.Send("Tab GameStart", "OnClick");
+		Assert.True(Play.Until(() => Play.Arrived<CheckPoint>()), Play.Screen());
+		Play.Wait(1f);
+		Assert.False(Play.Shows("Panel Reward Popup"), Play.Screen());
+		Assert.Equal(88, Play.Count(CurrencyType.Cube));
 	}
 
 	[Fact]
@@ -196,6 +213,42 @@ public class FightTests
 	}
 
 	[Fact]
+	public void TheLastDungeonWonFromTheFieldMapKeepsItsCheckpointWhoseRoomPortalStaysClosedAlsoAfterARestart()
+	{
+		Play.NewCharacter();
+		Play.AtCheckpoint();
+		GameInfo.UpdateDungeonClear(101, 1);
+		GameInfo.UpdateDungeonClear(102, 1);
+		Play.InLobby();
+		Play.Send("Tab Waypoint", "OnClick");
+		Play.Send("Field 2", "OnClick");
+		Play.Send("1. Dungeon", "OnClick");
+		Play.Send("Panel MessageBox/Button Yes", "OnClick");
+		Assert.True(Play.Until(() => Play.Arrived<CheckPoint>()), Play.Screen());
+		Play.InLobby();
+		Play.Send("Tab Waypoint", "OnClick");
+		Play.Send("Field 2", "OnClick");
+		Play.Send("Waypoint_1", "OnClick");
+		Play.Send("Button Normal", "OnClick");
+		Assert.True(Play.Until(() => Play.Arrived<Dungeon>() && LiveEnemy() != null), Play.Screen());
+		Assert.Contains(Localization.Get("dungeon_name_201"), Play.Screen());
+		Walk();
+		Assert.True(Play.Until(() => LiveEnemy() == null && WayOpen()), Play.Screen());
+		Auto();
+		Assert.True(Play.Until(() => Play.Screen().Contains(Localization.Get("dungeon_end_title"))), Play.Screen());
+		Play.Send("Panel MessageBox/Button Yes", "OnClick");
+		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Victory")), Play.Screen());
+		Play.Send("Panel Dungeon Victory/Button Exit", "OnClick");
+		Assert.True(Play.Until(() => Play.Arrived<CheckPoint>()), Play.Screen());
+		Assert.Equal(201, GameInfo.dungeonId);
+		Walk();
+		Play.Wait(3f);
+		Assert.False(Play.Shows("Panel Dungeon Enter"), Play.Screen());
+		Play.Restart();
+		Assert.Equal(201, GameInfo.dungeonId);
+	}
+
+	[Fact]
 	public void ALostFightOffersOneRevivalByVideoThenExitGoesToTheCheckpoint()
 	{
 		Play.NewCharacter();
@@ -203,6 +256,7 @@ public class FightTests
 		GameInfo.IncreaseCurrency(CurrencyType.Cube, 1);
 		// The advanced dungeon's monster is too strong for a new character.
 		EnterDungeon("Button Advanced");
+		float entered = Time.time;
 		Walk();
 		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Defeat")), Play.Screen());
 		Assert.True(Active("Button Revive Cube"));
@@ -211,6 +265,8 @@ public class FightTests
 		Assert.Equal(0, (int)GameInfo.reviveCount);
 		Assert.True(Play.Until(() => Play.Shows("Panel Dungeon Defeat")), Play.Screen());
 		Assert.False(Active("Button Revive AD"));
+		// The totals count both battles once: no more time than has passed since entering.
+		Assert.InRange(GameInfo.dungeonResultInfo.time, 1f, Time.time - entered);
 		Assert.Equal(1, Play.Count(CurrencyType.Cube));
 		Play.Send("Panel Dungeon Defeat/Button Exit", "OnClick");
 		Assert.True(Play.Until(() => InScene<CheckPoint>()), Play.Screen());
