@@ -225,15 +225,22 @@ public static class Program
 			{
 				if (!label.enabled)
 					continue;
-				Transform owner = label.transform;
-				while (!IsPanel(owner.gameObject))
-					owner = owner.parent;
-				if (owner.gameObject != panel)
-					continue;
-				if (!string.IsNullOrEmpty(label.text))
+				if (PanelOf(label.transform) == panel && !string.IsNullOrEmpty(label.text))
 					screen.AppendLine(label.text.Replace("\r", "").Replace("\n", "\\n"));
 			}
 		}
+		// The labels under no panel: the numbers floating over the fighters.
+		string[] loose = ActiveObjects().Select(g => g.GetComponent<UILabel>())
+			.Where(l => l != null && l.enabled && PanelOf(l.transform) == null && !string.IsNullOrEmpty(l.text)).Select(l => l.text).ToArray();
+		if (loose.Length > 0)
+			screen.AppendLine("[No panel]").AppendLine(string.Join("\n", loose));
 		return screen.ToString();
+	}
+
+	static GameObject PanelOf(Transform owner)
+	{
+		while (owner != null && !IsPanel(owner.gameObject))
+			owner = owner.parent;
+		return owner != null ? owner.gameObject : null;
 	}
 }

@@ -162,6 +162,10 @@ public class GameStage : StageBase
 
         UISystem.instance.HidePanel(tm, false);
         mainPanel.ChangeLayer(sceneLayer, false);
+        mainPanel.SetActiveChangeState(true);
+        mainPanel.SetupSkillController(clientPlayer);
+        mainPanel.SetupEnemy(Localization.Get(monsterData.name), monsterData.level, string.Empty, clientEnemy);
+        mainPanel.SetupPlayerState(serverPlayer);
 
         playerCamera.StopAnimation();
         playerCamera.SetOwner(clientPlayer);

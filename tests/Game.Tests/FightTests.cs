@@ -187,9 +187,14 @@ public class FightTests
 		Assert.Equal(1, Player().GetNumber("stance"));
 		Play.Send("Skill 1", "OnPress", true);
 		Assert.True(Play.Until(() => Player().currentStateName == "Slash", 5f), Play.Screen());
+		Assert.True(Play.Until(() => Play.Screen().Contains("[No panel]"), 5f), Play.Screen());
+		Play.Send("Skill 2", "OnPress", true);
+		Assert.True(Play.Until(() => Play.Screen().Contains(Localization.Get("abilityitem_name_2")), 5f), Play.Screen());
 		Assert.True(Play.Until(() => LiveEnemy() == null && WayOpen()), Play.Screen());
 		Auto();
 		Assert.True(Play.Until(() => GameInfo.dungeonRoomId == 1012 && LiveEnemy() != null), Play.Screen());
+		// The boss's own HUD after its appearance: name, level 3 and health falling from 600.
+		Assert.True(Play.Until(() => LiveEnemy().hp < 600 && Play.Screen().Contains(Localization.Get("monster_name_2") + "\n3\n" + LiveEnemy().hp + " / 600")), Play.Screen());
 		Assert.Single(GameInfo.treasureList);
 		Assert.True(Play.Until(() => Play.Screen().Contains(Localization.Get("dungeon_end_title"))), Play.Screen());
 		int gold = Play.Count(CurrencyType.Gold);
