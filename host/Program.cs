@@ -218,19 +218,18 @@ public static class Program
 	public static string Screen()
 	{
 		StringBuilder screen = new StringBuilder();
-		foreach (GameObject panel in ActiveObjects().Where(IsPanel))
+		GameObject[] active = ActiveObjects();
+		foreach (GameObject panel in active.Where(IsPanel))
 		{
 			screen.AppendLine("[" + Plain(panel.name) + "]");
 			foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
 			{
-				if (!label.enabled)
-					continue;
-				if (PanelOf(label.transform) == panel && !string.IsNullOrEmpty(label.text))
+				if (label.enabled && PanelOf(label.transform) == panel && !string.IsNullOrEmpty(label.text))
 					screen.AppendLine(label.text.Replace("\r", "").Replace("\n", "\\n"));
 			}
 		}
 		// The labels under no panel: the numbers floating over the fighters.
-		string[] loose = ActiveObjects().Select(g => g.GetComponent<UILabel>())
+		string[] loose = active.Select(g => g.GetComponent<UILabel>())
 			.Where(l => l != null && l.enabled && PanelOf(l.transform) == null && !string.IsNullOrEmpty(l.text)).Select(l => l.text).ToArray();
 		if (loose.Length > 0)
 			screen.AppendLine("[No panel]").AppendLine(string.Join("\n", loose));
