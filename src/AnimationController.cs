@@ -197,9 +197,10 @@ public class AnimationController : MonoBehaviour {
 
 	public void ChangeWeapon(WeaponType weaponType)
 	{
-		// Replaces the whole Animation component, so clips and speed set earlier are lost; speed
-		// is not reapplied.
+		// Replaces the whole Animation component, so clips set earlier are lost; the speed set
+		// earlier is applied to the new clips, and no clip is current until the next Play.
 		DestroyImmediate(cachedAnimation);
+		currentState = null;
 
 		cachedAnimation = gameObject.AddComponent<Animation>();
 
@@ -215,6 +216,7 @@ public class AnimationController : MonoBehaviour {
 				{
 					cachedAnimation.AddClip(state.clip, state.name);
 				}
+				UpdateAnimationSpeed();
 
 				cachedAnimation.cullingType			= otherAnim.cullingType;
 				cachedAnimation.playAutomatically	= otherAnim.playAutomatically;

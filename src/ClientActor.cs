@@ -368,8 +368,9 @@ public class ClientActor : MonoBehaviour
 
             initialize.Call(this);
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.LogException(e);
         }
     }
 
@@ -484,7 +485,7 @@ public class ClientActor : MonoBehaviour
         
         if (pos.x <= startPosition.x + limit)
         {
-            pos.x = limit;
+            pos.x = startPosition.x + limit;
             end = true;
         }
 
@@ -505,7 +506,7 @@ public class ClientActor : MonoBehaviour
 
         if (pos.x >= startPosition.x + limit)
         {
-            pos.x = limit;
+            pos.x = startPosition.x + limit;
             end = true;
         }
 

@@ -28,7 +28,7 @@ public class ClientObject
         {
             Lua lua = LuaSystem.GetClientLua();
             // The chunk must return at least four values; a shorter result throws and is
-            // swallowed, leaving the hooks null and id zero.
+            // logged, leaving the hooks null and id zero.
             object[] result = lua.DoString(ResourceSystem.GetLua("Object/" + script), "chunk");
             LuaFunction func = (LuaFunction)result[0];
             enter = (LuaFunction)result[1];
@@ -41,8 +41,9 @@ public class ClientObject
             _id = objectId;
             name = script;
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.LogException(e);
         }
     }
 

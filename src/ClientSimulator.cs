@@ -389,6 +389,7 @@ public class ClientSimulator
 					}
 					catch (Exception e)
 					{
+						Debug.LogException(e);
 					}
 				}
 			}

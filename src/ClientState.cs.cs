@@ -39,8 +39,9 @@ public class ClientState
             // Unlike ClientObject, the init function gets only the owner, not this state.
             func.Call(owner);
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.LogException(e);
         }
 
         // The name is set outside the try, so a failed script still gives a named state.
