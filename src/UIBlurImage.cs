@@ -30,6 +30,11 @@ public class UIBlurImage : MonoBehaviour
         uiTex.material = mat;
     }
 
+    void OnDestroy()
+    {
+        Destroy(mat);
+    }
+
     void Update()
     {
         bool dirty = false;

@@ -14,6 +14,7 @@ public class UIDungeonState : MonoBehaviour {
 
 	public void Setup(Transform target, int id) {
 		dungeonId = id;
+		followPosition.Setup(target);
 	}
 
 	void OnClick() {

@@ -35,10 +35,10 @@ public class UIInBoundVolume : MonoBehaviour
 
 	public void UpdateItemPos()
 	{
-		float	left	= _itemPos.x - _calculateSize.x;
-		float	top		= _itemPos.y + _calculateSize.y;
-		float	right	= _itemPos.x + _calculateSize.x;
-		float	bottom	= _itemPos.y - _calculateSize.y;
+		float	left	= _boundCenter.x - _calculateSize.x * 0.5f;
+		float	top		= _boundCenter.y + _calculateSize.y * 0.5f;
+		float	right	= _boundCenter.x + _calculateSize.x * 0.5f;
+		float	bottom	= _boundCenter.y - _calculateSize.y * 0.5f;
 
 		bool	adjust	= false;
 		Vector2 adjustPos	= _itemPos;

@@ -97,8 +97,8 @@ public class UIPageSettingsInformation : MonoBehaviour
         string subject = Localization.Format("버그 / 건의사항 메일 from {0}", GameInfo.userName);
         string body = infoSb.ToString();
 
-        // Subject and body go into the mailto link without URL encoding.
-        Application.OpenURL("mailto:support@gamestudio.example?subject=" + subject + "&body=" + body);
+        // Subject and body go into the mailto link URL-encoded.
+        Application.OpenURL("mailto:support@gamestudio.example?subject=" + System.Uri.EscapeDataString(subject) + "&body=" + System.Uri.EscapeDataString(body));
     }
 
     public void OnTermsofUse()

@@ -25,7 +25,7 @@ public class UIPanelDungeonList : UIPanelBase
         }
 
         // A field's map is instantiated only the first time it is shown, and later enables reuse
-        // it from the dictionary.
+        // it from the dictionary and show it again.
         if( !maps.TryGetValue(GameInfo.fieldId, out currentMap) )
         {
             GameObject map = GameHelper.Instantiate(string.Format("UI/Dungeon/sprite_{0}", GameInfo.fieldId)) as GameObject;
@@ -42,6 +42,8 @@ public class UIPanelDungeonList : UIPanelBase
 
         if(currentMap != null)
         {
+            currentMap.gameObject.SetActive(true);
+
             // Waypoint i maps to the dungeon id of slot i in this field. State objects are pooled
             // by index, so a smaller map leaves extra states unchanged.
             for (int i = 0; i < currentMap.childTransforms.Length; i++)

@@ -55,8 +55,8 @@ public class UIPanelDungeonVictory : UIPanelBase
             sequence_2.gameObject.SetActive(true);                        
         });
 
-        // The "#,#" format renders 0 as an empty string and 12345 as "12,345".
-        this.labelGold.text = gold.ToString("#,#");
+        // The "#,0" format renders 0 as "0" and 12345 as "12,345".
+        this.labelGold.text = gold.ToString("#,0");
         this.labelDungeonName.text = dungeonName;
         this.labelScore.text = dungeonScore.ToString();
         this.labelBattleTime.text = Utility.ConvertTimeScore(battleTime);
@@ -91,8 +91,8 @@ public class UIPanelDungeonVictory : UIPanelBase
     {
         if (onAutoNextGame != null)
         {
-            // The countdown runs only when onAutoNextGame is set. At zero or below, Exit runs on
-            // every frame until the panel goes away.
+            // The countdown runs only when onAutoNextGame is set. At zero or below, Exit runs once
+            // and the auto-next callback is cleared.
             if (autoRegameTime > 0f)
             {
                 autoRegameTime -= GameTime.deltaTime;
@@ -100,6 +100,7 @@ public class UIPanelDungeonVictory : UIPanelBase
             else
             {
                 Exit();
+                onAutoNextGame = null;
             }
         }
     }

@@ -167,7 +167,7 @@ public class UIPanelMain : UIPanelBase {
 
 	private void ActivePrefab (string name, bool active) {
 		// Does nothing when no child with that name is found.
-		Transform transform = Utility.SearchExcludeInactive(this.transform, name);
+		Transform transform = Utility.Search(this.transform, name);
 		if (transform != null) {
 			transform.gameObject.SetActive(active);
 		}

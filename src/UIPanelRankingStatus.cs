@@ -147,8 +147,8 @@ public class UIPanelRankingStatus : UIPanelBase
 	
 	public void OnLastSeasonResult()
 	{
-		// First call downloads last-season data and calls itself again from the callback to show
-		// the panel; later calls reuse the cached list.
+		// First call downloads last-season data and, when the reply carries it, calls itself again
+		// from the callback to show the panel; later calls reuse the cached list.
 		if(prevRankDataList == null) {
 			RankRecordKeyData rankKeyData = new RankRecordKeyData();
 			rankKeyData.userID = GameInfo.userID;
@@ -176,9 +176,9 @@ public class UIPanelRankingStatus : UIPanelBase
 							prevRankDataList[i].rank += 1;
 						}
 					}
+					
+					OnLastSeasonResult();
 				}
-				
-				OnLastSeasonResult();
 			});
 		}
 		else {

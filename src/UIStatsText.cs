@@ -39,14 +39,14 @@ public class UIStatsText
     StringBuilder sbStatsNext = new StringBuilder();
 
     /// <summary>
-    /// Rows with a positive next value sort ahead of the rest. Rows without one fall back to the
+    /// Rows with a positive next value sort ahead of the rest. Within each group rows go by the
     /// display index that AddList set.
     /// </summary>
     static Comparison<StatsInfo> adz = delegate (StatsInfo s1, StatsInfo s2)
     {
-        if (s1.nextStat > 0)
+        if (s1.nextStat > 0 && s2.nextStat <= 0)
             return -1;
-        if (s2.nextStat > 0)
+        if (s2.nextStat > 0 && s1.nextStat <= 0)
             return 1;
 
         return s1.index.CompareTo(s2.index);

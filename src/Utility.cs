@@ -1222,6 +1222,10 @@ public class Utility
             {
                 uiBox.SetupCustom(a_title, a_message, a_buttomMessage_1, a_buttonMessage_2);
 
+                uiBox.onOK = null;
+                uiBox.onYes = null;
+                uiBox.onNo = null;
+                uiBox.onDeactive = null;
                 uiBox.onCustom_1 = a_onCallbackButton_1;
                 uiBox.onCustom_2 = a_onCallBakcButton_2;
                 uiBox.onCancel = a_onCacel;

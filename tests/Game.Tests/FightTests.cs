@@ -145,6 +145,12 @@ public class FightTests
 		Play.Send("Panel MessageBox/Button OK", "OnClick");
 		Play.Send("Field 1", "OnClick");
 		Assert.True(Play.Shows("Panel Dungeon Scroll List"), Play.Screen());
+		// The waypoints stand on the field map's points, and the map shows again when the field is chosen again.
+		Assert.Equal(Object.FindObjectOfType<UISavePosition>().childTransforms[1].position, Program.FindActive("Waypoint_2").transform.position);
+		Play.Send("Tab Ranking", "OnClick");
+		Play.Send("Tab Waypoint", "OnClick");
+		Play.Send("Field 1", "OnClick");
+		Assert.True(Active("sprite_1"));
 		Play.Send("1. Dungeon", "OnClick");
 		Play.Send("Panel MessageBox/Button Yes", "OnClick");
 		Assert.True(Play.Until(() => Play.Arrived<CheckPoint>()), Play.Screen());
@@ -207,14 +213,20 @@ public class FightTests
 		Assert.True(Play.Until(() => AreaRecord() == GameInfo.GetDungeonBestScore(101)), "area record " + AreaRecord());
 
 		Play.Send("Panel Level Up/Button Close", "OnClick");
+		// The weapon's stats at the new level, in their order: attack, penetration...
+		CharacterStats stats = GameData.instance.CalculateStats(GameInfo.level, GameInfo.equipWeapon, GameInfo.equipAvatar, new List<ArmorInfo>(GameInfo.equippedArmors));
+		Assert.Contains("▶ " + stats.attackPower + "\\n▶ " + stats.penetration + "\\n", Play.Screen());
 		gold = Play.Count(CurrencyType.Gold);
 		Play.Send("Button Ads", "OnClick");
 		Assert.True(Play.Until(() => Play.Shows("Panel Reward Popup")), Play.Screen());
 		Assert.Equal(gold + 500, Play.Count(CurrencyType.Gold));
 		Assert.False(Active("Button Ads"));
 		Play.Send("Panel Reward Popup/Button OK", "OnClick");
-		Play.Send("Panel Dungeon Victory/Button Exit", "OnClick");
+		// With an auto-next callback the countdown exits once, to the checkpoint.
+		int autoNext = 0;
+		Object.FindObjectOfType<UIPanelDungeonVictory>().onAutoNextGame = () => autoNext++;
 		Assert.True(Play.Until(() => InScene<CheckPoint>()), Play.Screen());
+		Assert.Equal(1, autoNext);
 	}
 
 	[Fact]

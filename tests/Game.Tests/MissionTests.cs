@@ -224,6 +224,19 @@ public class MissionTests
 			RankingManager.Instance.finishTime = UnbiasedTime.Instance.Now();
 			Assert.True(Play.Until(() => GameInfo.rankKeyLevel.prevRecordSeasonName == season));
 
+			// In maintenance the result can't be fetched: the error shows and the result is not asked for again.
+			next.closed = true;
+			Play.Server.Store.WriteSettings(next);
+			OpenTab("Ranking");
+			Assert.False(Play.Until(() => Play.Shows("Panel Season Result"), 3f), Play.Screen());
+			Assert.Contains("error_failedcloseserver", Play.Screen());
+			next.closed = false;
+			Play.Server.Store.WriteSettings(next);
+			Assert.False(Play.Until(() => Play.Shows("Panel Season Result"), 3f), Play.Screen());
+			Play.Send("Panel MessageBox/Button OK", "OnClick");
+			Play.Enter();
+			Play.InLobby();
+
 			OpenTab("Ranking");
 			Assert.True(Play.Until(() => Play.Shows("Panel Season Result")), Play.Screen());
 			Assert.Contains("#1 (", Play.Screen());

@@ -49,7 +49,7 @@ public class SettingsTests
 		foreach (string button in new[] { "Button Report", "Button Rate", "Button Terms", "Button Privacy" })
 			Play.Send(button, "OnClick");
 		Assert.Contains("OpenURL mailto:support@gamestudio.example?subject=", Play.Output());
-		Assert.Contains("GuestID : " + GameInfo.guestID, Play.Output());
+		Assert.Contains("%0AGuestID%20%3A%20" + GameInfo.guestID + "%0A", Play.Output());
 		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", Play.Output());
 		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Terms+of+Use", Play.Output());
 		Assert.Contains("OpenURL https://docs.gamestudio.example/wiki/EULA+-+Privacy+Policy", Play.Output());
