@@ -103,10 +103,10 @@ public class ActionManager
 		if(clearType == ClearType.Clear)
 		{
 			GameInfo.tutorialClear = true;
-			GameSave.Save();
 
 			List<ItemInfo> rewardItemList = CreateSystem.GetRandomItemList(7);
 			GameInfo.IncreaseItemList(rewardItemList);
+			GameSave.Save();
 
 			UIPanelTutorialResult panel = UISystem.instance.ShowPanel<UIPanelTutorialResult>("Panel Tutorial Result");
 			if(panel != null)

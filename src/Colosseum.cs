@@ -197,8 +197,9 @@ public class Colosseum : GameStage
 				StartCoroutine(BattleEvent(battleMoveDirection));
 			}
 		}
-		catch(System.Exception)
+		catch(System.Exception e)
 		{
+			Debug.LogException(e);
 		}
 	}
 

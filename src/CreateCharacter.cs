@@ -42,8 +42,14 @@ public class CreateCharacter : MonoBehaviour
 		// matching in both lists.
 		for(int i = 0; i < avatarIds.Length; ++i)
 		{
-			// CharacterAvatar returns null when avatar data or the prefab is missing.
+			// CharacterAvatar returns null when avatar data or the prefab is missing. That avatar
+			// keeps its index with a null entry.
 			Transform tm = CharacterAvatar(avatarIds[i], Utility.Search(root.transform, "Spawn"));
+			if(null == tm)
+			{
+				actorList.Add(null);
+				continue;
+			}
 
 			ClientActor clientActor = tm.gameObject.AddComponent<ClientActor>();
 			if(null != clientActor)
@@ -90,13 +96,13 @@ public class CreateCharacter : MonoBehaviour
 
 	/// <summary>
 	/// Shows or hides the actor for an avatar id. Hiding clears currentActor, so the rotation panel
-	/// is given a null target. Unknown ids change nothing.
+	/// is given a null target. Unknown ids, and ids whose avatar could not be made, change nothing.
 	/// </summary>
 	private void SetActiveActor(int id, bool active)
 	{
 		for(int i = 0; i < avatarIds.Length; ++i)
 		{
-			if(avatarIds[i] == id)
+			if(avatarIds[i] == id && null != actorList[i])
 			{
 				currentActor = actorList[i];
 				currentActor.gameObject.SetActive(active);

@@ -89,8 +89,9 @@ public class Dungeon : GameStage
 
 			playerCamera.ChangeMode(PlayerCameraSystem.CameraViewType.Default);
 		}
-		catch(Exception)
+		catch(Exception e)
 		{
+			Debug.LogException(e);
 		}
 	}
 
@@ -317,8 +318,9 @@ public class Dungeon : GameStage
 			// Activating the record last makes a newly created chest or monster visible as well.
 			currentRecord.SetActive(true);
 		}
-		catch(Exception)
+		catch(Exception e)
 		{
+			Debug.LogException(e);
 		}
 	}
 

@@ -76,7 +76,9 @@ public class LobbyCamera : MonoBehaviour
 
 			if(immediate)
 			{
-				cachedTransform.position = owner.cachedTransform.position + currentSetting.position;
+				// With no owner only the rotation and field of view are set.
+				if(owner != null)
+					cachedTransform.position = owner.cachedTransform.position + currentSetting.position;
 				cachedTransform.rotation = Quaternion.Euler(currentSetting.rotation);
 
 				for(int i=0; i<cachedCameras.Length; ++i)

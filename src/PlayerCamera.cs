@@ -304,8 +304,8 @@ public class PlayerCamera : MonoBehaviour
 				cachedTransform.position = new Vector3(_hit.point.x, cachedTransform.position.y, _hit.point.z);
 
 				targetRotation = Quaternion.LookRotation(owner.cachedTransform.position - cachedTransform.position);
-				targetRotation.y = 0.0f;
-				targetRotation.z = 0.0f;
+				// Only the pitch toward the owner is kept: yaw and roll are zeroed as Euler angles.
+				targetRotation = Quaternion.Euler(targetRotation.eulerAngles.x, 0.0f, 0.0f);
 				cachedTransform.rotation = Quaternion.Lerp(cachedTransform.rotation, targetRotation, deltaTime);
 			}
 			else
@@ -353,7 +353,7 @@ public class PlayerCamera : MonoBehaviour
 			var _lerp = Vector3.Slerp(new Vector3(_prev.x, 0.0f, _prev.z),
 				new Vector3(_targetPrev.x, 0.0f, _targetPrev.z), deltaTime * autoBackMoveSpeed);
 
-			_lerp.y = _pos.y;
+			_lerp.y = _targetPrev.y;
 
 			_pos = _lerp + owner.cachedTransform.position;
 
@@ -373,8 +373,11 @@ public class PlayerCamera : MonoBehaviour
 			cachedTransform.rotation = Quaternion.Slerp(cachedTransform.rotation,
 				Quaternion.Euler(Quaternion.LookRotation(_dirFix).eulerAngles + currentSettings.rotation + addAngle + new Vector3(0, rotationY, 0)), deltaTime);
 
-			// The mode ends once the camera is within 0.1 units of the unsmoothed target point.
-			_enableExit = Vector3.Distance(owner.cachedTransform.position + _targetPrev, cachedTransform.position) <= 0.1f;
+			// The mode ends once the camera's direction from the owner is within 0.1 units of the target's,
+			// measured on the ground plane at the target's distance, so a wall that holds the camera nearer
+			// the owner does not keep it in this mode.
+			var _targetFlat = new Vector3(_targetPrev.x, 0.0f, _targetPrev.z);
+			_enableExit = Vector3.Distance(-_dirFix * _targetFlat.magnitude, _targetFlat) <= 0.1f;
 		}
 		else
 		{
@@ -454,7 +457,7 @@ public class PlayerCamera : MonoBehaviour
 				}
 			}
 
-			var _p = targetPosition + _distanceVector + camRight * addPosition.x + camUp * addPosition.y + camForward * addPosition.z;
+			var _p = targetPosition + autoMovingPosition + _distanceVector + camRight * addPosition.x + camUp * addPosition.y + camForward * addPosition.z;
 			cachedTransform.position = Vector3.Lerp(cachedTransform.position, _p, deltaTime);
 		}
 

@@ -88,8 +88,9 @@ public class StageBase : MonoBehaviour
 		
 		RaycastHit hitInfo;
 		// Each wall hit between the current point and the target adds a detour waypoint bounced
-		// off the wall.
-		while (Physics.Linecast(myPos, destination, out hitInfo, 1 << LayerMask.NameToLayer("Room Collision")))
+		// off the wall, at most 10 of them; past that the path goes straight on to the target.
+		int detours = 0;
+		while (detours++ < 10 && Physics.Linecast(myPos, destination, out hitInfo, 1 << LayerMask.NameToLayer("Room Collision")))
 		{
 		    Vector3 vec = hitInfo.point;
 		    Vector3 dir = vec - myPos;

@@ -371,8 +371,9 @@ public class Tutorial : GameStage
 			SetupRoomName();
 
 		}
-		catch (Exception)
+		catch (Exception e)
 		{
+			Debug.LogException(e);
 		}
 	}
 
