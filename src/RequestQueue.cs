@@ -206,16 +206,14 @@ public class RequestQueue : MonoSingleton<RequestQueue> {
 
 		/// <summary>
 		/// Result runs before the caller's callback in every Result + on_result chain, so the
-		/// indicator is hidden and current is null by the time on_result runs. A null ack or any
-		/// error other than FailedNotReceived drops the head; FailedNotReceived leaves it at the
-		/// head for Next.
+		/// indicator is hidden and current is null by the time on_result runs. Every ack drops the
+		/// head, FailedNotReceived too: the head has run and cannot be started again, and its
+		/// caller is told.
 		/// </summary>
 		protected void Result(Ack ack) {
 			HideConnecting();
-			if (ack == null || ack.errorType != ServerErrorType.FailedNotReceived) {
-				if (coroutineQueue.Count > 0) {
-					coroutineQueue.Dequeue();
-				}
+			if (coroutineQueue.Count > 0) {
+				coroutineQueue.Dequeue();
 			}
 			current = null;
 		}

@@ -159,9 +159,8 @@ public class SocialManager : Util.MonoSingleton<SocialManager>
         {
             yield return new WaitForSeconds(0.1f);
 
-            // Time.deltaTime is one frame's length, not the 0.1 s waited, so the timer runs slower
-            // than wall time and the loop can take much longer than one second.
-            timer_ += Time.deltaTime;
+            // Each pass waits 0.1 s, so the loop gives up after about one second.
+            timer_ += 0.1f;
 
             token_id = PlayGamesPlatform.Instance.GetAccessToken();
 

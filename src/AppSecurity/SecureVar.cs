@@ -53,9 +53,9 @@ namespace AppSecurity
             }
             else
             {
-                // Other types go through Convert.ToUInt64, which throws OverflowException for
-                // negative values such as an int of -1.
-                ValAsUlong = Convert.ToUInt64(value);
+                // Other types are stored as their two's complement bits, so an int of -1 is kept;
+                // only ulong goes through Convert.ToUInt64, as it may not fit in a long.
+                ValAsUlong = typeof(T).Equals(typeof(ulong)) ? Convert.ToUInt64(value) : unchecked((ulong)Convert.ToInt64(value));
             }
 
             int row, select, before;
@@ -98,7 +98,7 @@ namespace AppSecurity
                 double val = BitConverter.ToDouble(temp, 0);
                 return (T)Convert.ChangeType(val, typeof(T));
             }
-            return (T)Convert.ChangeType(resultChunk, typeof(T));
+            return (T)Convert.ChangeType(typeof(T).Equals(typeof(ulong)) ? (object)resultChunk : unchecked((long)resultChunk), typeof(T));
         }
     }
 }

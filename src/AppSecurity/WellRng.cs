@@ -38,7 +38,7 @@ namespace AppSecurity
             c ^= (c >> 11);
             a = _state[_index] = b ^ c;
 
-            d = a ^ ((a << 5) & 0xda442d20U);
+            d = a ^ ((a << 5) & 0xda442d24U);
             _index = (_index + 15) & 15;
             a = _state[_index];
 

@@ -24,7 +24,7 @@ namespace Generic
 
         public static string ByteToString(byte[] a_strByte)
         {
-            string str = Encoding.Default.GetString(a_strByte);
+            string str = Encoding.UTF8.GetString(a_strByte);
             return str;
         }
 

@@ -84,12 +84,14 @@ namespace Network
             var server_request_manager = Util.MonoSingleton<ServerRequestManager>.Instance;
             server_request_manager.SendUpdateRankReq(type, score, rank_key, (ack) =>
             {
-                // ack.score is applied to the local ranking even when the request failed, whatever
-                // value the failed ack carries.
                 ProcessErrorRequest(ack);
 
                 // rank_key must not be null, because its fields are read inside the callback.
-                RankingManager.Instance.UpdateMyRankData(type, rank_key.userID, rank_key.name, ack.score);
+                // Only a reply the server accepted carries the score.
+                if (ack.errorType == ServerErrorType.Success)
+                {
+                    RankingManager.Instance.UpdateMyRankData(type, rank_key.userID, rank_key.name, ack.score);
+                }
 
                 if (on_result != null)
                 {

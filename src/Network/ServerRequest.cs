@@ -62,8 +62,9 @@ namespace Network
 			bool retried_network_connection = false;
 			foreach (WWWRequest request in this.request_list_)
 			{
-				// Skips attempts still in flight and those already handled.
-				if ((false == request.isDone) || request.isDispose)
+				// Skips attempts still in flight and those already handled, and every attempt once one
+				// has succeeded.
+				if ((false == request.isDone) || request.isDispose || this.is_done_)
 				{
 					continue;
 				}
@@ -71,21 +72,23 @@ namespace Network
 				// 네트워크 연결 실패 시 재시도
 				if (string.IsNullOrEmpty(request.error))
 				{
-					// Marked done before parsing, so a reply that fails to parse still ends the
-					// request and no callback fires.
-					this.is_done_ = true;
-
 					try
 					{
 						Network.Packets.Ack result = JsonFx.Json.JsonReader.Deserialize(request.text, req_.ackType) as Network.Packets.Ack;
+						// Marked done once the reply parses, before the callback, so an exception in
+						// the callback still ends the request.
+						this.is_done_ = null != result;
 						if (null != result && null != this.result_)
 						{
 							this.result_(result);
 						}
 					}
-					catch (Exception)
+					catch (Exception e)
 					{
+						Debug.LogException(e);
 					}
+					// A reply that does not parse counts as a failed attempt.
+					retried_network_connection |= !this.is_done_;
 				}
 				else
 				{
@@ -111,16 +114,16 @@ namespace Network
 
 			// Attempts that are still in flight are not cancelled, so several can be active at
 			// once.
-			if (retried_network_connection)
+			if (retried_network_connection && !this.is_done_)
 			{
 				// The list also holds disposed attempts, so at most 5 attempts are sent in total.
 				if (this.MAX_REQUEST_COUNT > this.request_list_.Count)
 				{
 					Request();
 				}
-				else
+				else if (this.request_list_.Last().isDispose || this.WAIT_TIME < DateTime.UtcNow - this.begin_time_)
 				{
-					// Once 5 attempts have failed or timed out, a new ack carrying
+					// Once the fifth attempt has failed or timed out, a new ack carrying
 					// FailedCommunication is reported to the caller.
 					this.is_done_ = true;
 

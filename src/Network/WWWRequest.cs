@@ -24,7 +24,9 @@ namespace Network {
                 this.request_.Method = "POST";
                 this.input_buffer_ = string.Format("json={0}", buffer);
                 this.request_.BeginGetRequestStream(new AsyncCallback(this.OnRequestStream), this);
-            } catch (Exception) {
+            } catch (Exception e) {
+                this.error_ = e.Message;
+                this.is_done_ = true;
             }
         }
         #endregion
@@ -56,10 +58,10 @@ namespace Network {
         private void OnRequestStream(IAsyncResult async_result) {
             WWWRequest state = (WWWRequest)async_result.AsyncState;
             try {
-                Stream response = state.request_.EndGetRequestStream(async_result);
-                byte[] buf = System.Text.Encoding.UTF8.GetBytes(this.input_buffer_);
-                response.Write(buf, 0, buf.Length);
-                response.Close();
+                using (Stream response = state.request_.EndGetRequestStream(async_result)) {
+                    byte[] buf = System.Text.Encoding.UTF8.GetBytes(this.input_buffer_);
+                    response.Write(buf, 0, buf.Length);
+                }
                 state.request_.BeginGetResponse(new AsyncCallback(this.OnResponse), state);
             } catch (Exception e) {
                 this.error_ = e.Message;

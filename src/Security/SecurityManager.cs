@@ -43,7 +43,11 @@ namespace Security
 		
 		public void AddMessage(object key, object org_value, object enc_value, string message)
 		{
-			cont_message_.Add(new SecurityMessage(key, org_value, enc_value, message));
+			// The timer reads the list on a pool thread, so it is changed and copied under a lock.
+			lock (cont_message_)
+			{
+				cont_message_.Add(new SecurityMessage(key, org_value, enc_value, message));
+			}
 		}        
 		
 		public int Random(int max_value)
@@ -57,9 +61,14 @@ namespace Security
 			if(cont_message_.Count == 0 || onNotifySecurityDelegate == null)
 				return;
 			
-			// Passes the live list itself; messages are never removed, so each tick reports every
+			// Passes a copy of the list; messages are never removed, so each tick reports every
 			// message so far.
-			onNotifySecurityDelegate(cont_message_);
+			List<SecurityMessage> cont_message;
+			lock (cont_message_)
+			{
+				cont_message = new List<SecurityMessage>(cont_message_);
+			}
+			onNotifySecurityDelegate(cont_message);
 		}
 	}
 }

@@ -124,6 +124,15 @@ public class SettingsTests
 		Play.Server.Store.WriteState(state);
 		Play.Restart();
 		Assert.Equal(10500, Play.Count(CurrencyType.Gold));
+
+		// A save made while a login step's request is awaited is refused, and the next save still goes out.
+		bool answered = false;
+		Util.MonoSingleton<Network.ServerRequestManager>.Instance.SendDownloadRankingSeasonInfoReq(ack => answered = true);
+		GameSave.Save();
+		Assert.True(Play.Until(() => answered && !Play.Shows("Panel Connecting")), Play.Screen());
+		GameInfo.IncreaseCurrency(CreateSystem.CreateCurrency(Utility.GetCurrencyIDFromType(CurrencyType.Gold), 100));
+		GameSave.Save();
+		Assert.True(Play.Until(() => ServerAccount().userData.Contains("\"coin\":10600")), ServerAccount().userData);
 	}
 
 	// The back key shows the panel, and again hides it.
