@@ -39,7 +39,7 @@ public class LuaSystem
 	#region server lua
 	public static Lua GetServerLua()
 	{
-		// Built lazily on first use; a later call returns the same state.
+		// Built lazily on first use; a later call returns the same state, or builds it again if it failed.
 		if (serverLua == null)
 		{
 			try
@@ -60,7 +60,7 @@ public class LuaSystem
 				serverLua["SERVER"] = true;
 				serverLua["CLIENT"] = false;
 			}
-			catch (Exception) { }
+			catch (Exception e) { Debug.LogException(e); serverLua = null; }
 		}
 		return serverLua;
 	}
@@ -94,7 +94,7 @@ public class LuaSystem
 				clientLua["SERVER"] = false;
 				clientLua["CLIENT"] = true;
 			}
-			catch (Exception) { }
+			catch (Exception e) { Debug.LogException(e); clientLua = null; }
 		}
 		return clientLua;
 	}
@@ -173,7 +173,7 @@ public class LuaSystem
 						lf.Call(serverActor);
 					}
 				}
-				catch (Exception) { }
+				catch (Exception e) { Debug.LogException(e); }
 			}
 		}
 	}

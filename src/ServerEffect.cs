@@ -35,6 +35,11 @@ public class ServerEffect
 
 	public void Initialize(Lua lua, ServerActor caster, ServerActor target, EffectData effectData)
 	{
+        // Set first so that the effect is named even while its script initializes or if it fails.
+        this.caster = caster;
+        this.target = target;
+        this.data = effectData;
+
         try
         {
 		    // The effect script must return initialize, enter, exit, update and reapply in this
@@ -47,15 +52,10 @@ public class ServerEffect
             this.reapply = (LuaFunction)results[4];
 
 		    initialize.Call(caster, target, this);
-
-            // These are assigned only after initialize returns. If the script throws, caster,
-            // target and data stay unset.
-            this.caster = caster;
-		    this.target = target;
-            this.data = effectData;
         }
         catch (Exception e)
         {
+            UnityEngine.Debug.LogException(e);
         }
 	}
 

@@ -17,6 +17,9 @@ public class ServerObject
 
 	public void Initialize(Lua lua, ServerActor owner, string script, int objectId)
 	{
+        this._id = objectId;
+        this.name = script;
+
         try
         {
 		    // The object script must return initialize, enter, exit and update in this order.
@@ -27,14 +30,10 @@ public class ServerObject
 		    this.update = (LuaFunction)results[3];
 
 		    initialize.Call(owner, this);
-
-            // Id and name are set only after initialize succeeds. If the script throws, the id
-            // stays 0 and the name stays null.
-            this._id = objectId;
-            this.name = script;
         }
         catch (Exception e)
         {
+            UnityEngine.Debug.LogException(e);
         }
 	}
 

@@ -29,8 +29,8 @@ public class ServerState
         {
             Lua lua = owner.GetLua();
 
-            // A load or cast failure is swallowed. Handlers assigned before the failure stay set
-            // and later ones stay null, so the state silently does nothing.
+            // A load or cast failure is logged. Handlers assigned before the failure stay set and
+            // later ones stay null.
             object[] results = lua.DoString(ResourceSystem.GetLua(script), "chunk");
 
             LuaFunction init = (LuaFunction)results[0];
@@ -43,8 +43,9 @@ public class ServerState
 
             init.Call(owner);
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            UnityEngine.Debug.LogException(e);
         }
 
         // The name is set even when loading failed, so the state can still be found by its key.
