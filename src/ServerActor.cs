@@ -416,6 +416,7 @@ public class ServerActor
         }
         catch (Exception e)
         {
+            Debug.LogException(e);
         }
 	}
 
@@ -731,7 +732,7 @@ public class ServerActor
         this.simulator.Damage(caster.remoteId, this.remoteId, damageType, amount);
         this.simulator.LogDamage(caster.remoteId, this.remoteId, realDamage);
 
-        this.target.OnHitDamage(damageType, amount);
+        caster.OnHitDamage(damageType, amount);
         this.stateMachine.OnTakeDamage(damageType, amount);
 
 		if (this.onTakeDamage != null)
@@ -766,14 +767,14 @@ public class ServerActor
 
         if (newHp > this.maxHp)
         {
-            newHp = this.maxHp;
             realHeal -= (newHp - this.maxHp);
+            newHp = this.maxHp;
         }
 
         this.hp = newHp;
 
         this.simulator.Heal(caster.remoteId, this.remoteId, amount);
-        this.simulator.LogHeal(caster.remoteId, this.remoteId, amount);
+        this.simulator.LogHeal(caster.remoteId, this.remoteId, realHeal);
     }
 
 	public void OnHitDamage(DamageType damageType, int amount)

@@ -38,8 +38,8 @@ public class ServerSimulator : System.IDisposable
     private List<ServerActor> actorList = new List<ServerActor>();
     private List<ServerObject> objectList = new List<ServerObject>();
     /// <summary>
-    /// Indexed by remoteId. Entries are added with each actor but never removed, so RemoveActor
-    /// leaves them in place.
+    /// Indexed by remoteId. Entries are added with each actor and dropped only by Initialize, so
+    /// RemoveActor leaves them in place.
     /// </summary>
     private List<ActorResult> resultList = new List<ActorResult>();
 
@@ -56,8 +56,7 @@ public class ServerSimulator : System.IDisposable
     {
     }
     /// <summary>
-    /// Resets counters and team lists for a new encounter. objectList and resultList are kept, so
-    /// results from an earlier encounter stay unless ClearActorResult runs.
+    /// Resets counters, team lists and results for a new encounter. objectList is kept.
     /// </summary>
     public void Initialize(GameMode mode)
     {
@@ -70,6 +69,7 @@ public class ServerSimulator : System.IDisposable
             redList.Clear();
             blueList.Clear();
             actorList.Clear();
+            resultList.Clear();
             // Takes the shared server Lua state and registers this simulator with it; any failure
             // here is swallowed and leaves lua as it was.
             lua = LuaSystem.GetServerLua();
@@ -104,7 +104,8 @@ public class ServerSimulator : System.IDisposable
         {
             if (disposing)
             {
-                lua.Dispose();
+                // The Lua state is shared through LuaSystem, so only this simulator lets go of it.
+                lua = null;
             }
 
             disposed = true;
