@@ -127,8 +127,9 @@ public class MissionSystem : Singleton<MissionSystem>
     {
         _isLoadFromAccountData = true;
 
-        // The saved time is parsed with the current culture, matching the ToString in
-        // SaveToAccountData. With no saved time, the current unbiased time is used.
+        // The saved time is parsed with the current culture, which reads the round-trip form
+        // SaveToAccountData writes under any culture, and a time saved earlier in the device's
+        // culture. With no saved time, the current unbiased time is used.
         if (!string.IsNullOrEmpty(AccountData.Instance.missionInventory.lastUpdateTime))
             lastUpdateTime = DateTime.Parse(AccountData.Instance.missionInventory.lastUpdateTime);
         else
@@ -145,7 +146,7 @@ public class MissionSystem : Singleton<MissionSystem>
 
     public void SaveToAccountData()
     {
-        AccountData.Instance.missionInventory.lastUpdateTime = lastUpdateTime.ToString();
+        AccountData.Instance.missionInventory.lastUpdateTime = lastUpdateTime.ToString("o");
         AccountData.Instance.missionInventory.missionList = missionList;
         AccountData.Instance.missionInventory.achievementList = achievementList;
     }
@@ -194,9 +195,9 @@ public class MissionSystem : Singleton<MissionSystem>
                     connectTime.info = info;
                     connectTime.min = int.Parse(temp.Substring(0, temp.Length - 2));
                     connectTime.max = int.Parse(temp.Substring(temp.Length - 2, 2));
-                    // A window whose end hour is at or before the current hour starts invalid
-                    // until ResetMissionList.
-                    connectTime.isValid = connectTime.max > now.Hour;
+                    // A window whose end hour is before the current hour starts invalid until
+                    // ResetMissionList.
+                    connectTime.isValid = connectTime.max >= now.Hour;
                     connectList.Add(connectTime);
                 }
             }
@@ -308,11 +309,12 @@ public class MissionSystem : Singleton<MissionSystem>
     {
         if (type == CompleteType.ConnectTime)
         {
-            // Here value is a window key built by joining min and max, as UpdateConnectList does:
-            // min 12 and max 14 give 1214. Only the first matching window changes.
+            // Here value is a window key built by joining min and max (two digits), as
+            // UpdateConnectList does: min 12 and max 14 give 1214, min 7 and max 9 give 709. Only
+            // the first matching window changes.
             for (int i = 0; i < connectList.Count; ++i)
             {
-                if (connectList[i].min.ToString() + connectList[i].max.ToString() == value.ToString())
+                if (connectList[i].min.ToString() + connectList[i].max.ToString("00") == value.ToString())
                 {
                     int temp = connectList[i].info.value;
                     connectList[i].info.value = value;
@@ -421,7 +423,7 @@ public class MissionSystem : Singleton<MissionSystem>
             if (connectList[i].min <= nowTime.Hour &&
                 connectList[i].max >= nowTime.Hour)
             {
-                UpdateValue(CompleteType.ConnectTime, int.Parse(connectList[i].min.ToString() + connectList[i].max.ToString()));
+                UpdateValue(CompleteType.ConnectTime, int.Parse(connectList[i].min.ToString() + connectList[i].max.ToString("00")));
             }
         }
     }
