@@ -64,8 +64,9 @@ public class AdvertisementInfo
         }
         else
         {
-            // Reads the string written by GetSaveData; both DateTime.ToString() and DateTime.Parse
-            // use the current culture.
+            // Reads the string written by GetSaveData: DateTime.Parse with the current culture
+            // reads its round-trip form under any culture, and a time saved earlier in the
+            // device's culture.
             this.viewEnableTime = DateTime.Parse(saveData.viewEnableTime);
         }
         UpdateIsViewEnable();
@@ -114,7 +115,7 @@ public class AdvertisementInfo
         return new AdvertisementSaveData()
         {
             productId = productId,
-            viewEnableTime = viewEnableTime.ToString(),
+            viewEnableTime = viewEnableTime.ToString("o"),
         };
     }
 }

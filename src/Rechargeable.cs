@@ -164,7 +164,8 @@ public class Rechargeable : Singleton<Rechargeable>
 
         if (!string.IsNullOrEmpty(AccountData.Instance.rechargeData.nextChargeTimeString))
         {
-            // Parsed with the current culture, the same one ToString uses in SaveToAccountData.
+            // Parsed with the current culture, which reads the round-trip form SaveToAccountData
+            // writes under any culture, and a time saved earlier in the device's culture.
             nextChargeTime = DateTime.Parse(AccountData.Instance.rechargeData.nextChargeTimeString);
         }
 
@@ -183,8 +184,8 @@ public class Rechargeable : Singleton<Rechargeable>
     /// </summary>
     public void SaveToAccountData()
     {
-        AccountData.Instance.rechargeData.nextChargeTimeString = nextChargeTime.ToString();
-        AccountData.Instance.rechargeData.maxChargeTimeString = maxChargeTime.ToString();
+        AccountData.Instance.rechargeData.nextChargeTimeString = nextChargeTime.ToString("o");
+        AccountData.Instance.rechargeData.maxChargeTimeString = maxChargeTime.ToString("o");
         AccountData.Instance.currency.ap = defaultCount;
         AccountData.Instance.rechargeData.expandCount = expandCount;
     }

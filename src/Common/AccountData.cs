@@ -111,8 +111,9 @@ namespace Common
                 System.DateTime time = System.DateTime.MinValue;
                 if (jdata["lastSaveTime"] != null)
                 {
-                    // Parse uses the current culture, as ToString does on save. Both must run
-                    // under the same culture for the time to read back correctly.
+                    // Parse uses the current culture, which reads the round-trip form (to the
+                    // tick) written on save under any culture, and a time saved earlier in the
+                    // device's culture.
                     time = System.DateTime.Parse((string)jdata["lastSaveTime"]);
                 }
 
@@ -184,7 +185,7 @@ namespace Common
 			jdata["exp"] = exp;
 			jdata["serialNumberCount"] = serialNumberCount;
 			jdata["billingCount"] = billingCount;
-			jdata["lastSaveTime"] = lastSaveTime.ToString();
+			jdata["lastSaveTime"] = lastSaveTime.ToString("o");
 
 			// A section that returns null, because it has nothing to store, is left out of the
 			// output.

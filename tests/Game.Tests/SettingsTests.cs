@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -124,6 +125,25 @@ public class SettingsTests
 		Play.Server.Store.WriteState(state);
 		Play.Restart();
 		Assert.Equal(10500, Play.Count(CurrencyType.Gold));
+
+		// Saved under one culture and loaded under another: the save and the stamina's recharge time read back.
+		GameInfo.DecreaseCurrency(CurrencyType.Stamina, 5);
+		DateTime recharge = Singleton<Rechargeable>.Instance.nextChargeTime;
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+			EngineLoop.Quit();
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			EngineLoop.LoadScene("CI");
+			Play.Enter();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal(recharge, Singleton<Rechargeable>.Instance.nextChargeTime);
+		Assert.Equal(55, Play.Count(CurrencyType.Stamina));
 	}
 
 	// The back key shows the panel, and again hides it.
