@@ -9,16 +9,17 @@ public class GameData
 
 	/// <summary>
 	/// Created and loaded lazily on first access. There is no locking, so this must first be
-	/// touched from a single thread; a failed load is not retried because the instance is already
-	/// set.
+	/// touched from a single thread; a failed load is logged and returns the tables read so far,
+	/// and the next access loads them again.
 	/// </summary>
 	public static GameData instance {
 		get {
-			if (_instance == null) {
-				_instance = new GameData ();
-				_instance.Initialize ();
+			GameData data = _instance;
+			if (data == null) {
+				_instance = data = new GameData ();
+				data.Initialize ();
 			}
-			return _instance;
+			return data;
 		}
 	}
 
@@ -97,8 +98,9 @@ public class GameData
 
 	/// <summary>
 	/// Loads every table in a fixed order inside one try block. Any parse failure, duplicate key or
-	/// missing file stops loading at that point, and the exception is discarded, so the tables read
-	/// so far stay filled and all later ones stay empty without any error reaching the caller.
+	/// missing file stops loading at that point: the exception is logged, the tables read so far
+	/// stay filled and all later ones stay empty, and the instance is dropped so that the next
+	/// access loads again.
 	/// </summary>
 	void Initialize ()
 	{
@@ -794,7 +796,9 @@ public class GameData
 					}
 				}
 			}
-		} catch (Exception) {
+		} catch (Exception e) {
+			Debug.LogException (e);
+			_instance = null;
 		}
 	}
 	

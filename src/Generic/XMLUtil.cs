@@ -46,8 +46,10 @@ namespace Generic
 			{
 				xmlDoc.Load(xmlReader);				
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				Debug.LogException(e);
+				return null;
 			}
 			finally
 			{
