@@ -392,9 +392,9 @@ public class CreateSystem
 				}
 
 				int ratio = 0;
-				// Range is 0 to totalRatio, inclusive. For weights 3 and 1, picks 0–3 choose the
-				// first (4 of 5), and 4 chooses the second.
-				int pickRatio = Random.Range(0, totalRatio + 1);
+				// Range is 0 to totalRatio, exclusive. For weights 3 and 1, picks 0–2 choose the
+				// first (3 of 4), and 3 chooses the second.
+				int pickRatio = Random.Range(0, totalRatio);
 
 				for (int j = 0; j < list.Count; j++)
 				{
@@ -402,8 +402,9 @@ public class CreateSystem
 					{
 						ratio += list[j].ratio;
 
-						// When all weights are 0, pick is 0 and the first entry of the slot wins.
-						if (pickRatio <= ratio)
+						// An entry of weight 0 is never picked, so a slot whose weights are all 0
+						// gives nothing.
+						if (pickRatio < ratio)
 						{
 							ItemInfo newItem = CreateItem(list[j].item);
 

@@ -203,6 +203,9 @@ public class FightTests
 		Assert.Equal(60, GameInfo.exp);
 		Assert.True(Play.Count(CurrencyType.Gold) >= gold + 300);
 		Assert.Equal(102, GameInfo.dungeonId);
+		// The win's reward draws its first slot by weight, 3 to 1 (Reward 101): the first item three times in four.
+		int first = Enumerable.Range(0, 20000).Count(i => ((CombinableInfo)CreateSystem.GetDungeonRewardList(101)[0]).id == 40001);
+		Assert.InRange(first, 14400, 15600);
 		Assert.True(Play.Until(() => Play.Shows("Panel Level Up")), Play.Screen());
 		Assert.True(Play.Until(() => AreaRecord() == GameInfo.GetDungeonBestScore(101)), "area record " + AreaRecord());
 
