@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Singleton word filter. Chat uses exact matches (chatEqul) and substring matches (chatInclude);
-/// names use substring matches only. Include lists are keyed by each entry's first character, so a
-/// check only scans words starting with a character found in the text.
+/// names use substring matches only. Include lists are keyed by each entry's lower-cased first
+/// character, so a check only scans words starting with a character found in the lower-cased text.
 /// </summary>
 public class BannedWord
 {
@@ -73,7 +73,7 @@ public class BannedWord
                 if(textList[i].Length == 0)
                     continue;
 
-                char firstCharacter = textList[i][0];
+                char firstCharacter = char.ToLower(textList[i][0]);
 
                 List<string> textInclude;
 
@@ -99,7 +99,7 @@ public class BannedWord
                 if(textList[i].Length == 0)
                     continue;
 
-                char firstCharacter = textList[i][0];
+                char firstCharacter = char.ToLower(textList[i][0]);
 
                 List<string> textInclude;
 
@@ -200,13 +200,15 @@ public class BannedWord
                 {
                     int index = lowerTypingText.IndexOf(textInclude[j].ToLower());
 
-                    if(index > -1)
+                    while(index > -1)
                     {
                         string replaceTarget = text.Substring(index, textInclude[j].Length);
 
                         // Replace masks every occurrence of the span, e.g. banned "abc" found as
-                        // "AbC" turns every "AbC" into "***".
+                        // "AbC" turns every "AbC" into "***"; the next occurrence in any casing
+                        // is masked on the next pass.
                         text = text.Replace(replaceTarget, new string('*', textInclude[j].Length));
+                        index = lowerTypingText.IndexOf(textInclude[j].ToLower(), index + 1);
                     }
                 }
             }

@@ -409,6 +409,8 @@ public class GameInfo
         int sum = 0;
         int num = 0;
         List<SkillInfo> val = GetCurrentSkillList();
+        if (val == null)
+            return 0;
         for (int i = 0; i < val.Count; i++)
         {
             sum += val[i].level;

@@ -183,7 +183,7 @@ namespace Common
 				jdata["abilityList"] = jAbilityList;
 				++validate_code;
 			}
-			if(0 <= validate_code)
+			if(0 < validate_code)
 			{
 				return jdata;
 			}
