@@ -229,7 +229,7 @@ public class MissionTests
 			Play.Server.Store.WriteSettings(next);
 			OpenTab("Ranking");
 			Assert.False(Play.Until(() => Play.Shows("Panel Season Result"), 3f), Play.Screen());
-			Assert.Contains("error_failedcloseserver", Play.Screen());
+			Assert.True(Play.Until(() => Play.Screen().Contains("error_failedcloseserver")), Play.Screen());
 			next.closed = false;
 			Play.Server.Store.WriteSettings(next);
 			Assert.False(Play.Until(() => Play.Shows("Panel Season Result"), 3f), Play.Screen());
