@@ -304,8 +304,8 @@ public class PlayerCamera : MonoBehaviour
 				cachedTransform.position = new Vector3(_hit.point.x, cachedTransform.position.y, _hit.point.z);
 
 				targetRotation = Quaternion.LookRotation(owner.cachedTransform.position - cachedTransform.position);
-				// Only the pitch toward the owner is kept: yaw and roll are zeroed as Euler angles.
-				targetRotation = Quaternion.Euler(targetRotation.eulerAngles.x, 0.0f, 0.0f);
+				// The pitch and yaw toward the owner are kept and the roll is zeroed, as Euler angles.
+				targetRotation = Quaternion.Euler(targetRotation.eulerAngles.x, targetRotation.eulerAngles.y, 0.0f);
 				cachedTransform.rotation = Quaternion.Lerp(cachedTransform.rotation, targetRotation, deltaTime);
 			}
 			else
