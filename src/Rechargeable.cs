@@ -110,7 +110,7 @@ public class Rechargeable : Singleton<Rechargeable>
                 // minutes.
                 nextChargeTime = UnbiasedTime.Instance.Now().AddMinutes(10);
 				maxChargeTime = UnbiasedTime.Instance.Now().AddMinutes(10 * Mathf.Abs(this.expandCount));
-				defaultCount = defaultCount + this.expandCount; // 차감분 반영
+				defaultCount = Mathf.Max(0, defaultCount + this.expandCount); // 차감분 반영
 				expandCount = 0;
             }
         }
