@@ -68,50 +68,50 @@ public class CreateSystem
 		{
 		case ItemType.Weapon:
 		{
-			WeaponInfo info2 = info as WeaponInfo;
-			newItem = CreateWeapon(info2.id, info2.level, info2.grade, info2.enhance, info2.enhanceFailCount);
+			WeaponInfo weapon = info as WeaponInfo;
+			newItem = CreateWeapon(weapon.id, weapon.level, weapon.grade, weapon.enhance, weapon.enhanceFailCount);
 		}
 			break;
 		case ItemType.Armor:
 		{
-			ArmorInfo info2 = info as ArmorInfo;
-			newItem = CreateArmor(info2.id, info2.level, info2.grade, info2.enhance, info2.enhanceFailCount);
+			ArmorInfo armor = info as ArmorInfo;
+			newItem = CreateArmor(armor.id, armor.level, armor.grade, armor.enhance, armor.enhanceFailCount);
 		}
 			break;
 		case ItemType.Avatar:
 		{
-			AvatarInfo info2 = info as AvatarInfo;
-			newItem = CreateAvatar(info2.id, info2.level, info2.grade, info2.enhance, info2.enhanceFailCount);
+			AvatarInfo avatar = info as AvatarInfo;
+			newItem = CreateAvatar(avatar.id, avatar.level, avatar.grade, avatar.enhance, avatar.enhanceFailCount);
 		}
 			break;
 		case ItemType.Combinable:
 		{
-			CombinableInfo info2 = info as CombinableInfo;
-			newItem = CreateCombinable(info2.id, info2.count);
+			CombinableInfo combinable = info as CombinableInfo;
+			newItem = CreateCombinable(combinable.id, combinable.count);
 		}
 			break;
 		case ItemType.Consumable:
 		{
-			ConsumableInfo info2 = info as ConsumableInfo;
-			newItem = CreateConsumable(info2.id, info2.count);
+			ConsumableInfo consumable = info as ConsumableInfo;
+			newItem = CreateConsumable(consumable.id, consumable.count);
 		}
 			break;
 		case ItemType.Currency:
 		{
-			CurrencyInfo info2 = info as CurrencyInfo;
-			newItem = CreateCurrency(info2.id, info2.value);
+			CurrencyInfo currency = info as CurrencyInfo;
+			newItem = CreateCurrency(currency.id, currency.value);
 			break;
 		}
 		case ItemType.Exp:
 		{
-			ExpInfo info2 = info as ExpInfo;
-			newItem = CreateExp(info2.value);
+			ExpInfo exp = info as ExpInfo;
+			newItem = CreateExp(exp.value);
 			break;
 		}
 		case ItemType.Ability:
 		{
-			AbilityInfo	info2 = info as AbilityInfo;
-			newItem	= CreateAbility(info2.id, info2.count, info2.type, info2.level, info2.grade);
+			AbilityInfo	ability = info as AbilityInfo;
+			newItem	= CreateAbility(ability.id, ability.count, ability.type, ability.level, ability.grade);
 			break;
 		}
 		}
@@ -121,9 +121,7 @@ public class CreateSystem
 	
 	public static T CreateItem<T>(ItemInfo info) where T : ItemInfo 
 	{
-		ItemInfo newItem = CreateItem(info);
-		
-		return newItem as T;
+		return CreateItem(info) as T;
 	}
 	
 	/// <summary>
@@ -167,7 +165,7 @@ public class CreateSystem
 		return CreateWeapon(id, 1, 1, 0, 0);
 	}
 
-	public static WeaponInfo CreateWeapon(int id, int level, int grade, int enhance, ushort enhanceFailCoun)
+	public static WeaponInfo CreateWeapon(int id, int level, int grade, int enhance, ushort enhanceFailCount)
 	{
 		WeaponInfo info = new WeaponInfo();
 
@@ -179,7 +177,7 @@ public class CreateSystem
 		info.grade = grade > 0 ? grade : 1;
 		// Negative enhance values are stored as positive.
 		info.enhance = Mathf.Abs(enhance);
-		info.enhanceFailCount = enhanceFailCoun;
+		info.enhanceFailCount = enhanceFailCount;
 
 		return info;
 	}
@@ -209,7 +207,7 @@ public class CreateSystem
 		return CreateAvatar(id, 1, 1, 0, 0);
 	}
 
-	public static AvatarInfo CreateAvatar(int id, int level, int grade, int enhance, ushort enhanceFailCoun)
+	public static AvatarInfo CreateAvatar(int id, int level, int grade, int enhance, ushort enhanceFailCount)
 	{
 		AvatarInfo info = new AvatarInfo();
 
@@ -218,7 +216,7 @@ public class CreateSystem
 		info.level = level > 0 ? level : 1;
 		info.grade = grade > 0 ? grade : 1;
 		info.enhance = Mathf.Abs(enhance);
-		info.enhanceFailCount = enhanceFailCoun;
+		info.enhanceFailCount = enhanceFailCount;
 
 		return info;
 	}
@@ -288,9 +286,7 @@ public class CreateSystem
 			return null;
 		}
 		
-		List<ItemInfo> itemList = GetRandomItemList(data.id);
-
-		return itemList;
+		return GetRandomItemList(data.id);
 	}
 
 	public static List<ItemInfo> GetProductRewardItemList(ProductData data)
