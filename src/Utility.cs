@@ -610,26 +610,26 @@ public class Utility
         switch (item.GetItemType())
         {
             case ItemType.Weapon:
-                WeaponInfo info1 = item as WeaponInfo;
-                return GetWeaponName(info1.id);
+                WeaponInfo weapon = item as WeaponInfo;
+                return GetWeaponName(weapon.id);
             case ItemType.Armor:
-                ArmorInfo info2 = item as ArmorInfo;
-                return GetArmorName(info2.id);
+                ArmorInfo armor = item as ArmorInfo;
+                return GetArmorName(armor.id);
             case ItemType.Avatar:
-                AvatarInfo info3 = item as AvatarInfo;
-                return GetAvatarName(info3.id);
+                AvatarInfo avatar = item as AvatarInfo;
+                return GetAvatarName(avatar.id);
             case ItemType.Combinable:
-                CombinableInfo info4 = item as CombinableInfo;
-                return GetCombinableName(info4.id);
+                CombinableInfo combinable = item as CombinableInfo;
+                return GetCombinableName(combinable.id);
             case ItemType.Consumable:
-                ConsumableInfo info5 = item as ConsumableInfo;
-                return GetConsumableName(info5.id);
+                ConsumableInfo consumable = item as ConsumableInfo;
+                return GetConsumableName(consumable.id);
             case ItemType.Currency:
-                CurrencyInfo info6 = item as CurrencyInfo;
-                return GetCurrencyName(info6.id);
+                CurrencyInfo currency = item as CurrencyInfo;
+                return GetCurrencyName(currency.id);
             case ItemType.Ability:
-                AbilityInfo info7 = item as AbilityInfo;
-                return GetAbilityItemName(info7.id);            
+                AbilityInfo ability = item as AbilityInfo;
+                return GetAbilityItemName(ability.id);            
         }
         return string.Empty;
     }
