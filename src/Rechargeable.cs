@@ -48,7 +48,7 @@ public class Rechargeable : Singleton<Rechargeable>
 		get
 		{
             // Full means only the base count reaches 60; expandCount does not count.
-            return defaultCount >= 60;
+            return defaultCount >= GlobalValues.staminaDefaultMaxCount;
         }
     }
 
@@ -62,7 +62,7 @@ public class Rechargeable : Singleton<Rechargeable>
     public void UpdateValue(int value)
     {
         // Clamps to at most 60; values above the cap are cut off, not moved to expandCount.
-        defaultCount = Mathf.Min(value, 60);
+        defaultCount = Mathf.Min(value, GlobalValues.staminaDefaultMaxCount);
     }
 
     /// <summary>
@@ -73,16 +73,16 @@ public class Rechargeable : Singleton<Rechargeable>
     {
         int total = defaultCount;
 
-        if (total >= 60)
+        if (total >= GlobalValues.staminaDefaultMaxCount)
         {
             expandCount += value;
         }
         else
         {
             // Overflow goes to expandCount: 55 plus 10 gives 60 base and 5 extra.
-            if (total + value > 60)
+            if (total + value > GlobalValues.staminaDefaultMaxCount)
             {
-                expandCount += (total + value) - 60;
+                expandCount += (total + value) - GlobalValues.staminaDefaultMaxCount;
             }
 
             UpdateValue(total + value);
@@ -108,8 +108,8 @@ public class Rechargeable : Singleton<Rechargeable>
                 // When extra runs out, the shortfall comes from the base count and 10 minutes of
                 // recharge are scheduled per point; a shortfall of 3 gives a full recharge in 30
                 // minutes.
-                nextChargeTime = UnbiasedTime.Instance.Now().AddMinutes(10);
-				maxChargeTime = UnbiasedTime.Instance.Now().AddMinutes(10 * Mathf.Abs(this.expandCount));
+                nextChargeTime = UnbiasedTime.Instance.Now().AddMinutes(GlobalValues.staminaChargeIntervalMinute);
+				maxChargeTime = UnbiasedTime.Instance.Now().AddMinutes(GlobalValues.staminaChargeIntervalMinute * Mathf.Abs(this.expandCount));
 				defaultCount = Mathf.Max(0, defaultCount + this.expandCount); // 차감분 반영
 				expandCount = 0;
             }
@@ -135,12 +135,12 @@ public class Rechargeable : Singleton<Rechargeable>
             // point to the current full-recharge time.
             if (nextChargeTime < now)
             {
-                nextChargeTime = now.AddMinutes(10);
-                maxChargeTime = now.AddMinutes(10 * add);
+                nextChargeTime = now.AddMinutes(GlobalValues.staminaChargeIntervalMinute);
+                maxChargeTime = now.AddMinutes(GlobalValues.staminaChargeIntervalMinute * add);
             }
             else
             {
-                maxChargeTime = maxChargeTime.AddMinutes(10 * add);
+                maxChargeTime = maxChargeTime.AddMinutes(GlobalValues.staminaChargeIntervalMinute * add);
             }
 
             // When the cost is more than what is left, base drops to 0 instead of going negative.

@@ -131,13 +131,13 @@ public class TimeEventSystem : Util.MonoSingleton<TimeEventSystem>
         int count = Singleton<Rechargeable>.Instance.defaultCount;
         // 60 is the stamina cap. One point is added per 10 minutes, e.g. two due charge times add
         // 2 points and move nextChargeTime 20 minutes ahead.
-        if (60 > count)
+        if (GlobalValues.staminaDefaultMaxCount > count)
         {
             bool isApply = false;
             if (Singleton<Rechargeable>.Instance.maxChargeTime <= nowTime)
             {
                 isApply = true;
-                Singleton<Rechargeable>.Instance.UpdateValue(60);
+                Singleton<Rechargeable>.Instance.UpdateValue(GlobalValues.staminaDefaultMaxCount);
             }
             else
             {
@@ -145,10 +145,10 @@ public class TimeEventSystem : Util.MonoSingleton<TimeEventSystem>
                 {
                     isApply = true;
 
-                    count = Mathf.Min(count + 1, 60);
+                    count = Mathf.Min(count + 1, GlobalValues.staminaDefaultMaxCount);
                     Singleton<Rechargeable>.Instance.UpdateValue(count);
 
-                    if (60 <= count)
+                    if (GlobalValues.staminaDefaultMaxCount <= count)
                     {
                         // Once full, the charge clock is pinned to now so that counting restarts
                         // from the moment stamina drops below the cap.
@@ -156,7 +156,7 @@ public class TimeEventSystem : Util.MonoSingleton<TimeEventSystem>
                         break;
                     }
 
-                    Singleton<Rechargeable>.Instance.nextChargeTime = Singleton<Rechargeable>.Instance.nextChargeTime.AddMinutes(10);
+                    Singleton<Rechargeable>.Instance.nextChargeTime = Singleton<Rechargeable>.Instance.nextChargeTime.AddMinutes(GlobalValues.staminaChargeIntervalMinute);
                 }
             }
 
