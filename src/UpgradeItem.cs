@@ -114,6 +114,6 @@ public abstract class UpgradeItem
 			return 0f;
 
 		float successRate = data.enhanceChance * 0.001f;
-		return successRate * (int)info.enhanceFailCount * 0.5f * 100f;
+		return successRate * (int)info.enhanceFailCount * GlobalValues.enhanceFailAdvantagePercent * 100f;
 	}
 }
