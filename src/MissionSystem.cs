@@ -159,8 +159,7 @@ public class MissionSystem : Singleton<MissionSystem>
         // Drops saved entries whose id no longer has mission data.
         missionList.RemoveAll((mInfo) =>
             {
-                MissionData tempData = GameData.instance.GetMissionData(mInfo.id);
-                return tempData == null;
+                return GameData.instance.GetMissionData(mInfo.id) == null;
             }
         );
 
@@ -519,7 +518,7 @@ public class MissionSystem : Singleton<MissionSystem>
         {
             int count = 0;
             int grade = idx + 1;
-            CompleteType type = CompleteType.NormalGradeArm + (int)idx;
+            CompleteType type = CompleteType.NormalGradeArm + idx;
 
             for (int j = 0; j < GameInfo.equippedArmors.Length; j++)
             {

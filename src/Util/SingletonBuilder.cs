@@ -23,7 +23,7 @@ namespace Util
 				{
 					// The cast gives null if the result isn't a MonoSingleton array, and the
 					// foreach would then throw.
-					MonoSingleton[] objects = FindObjectsOfType(((object)monoSingleton_).GetType()) as MonoSingleton[];
+					MonoSingleton[] objects = FindObjectsOfType(monoSingleton_.GetType()) as MonoSingleton[];
 					foreach (MonoSingleton obj in objects)
 					{
 						obj.ResetInfo();
@@ -42,7 +42,7 @@ namespace Util
 
 				if (null != monoSingleton_)
 				{
-					MonoSingleton[] existInstances = FindObjectsOfType(((object)monoSingleton_).GetType()) as MonoSingleton[];
+					MonoSingleton[] existInstances = FindObjectsOfType(monoSingleton_.GetType()) as MonoSingleton[];
 
 					MonoSingleton possibleInstance = null;
 
