@@ -291,9 +291,9 @@ public class RankingManager
         // 랭킹 데이터 언로드
         UnInit();
 
-        // Loads types from AreaRecord up to value 2; ack.rankList and ack.rankData must hold an
+        // Loads types from AreaRecord up to Reborn; ack.rankList and ack.rankData must hold an
         // entry for each of these indexes.
-        for (RankType rank_type = RankType.AreaRecord; (int)rank_type <= 2; ++rank_type)
+        for (RankType rank_type = RankType.AreaRecord; rank_type <= RankType.Reborn; ++rank_type)
         {
             RankItemGroupImpl group = null;
 
