@@ -140,7 +140,7 @@ namespace Network
                     RankingManager.Instance.finishTime = System.DateTime.Parse(ack.closeTime);
 
                     //시즌 정보가 갱신 되었을 경우
-                    for (int i = 0; i < 3; ++i)
+                    for (int i = 0; i < (int)RankType.Max; ++i)
                     {
                         var rank_record_data = GameInfo.GetRankRecordData((RankType)i);
                         if (rank_record_data != null && rank_record_data.lastRecordSeasonName != ack.seasonName)
@@ -690,7 +690,7 @@ namespace Network
                     RankingManager.Instance.finishTime = System.DateTime.Parse(ack.closeTime);
 
                     //시즌 정보가 갱신 되었을 경우
-                    for (int i = 0; i < 3; ++i)
+                    for (int i = 0; i < (int)RankType.Max; ++i)
                     {
                         var rank_record_data = GameInfo.GetRankRecordData((RankType)i);
                         if (rank_record_data != null && rank_record_data.lastRecordSeasonName != ack.seasonName)
