@@ -12,7 +12,7 @@ public class CipherUtility
 	public static string Encrypt<T>(string value, string password, string salt) where T : SymmetricAlgorithm, new()
 	{
 		DeriveBytes			  rgb		= new Rfc2898DeriveBytes(password, Encoding.Unicode.GetBytes(salt));
-		SymmetricAlgorithm	  algorithm	= (SymmetricAlgorithm)Activator.CreateInstance<T>();
+		SymmetricAlgorithm	  algorithm	= Activator.CreateInstance<T>();
 		// KeySize and BlockSize are in bits; shifting by 3 gives bytes, e.g. 256 bits gives 32.
 		byte[]				  rgbKey	= rgb.GetBytes(algorithm.KeySize >> 3);
 		byte[]				  rgbIV		= rgb.GetBytes(algorithm.BlockSize >> 3);
@@ -20,8 +20,8 @@ public class CipherUtility
 		using (MemoryStream	  stream	= new MemoryStream())
 		{
 			// The writer must be disposed before ToArray so the final padded block is flushed.
-			using (CryptoStream	  stream2	= new CryptoStream(stream, transform, CryptoStreamMode.Write))
-			using (StreamWriter	  writer	= new StreamWriter(stream2, Encoding.Unicode))
+			using (CryptoStream	  cryptoStream	= new CryptoStream(stream, transform, CryptoStreamMode.Write))
+			using (StreamWriter	  writer		= new StreamWriter(cryptoStream, Encoding.Unicode))
 			{
 				writer.Write(value);
 			}
@@ -36,13 +36,13 @@ public class CipherUtility
 	public static string Decrypt<T>(string text, string password, string salt) where T : SymmetricAlgorithm, new()
 	{
 		DeriveBytes			  rgb			= new Rfc2898DeriveBytes(password, Encoding.Unicode.GetBytes(salt));
-		SymmetricAlgorithm	  algorithm		= (SymmetricAlgorithm)Activator.CreateInstance<T>();
+		SymmetricAlgorithm	  algorithm		= Activator.CreateInstance<T>();
 		byte[]				  rgbKey		= rgb.GetBytes(algorithm.KeySize >> 3);
 		byte[]				  rgbIV			= rgb.GetBytes(algorithm.BlockSize >> 3);
 		ICryptoTransform	  transform		= algorithm.CreateDecryptor(rgbKey, rgbIV);
 		using (MemoryStream	  stream		= new MemoryStream(Convert.FromBase64String(text)))
-		using (CryptoStream	  stream2		= new CryptoStream(stream, transform, CryptoStreamMode.Read))
-		using (StreamReader	  reader		= new StreamReader(stream2, Encoding.Unicode))
+		using (CryptoStream	  cryptoStream	= new CryptoStream(stream, transform, CryptoStreamMode.Read))
+		using (StreamReader	  reader		= new StreamReader(cryptoStream, Encoding.Unicode))
 		{
 			return reader.ReadToEnd();
 		}
