@@ -24,14 +24,12 @@ namespace Generic
 
         public static string ByteToString(byte[] a_strByte)
         {
-            string str = Encoding.UTF8.GetString(a_strByte);
-            return str;
+            return Encoding.UTF8.GetString(a_strByte);
         }
 
 		public static byte[] StringToByte(string a_str)
 		{
-            byte[] bytes = Encoding.UTF8.GetBytes(a_str);
-            return bytes;
+            return Encoding.UTF8.GetBytes(a_str);
 		}
     }
 }
