@@ -20,7 +20,7 @@ public class Login : MonoBehaviour {
 
         GameHelper.Instantiate("Background/bg_login");
 
-        UIPanelLogin panel = UISystem.instance.ShowPanel<UIPanelLogin>("Panel Login", false);
+        UISystem.instance.ShowPanel<UIPanelLogin>("Panel Login", false);
 
         yield return ScreenFade.instance.StartFadeIn();
     }
