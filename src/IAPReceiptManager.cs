@@ -37,7 +37,7 @@ public class IAPReceiptManager : MonoSingleton<IAPReceiptManager>
 	/// </summary>
 	/// <param name="cash_type"></param>
 	/// <returns></returns>
-	public IAPReceiptData GetReceiptDataByIndex( AcquireCashType cash_type )
+	public IAPReceiptData GetReceiptDataByCashType( AcquireCashType cash_type )
 	{
 		return receipt_list_.Find( ( IAPReceiptDataImpl v ) => { return v.cashType == cash_type; } );
 	}
