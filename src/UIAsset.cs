@@ -62,7 +62,7 @@ public class UIAsset : MonoBehaviour
     {
         if (labelStamina != null)
             labelStamina.text = string.Format("{0} {1}",
-                Localization.Format("gagebar", Rechargeable.Instance.defaultCount, 60),
+                Localization.Format("gagebar", Rechargeable.Instance.defaultCount, GlobalValues.staminaDefaultMaxCount),
                 Rechargeable.Instance.expandCount > 0 ? string.Format("+{0}", Rechargeable.Instance.expandCount) : string.Empty
                 );
         

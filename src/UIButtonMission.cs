@@ -104,7 +104,7 @@ public class UIButtonMission : MonoBehaviour
 			}
 			// Players below level 999 get exp; at 999 or above the mission pays supersedeGold
 			// instead.
-			if(GameInfo.level < 999)
+			if(GameInfo.level < GlobalValues.characterMaxLevel)
 			{
 				if(data.rewardExp > 0)
 				{

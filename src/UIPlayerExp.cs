@@ -23,7 +23,7 @@ public class UIPlayerExp : MonoBehaviour
 	private void Setup()
 	{
 		// Level 999 and above is shown as full with no percentage.
-		if(GameInfo.level >= 999)
+		if(GameInfo.level >= GlobalValues.characterMaxLevel)
 		{
 			progress.fillAmount = 1;
 			labelExp.text = "MAX";

@@ -20,7 +20,7 @@ public class UIRagePoint : MonoBehaviour
 		{
 			// A rage point of 10000 fills the bar; example: 2500 fills a quarter. Highlight shows
 			// once full.
-			rageProgress.fillAmount = owner.ragePoint / 10000f;
+			rageProgress.fillAmount = owner.ragePoint / GlobalValues.rageMax;
             highlight.SetActive(rageProgress.fillAmount >= 1f);
 		}
 	}

@@ -80,7 +80,7 @@ public class UIStatsText
         CharacterStats next = null;
         // At level 999 no next level is calculated. Setup then gets null and the next column stays
         // empty.
-        if (currentLevel < 999)
+        if (currentLevel < GlobalValues.characterMaxLevel)
             next = GameData.instance.CalculateStats(nextLevel, weapon, avatar, armors);
 
         Setup(isWeapon, current, next);
