@@ -42,7 +42,7 @@ public class UIStatsText
     /// Rows with a positive next value sort ahead of the rest. Within each group rows go by the
     /// display index that AddList set.
     /// </summary>
-    static Comparison<StatsInfo> adz = delegate (StatsInfo s1, StatsInfo s2)
+    static Comparison<StatsInfo> compareRows = delegate (StatsInfo s1, StatsInfo s2)
     {
         if (s1.nextStat > 0 && s2.nextStat <= 0)
             return -1;
@@ -129,12 +129,12 @@ public class UIStatsText
             AddList(7, infos[3]);
         }
 
-        list.Sort(adz);
+        list.Sort(compareRows);
 
-        // num counts the rows actually written, and AddStatText stops after four.
-        int num = 0;
+        // rowCount counts the rows actually written, and AddStatText stops after four.
+        int rowCount = 0;
         for (int i = 0; i < list.Count; ++i)
-            AddStatText(Localization.Get(list[i].localText), list[i].currentStat, list[i].nextStat, ref num);
+            AddStatText(Localization.Get(list[i].localText), list[i].currentStat, list[i].nextStat, ref rowCount);
     }
 
     void AddList(int index, StatsInfo info)
@@ -143,11 +143,11 @@ public class UIStatsText
         info.index = index;
     }
 
-    void AddStatText(string localText, int currentStat, int nextStat, ref int num)
+    void AddStatText(string localText, int currentStat, int nextStat, ref int rowCount)
     {
         // Only four rows are shown. A row with next value 0 and current value <= 0 is skipped
         // without using a slot, so a later stat moves up into its place.
-        if (num < 4)
+        if (rowCount < 4)
         {
             var sNextStat = nextStat == 0 ? string.Empty : string.Format("▶ {0}", nextStat);
             if (string.IsNullOrEmpty(sNextStat) && currentStat <= 0)
@@ -157,9 +157,9 @@ public class UIStatsText
             sbStatsCurrent.Append(string.Format("+{0}", currentStat));
             sbStatsNext.Append(sNextStat);
 
-            ++num;
+            ++rowCount;
             // Newlines go only between rows, so the fourth row has no trailing line break.
-            if (num < 4)
+            if (rowCount < 4)
             {
                 sbName.Append("\n");
                 sbStatsCurrent.Append("\n");
