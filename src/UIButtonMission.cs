@@ -167,11 +167,11 @@ public class UIButtonMission : MonoBehaviour
 		string valueText = data.completeValue.ToString();
 		if(isMin)
 		{
-			int tempNum = int.Parse(valueText.Substring(0, valueText.Length - 2));
-			return hour >= tempNum;
+			int startHour = int.Parse(valueText.Substring(0, valueText.Length - 2));
+			return hour >= startHour;
 		}
-		int endNum = int.Parse(valueText.Substring(valueText.Length - 2, 2));
-		return hour >= endNum;
+		int endHour = int.Parse(valueText.Substring(valueText.Length - 2, 2));
+		return hour >= endHour;
 	}
 
 	public void OnReward()
