@@ -79,9 +79,9 @@ public class UITooltipEx : UITooltip
                 // unit.
                 float dy_size = uiCamera.orthographicSize / mTrans.parent.lossyScale.y;
                 float height = Screen.height * 0.5f / dy_size;
-                Vector2 vector2 = new Vector2(height * mSize.x / Screen.width, height * mSize.y / Screen.height);
-                mPos.x = Mathf.Min(mPos.x, (1f - vector2.x));
-                mPos.y = Mathf.Max(mPos.y, vector2.y);
+                Vector2 viewportSize = new Vector2(height * mSize.x / Screen.width, height * mSize.y / Screen.height);
+                mPos.x = Mathf.Min(mPos.x, (1f - viewportSize.x));
+                mPos.y = Mathf.Max(mPos.y, viewportSize.y);
                 mTrans.position = uiCamera.ViewportToWorldPoint(mPos);
                 // Reads back the local position so the offset and rounding below work in UI units,
                 // not world units.
