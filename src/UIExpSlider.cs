@@ -57,11 +57,11 @@ public class UIExpSlider : MonoBehaviour
 			var min = (float)GameData.instance.GetExp(level);
 			var max = (float)GameData.instance.GetExp(level + 1);
 			var range = max - min;
-			var delta = (float)this.current_exp_ - min;
+			var delta = this.current_exp_ - min;
 			// Only the first call starts at the current position within the level. Later calls
 			// start from an empty bar after a level up.
 			this.tween_.from = start ? delta / range : 0f;
-			this.tween_.to = Mathf.Clamp01((delta + (float)this.remain_reward_exp_) / range);
+			this.tween_.to = Mathf.Clamp01((delta + this.remain_reward_exp_) / range);
 			// Duration equals the fraction of the bar covered, so at most 1.
 			this.tween_.SetDuration(Mathf.Clamp01(this.tween_.to - this.tween_.from));
 			this.tween_.ResetToBeginning();
