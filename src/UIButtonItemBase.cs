@@ -60,7 +60,7 @@ public class UIButtonItemBase : MonoBehaviour
 
 		if(resource != null)
 		{
-			T button = resource.AddComponent<T>() as T;
+			T button = resource.AddComponent<T>();
 			
 			if(button != null)
 			{
