@@ -100,19 +100,19 @@ public class UIPanelAbilityStatus : UIPanelBase
 
     public void OnLevelUp()
     {
-        UIPanelAbilityUpgrade cs = (UIPanelAbilityUpgrade)UISystem.instance.ShowPanel<UIPanelAbilityUpgrade>("Panel AbilityUpgrade");
-        if (null != cs)
+        UIPanelAbilityUpgrade panel = UISystem.instance.ShowPanel<UIPanelAbilityUpgrade>("Panel AbilityUpgrade");
+        if (null != panel)
         {
-			cs.Setup(UpgradeType.Level, abilityInfo);
+			panel.Setup(UpgradeType.Level, abilityInfo);
         }
     }
 
     public void OnGradeUp()
     {
-        UIPanelAbilityUpgrade cs = (UIPanelAbilityUpgrade)UISystem.instance.ShowPanel<UIPanelAbilityUpgrade>("Panel AbilityUpgrade");
-        if (null != cs)
+        UIPanelAbilityUpgrade panel = UISystem.instance.ShowPanel<UIPanelAbilityUpgrade>("Panel AbilityUpgrade");
+        if (null != panel)
         {
-			cs.Setup(UpgradeType.Grade, abilityInfo);
+			panel.Setup(UpgradeType.Grade, abilityInfo);
         }
     }
 

@@ -179,10 +179,10 @@ public class UIPanelAbilityUpgrade : UIPanelBase
 		{
 			ActionManager.instance.UpgradeAbility(upgradeType, abilityInfo, () =>
 			{
-				UIPanelResultPopup cs = (UIPanelResultPopup)UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
-				if (null != cs)
+				UIPanelResultPopup panel = UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
+				if (null != panel)
                 {
-					cs.Setup("AbilityLevel", UpgradeResultType.Success, abilityInfo);
+					panel.Setup("AbilityLevel", UpgradeResultType.Success, abilityInfo);
                 }
 			});
         }
@@ -221,10 +221,10 @@ public class UIPanelAbilityUpgrade : UIPanelBase
 		{
 			ActionManager.instance.UpgradeAbility(upgradeType, abilityInfo, () =>
 			{
-				UIPanelResultPopup cs = (UIPanelResultPopup)UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
-				if (null != cs)
+				UIPanelResultPopup panel = UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
+				if (null != panel)
                 {
-					cs.Setup("AbilityGrade", UpgradeResultType.Success, abilityInfo);
+					panel.Setup("AbilityGrade", UpgradeResultType.Success, abilityInfo);
                 }
 			});
 		}

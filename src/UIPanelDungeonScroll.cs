@@ -70,7 +70,7 @@ public class UIPanelDungeonScroll : UIPanelBase
         // button.
         if( index < buttonList.Count)
         {
-            return buttonList[index] as UIButtonDungeon;
+            return buttonList[index];
         }
 
         GameObject go = GameHelper.Instantiate("UI/ButtonDungeon", cachedTransform.position, Quaternion.identity) as GameObject;

@@ -53,7 +53,7 @@ public class UIPanelFieldEnter : UIPanelBase
         if (index < buttonList.Count)
         {
             buttonList[index].gameObject.SetActive(true);
-            return buttonList[index] as UIButtonField;
+            return buttonList[index];
         }
 
         GameObject go = GameHelper.Instantiate("UI/Button Field") as GameObject;

@@ -132,7 +132,7 @@ public class UIPanelItemStore : UIPanelBase
         
         if( index < buttonList.Count)
         {
-            store = buttonList[index] as UIButtonStore;
+            store = buttonList[index];
             store.gameObject.SetActive(true);
         }
         else

@@ -62,7 +62,7 @@ public class UIPanelSeasonResult : UIPanelBase
 		{
 			// The reward button is re-evaluated even when the claim returns no rewards.
 			if(reward_list != null)
-				Utility.ShowRewardPopup(reward_list, (Callback)null);
+				Utility.ShowRewardPopup(reward_list, null);
 			
 			SetActiveRewardButton();
 		});
