@@ -26,9 +26,7 @@ public class UIPanelDungeonDefeat : UIPanelBase
 		buttonReviveCube.SetActive(GameInfo.reviveCount > 0 && Utility.IsSatisfyCurrency(CurrencyType.Cube, 1, false));
 
         // Battle time is truncated to an int; 65.9 becomes 65.
-        int m = (int)battleTime;
-
-        labelBattleTime.text = Utility.ConvertTimeString(m);
+        labelBattleTime.text = Utility.ConvertTimeString((int)battleTime);
         // "#,##0" groups thousands, so 1234567 shows as 1,234,567 under the current culture.
         labelDamage.text = damage.ToString("#,##0");
         labelReviveCost.text = 1.ToString();

@@ -95,8 +95,7 @@ public class UIPanelInventory : UIPanelBase
 
             if (type == 0)
             {
-                int grade = -((int)w1.grade).CompareTo((int)w2.grade);
-                return grade;
+                return -((int)w1.grade).CompareTo((int)w2.grade);
             }
 
             return type;
@@ -109,8 +108,7 @@ public class UIPanelInventory : UIPanelBase
 
             if (type == 0)
             {
-                int grade = -((int)a1.grade).CompareTo((int)a2.grade);
-                return grade;
+                return -((int)a1.grade).CompareTo((int)a2.grade);
             }
 
             return type;
