@@ -247,7 +247,7 @@ public class UIPanelAbilityUpgrade : UIPanelBase
         UISystem.instance.HidePanel(cachedTransform);
 	}
 
-    bool IsVaild()
+    bool IsValid()
     {
         if (null == abilityInfo)
         {

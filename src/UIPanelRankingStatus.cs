@@ -140,7 +140,7 @@ public class UIPanelRankingStatus : UIPanelBase
 	/// </summary>
 	private void OnClickTab(KeyValuePair<RankType, bool> kvPair)
 	{
-		if(IsVaild(kvPair)) {
+		if(IsValid(kvPair)) {
 			SetupList(kvPair);
 		}
 	}
@@ -241,7 +241,7 @@ public class UIPanelRankingStatus : UIPanelBase
 	/// <summary>
 	/// True when the tab kind or rank type differs from the one currently shown.
 	/// </summary>
-	private bool IsVaild(KeyValuePair<RankType, bool> kvPair)
+	private bool IsValid(KeyValuePair<RankType, bool> kvPair)
 	{
 		return isRanking != kvPair.Value || (current_rank_type_ != kvPair.Key);
 	}

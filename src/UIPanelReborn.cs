@@ -62,7 +62,7 @@ public class UIPanelReborn : UIPanelBase
 	}
 	
 	public void OnRebornFree() {
-		if (IsVaild(false)) {
+		if (IsValid(false)) {
 			Utility.ShowMessageBox(Localization.Get("reborn"), Localization.Get("reborn_msg"), MessageBoxType.OKCANCEL, () => {
 				ActionManager.instance.OnReborn(PriceType.Free, rebornData, (rewardList) => {
 					Messenger<List<ItemInfo>>.Broadcast("RebornEvent", rewardList, MessengerMode.DONT_REQUIRE_LISTENER);
@@ -72,7 +72,7 @@ public class UIPanelReborn : UIPanelBase
 	}
 	
 	public void OnRebornPaid() {
-		if (IsVaild(true)) {
+		if (IsValid(true)) {
 			Utility.ShowPurchasePopupMessage(Localization.Get("reborn"), Localization.Get("reborn_gem_msg"), rebornData.price, rebornData.buyType, () => {
 				ActionManager.instance.OnReborn(PriceType.Paid, rebornData, (rewardList) => {
 					Messenger<List<ItemInfo>>.Broadcast("RebornEvent", rewardList, MessengerMode.DONT_REQUIRE_LISTENER);
@@ -94,7 +94,7 @@ public class UIPanelReborn : UIPanelBase
 	/// Requires level 20 or higher for both kinds of reborn; the paid kind also checks currency
 	/// except for cash and ad purchases, which are not held as currency.
 	/// </summary>
-	bool IsVaild(bool isPaid) {
+	bool IsValid(bool isPaid) {
 		if (GameInfo.level < 20) {
 			Utility.ShowMessageBox(Localization.Get("reborn_fail_title"), Localization.Format("reborn_fail_msg", 20), MessageBoxType.OK);
 			return false;
