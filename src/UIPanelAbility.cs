@@ -68,11 +68,11 @@ public class UIPanelAbility : UIPanelBase
             GameObject go = GameHelper.Instantiate("UI/Button AbilityStats") as GameObject;
             if (null != go)
             {
-                UIButtonAbilityStats cs = go.GetComponent<UIButtonAbilityStats>();
-                buttonList.Add(cs);
+                UIButtonAbilityStats button = go.GetComponent<UIButtonAbilityStats>();
+                buttonList.Add(button);
                 go.SetActive(true);
                 Utility.SetParent(grid.transform, go.transform, false);
-                return cs;
+                return button;
             }
         }
 

@@ -153,13 +153,13 @@ public class UIPanelItemStatus : UIPanelBase
         switch (itemInfo.GetItemType())
         {
             case ItemType.Weapon:
-                Transform tr = UISystem.instance.ShowPanel("Panel ItemUpgrade", false);
-                tr.GetComponent<UIPanelItemUpgrade>().SetupWeapon(type, itemInfo as WeaponInfo, EquipmentTable.weapon);
+                Transform weaponPanel = UISystem.instance.ShowPanel("Panel ItemUpgrade", false);
+                weaponPanel.GetComponent<UIPanelItemUpgrade>().SetupWeapon(type, itemInfo as WeaponInfo, EquipmentTable.weapon);
                 break;
             case ItemType.Armor:
                 ArmorInfo ainfo = itemInfo as ArmorInfo;
-                Transform tr1 = UISystem.instance.ShowPanel("Panel ItemUpgrade", false);
-                tr1.GetComponent<UIPanelItemUpgrade>().SetupArmor(type, ainfo, EquipmentTable.armors[(int)ainfo.type]);
+                Transform armorPanel = UISystem.instance.ShowPanel("Panel ItemUpgrade", false);
+                armorPanel.GetComponent<UIPanelItemUpgrade>().SetupArmor(type, ainfo, EquipmentTable.armors[(int)ainfo.type]);
                 break;
         }
     }

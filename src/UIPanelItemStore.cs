@@ -32,30 +32,30 @@ public class UIPanelItemStore : UIPanelBase
 
     public void SetupTab(ProductType type)
     {
-        UIToggleDefault defalultToggle = null;
+        UIToggleDefault defaultToggle = null;
 
         switch (type)
         {
             case ProductType.Package:
-                defalultToggle = toggles[0]; // package
+                defaultToggle = toggles[0]; // package
                 break;
             case ProductType.Stamina:
-                defalultToggle = toggles[1]; // stamina
+                defaultToggle = toggles[1]; // stamina
                 break;
             case ProductType.Cube:
-                defalultToggle = toggles[2]; // cube
+                defaultToggle = toggles[2]; // cube
                 break;
             case ProductType.Gold:
-                defalultToggle = toggles[3]; // gold
+                defaultToggle = toggles[3]; // gold
                 break;
             case ProductType.AD:
-                defalultToggle = toggles[4]; // ad
+                defaultToggle = toggles[4]; // ad
                 break;
         }
 
-        if (defalultToggle != null)
+        if (defaultToggle != null)
         {
-            coroutine = StartCoroutine(OnTabClick(defalultToggle));
+            coroutine = StartCoroutine(OnTabClick(defaultToggle));
         }
     }
 
@@ -107,17 +107,17 @@ public class UIPanelItemStore : UIPanelBase
         {
             HideItems();
             this.currentType = type;
-            List<ProductData> fieldList = GameData.instance.GetProductDataList(this.currentType);
+            List<ProductData> productList = GameData.instance.GetProductDataList(this.currentType);
 
-            if (fieldList != null)
+            if (productList != null)
             {
-                for (int i = 0; i < fieldList.Count; i++)
+                for (int i = 0; i < productList.Count; i++)
                 {
                     UIButtonStore item = GetButton(i);
 
                     if (item != null)
                     {
-                        item.Setup(fieldList[i]);
+                        item.Setup(productList[i]);
                     }
                 }
             }

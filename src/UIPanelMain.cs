@@ -118,9 +118,9 @@ public class UIPanelMain : UIPanelBase {
 	}
 
 	public void SetupCameraRotation (PlayerCamera camera) {
-		Transform joystick = Utility.SearchExcludeInactive(transform, "Camera Rotation");
-		if (joystick != null) {
-			joystick.GetComponent<UICameraRotation>().Setup (camera);
+		Transform cameraRotation = Utility.SearchExcludeInactive(transform, "Camera Rotation");
+		if (cameraRotation != null) {
+			cameraRotation.GetComponent<UICameraRotation>().Setup (camera);
 		}
 	}
 
@@ -130,9 +130,9 @@ public class UIPanelMain : UIPanelBase {
 
 	public void SetupPlayerStatus (string name, int level) {
 		// The same Player Status object used by SetupPlayer, here for name and level.
-		Transform floorInfo = Utility.SearchExcludeInactive(transform, "Player Status");
-		if (floorInfo != null) {
-			floorInfo.GetComponent<UIPlayerStatus>().Setup(name, level);
+		Transform playerStatus = Utility.SearchExcludeInactive(transform, "Player Status");
+		if (playerStatus != null) {
+			playerStatus.GetComponent<UIPlayerStatus>().Setup(name, level);
 		}
 	}
 
@@ -151,9 +151,9 @@ public class UIPanelMain : UIPanelBase {
 	}
 
 	public void SetActiveChangeState (bool active_) {
-		Transform playerStatus = Utility.SearchExcludeInactive(transform, "Change State");
-		if (playerStatus != null) {
-			playerStatus.GetComponent<UIChangeState>().SetActive(active_);
+		Transform changeState = Utility.SearchExcludeInactive(transform, "Change State");
+		if (changeState != null) {
+			changeState.GetComponent<UIChangeState>().SetActive(active_);
 		}
 	}
 
@@ -167,9 +167,9 @@ public class UIPanelMain : UIPanelBase {
 
 	private void ActivePrefab (string name, bool active) {
 		// Does nothing when no child with that name is found.
-		Transform transform = Utility.Search(this.transform, name);
-		if (transform != null) {
-			transform.gameObject.SetActive(active);
+		Transform child = Utility.Search(transform, name);
+		if (child != null) {
+			child.gameObject.SetActive(active);
 		}
 	}	
 }
