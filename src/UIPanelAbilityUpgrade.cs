@@ -263,14 +263,14 @@ public class UIPanelAbilityUpgrade : UIPanelBase
             {
                 if (UpgradeType.Level == upgradeType)
                 {
-	                if (abilityInfo.level >= 20)
+	                if (abilityInfo.level >= GlobalValues.maxAbilityValueLevel)
 	                {
 	                    return false;
 	                }
                 }
                 else
                 {
-                    if (abilityInfo.grade >= 5)
+                    if (abilityInfo.grade >= GlobalValues.maxAbilityValueGrade)
                     {
                         return false;
                     }

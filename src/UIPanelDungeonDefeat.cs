@@ -23,13 +23,13 @@ public class UIPanelDungeonDefeat : UIPanelBase
         // cost shown on the label.
         explantion.SetActive(GameInfo.reviveCount > 0);
         buttonReviveAD.SetActive(GameInfo.reviveCount > 0);
-		buttonReviveCube.SetActive(GameInfo.reviveCount > 0 && Utility.IsSatisfyCurrency(CurrencyType.Cube, 1, false));
+		buttonReviveCube.SetActive(GameInfo.reviveCount > 0 && Utility.IsSatisfyCurrency(CurrencyType.Cube, GlobalValues.revivalCost, false));
 
         // Battle time is truncated to an int; 65.9 becomes 65.
         labelBattleTime.text = Utility.ConvertTimeString((int)battleTime);
         // "#,##0" groups thousands, so 1234567 shows as 1,234,567 under the current culture.
         labelDamage.text = damage.ToString("#,##0");
-        labelReviveCost.text = 1.ToString();
+        labelReviveCost.text = GlobalValues.revivalCost.ToString();
     }
 
     public void ReviveCube()

@@ -47,7 +47,7 @@ public class UIPanelDungeonVictory : UIPanelBase
     public void Setup(string dungeonName, float dungeonScore, float dungeonBestScore, float battleTime, int exp, int gold, List<ItemInfo> rewardItemList, List<ItemInfo> treasureItemList)
     {
         // Five seconds before the automatic exit. The timer is reset on every Setup.
-        autoRegameTime = 5f;
+        autoRegameTime = GlobalValues.autoRegameTime;
         sequence_2.gameObject.SetActive(false);
 
         // The second sequence appears only after the exp slider's completion callback.
@@ -141,7 +141,7 @@ public class UIPanelDungeonVictory : UIPanelBase
         Util.MonoSingleton<AdvertisementView>.Instance.ShowVideo(() => {
             buttonAds.SetActive(false);
 
-            List<ItemInfo> items = CreateSystem.GetRandomItemList(6);
+            List<ItemInfo> items = CreateSystem.GetRandomItemList(GlobalValues.advertiseRewardId);
 
             if( items != null)
             {

@@ -154,10 +154,10 @@ public class UIPanelRankingStatus : UIPanelBase
 			rankKeyData.userID = GameInfo.userID;
 			rankKeyData.name = GameInfo.userName;
 			
-			List<string> rankRecordSeasonList = new List<string>(3);
+			List<string> rankRecordSeasonList = new List<string>((int)RankType.Max);
 			// Only rank types that have a record contribute a season name, so the list may hold
 			// fewer than three.
-			for(int i=0; i<3; ++i) {
+			for(int i=0; i<(int)RankType.Max; ++i) {
 				RankRecordData record = GameInfo.GetRankRecordData((RankType)i);
 				if(record != null) {
 					rankRecordSeasonList.Add(record.prevRecordSeasonName);

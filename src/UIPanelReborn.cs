@@ -95,8 +95,8 @@ public class UIPanelReborn : UIPanelBase
 	/// except for cash and ad purchases, which are not held as currency.
 	/// </summary>
 	bool IsValid(bool isPaid) {
-		if (GameInfo.level < 20) {
-			Utility.ShowMessageBox(Localization.Get("reborn_fail_title"), Localization.Format("reborn_fail_msg", 20), MessageBoxType.OK);
+		if (GameInfo.level < GlobalValues.possibleRebornLevel) {
+			Utility.ShowMessageBox(Localization.Get("reborn_fail_title"), Localization.Format("reborn_fail_msg", GlobalValues.possibleRebornLevel), MessageBoxType.OK);
 			return false;
 		}
 		
