@@ -179,10 +179,10 @@ public class UIPanelAbilityUpgrade : UIPanelBase
 		{
 			ActionManager.instance.UpgradeAbility(upgradeType, abilityInfo, () =>
 			{
-				UIPanelResultPopup cs = (UIPanelResultPopup)UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
-				if (null != cs)
+				UIPanelResultPopup panel = UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
+				if (null != panel)
                 {
-					cs.Setup("AbilityLevel", UpgradeResultType.Success, abilityInfo);
+					panel.Setup("AbilityLevel", UpgradeResultType.Success, abilityInfo);
                 }
 			});
         }
@@ -221,10 +221,10 @@ public class UIPanelAbilityUpgrade : UIPanelBase
 		{
 			ActionManager.instance.UpgradeAbility(upgradeType, abilityInfo, () =>
 			{
-				UIPanelResultPopup cs = (UIPanelResultPopup)UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
-				if (null != cs)
+				UIPanelResultPopup panel = UISystem.instance.ShowPanel<UIPanelResultPopup>("Panel Result Popup");
+				if (null != panel)
                 {
-					cs.Setup("AbilityGrade", UpgradeResultType.Success, abilityInfo);
+					panel.Setup("AbilityGrade", UpgradeResultType.Success, abilityInfo);
                 }
 			});
 		}
@@ -247,7 +247,7 @@ public class UIPanelAbilityUpgrade : UIPanelBase
         UISystem.instance.HidePanel(cachedTransform);
 	}
 
-    bool IsVaild()
+    bool IsValid()
     {
         if (null == abilityInfo)
         {
@@ -263,14 +263,14 @@ public class UIPanelAbilityUpgrade : UIPanelBase
             {
                 if (UpgradeType.Level == upgradeType)
                 {
-	                if (abilityInfo.level >= 20)
+	                if (abilityInfo.level >= GlobalValues.maxAbilityValueLevel)
 	                {
 	                    return false;
 	                }
                 }
                 else
                 {
-                    if (abilityInfo.grade >= 5)
+                    if (abilityInfo.grade >= GlobalValues.maxAbilityValueGrade)
                     {
                         return false;
                     }

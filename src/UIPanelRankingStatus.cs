@@ -140,7 +140,7 @@ public class UIPanelRankingStatus : UIPanelBase
 	/// </summary>
 	private void OnClickTab(KeyValuePair<RankType, bool> kvPair)
 	{
-		if(IsVaild(kvPair)) {
+		if(IsValid(kvPair)) {
 			SetupList(kvPair);
 		}
 	}
@@ -154,10 +154,10 @@ public class UIPanelRankingStatus : UIPanelBase
 			rankKeyData.userID = GameInfo.userID;
 			rankKeyData.name = GameInfo.userName;
 			
-			List<string> rankRecordSeasonList = new List<string>(3);
+			List<string> rankRecordSeasonList = new List<string>((int)RankType.Max);
 			// Only rank types that have a record contribute a season name, so the list may hold
 			// fewer than three.
-			for(int i=0; i<3; ++i) {
+			for(int i=0; i<(int)RankType.Max; ++i) {
 				RankRecordData record = GameInfo.GetRankRecordData((RankType)i);
 				if(record != null) {
 					rankRecordSeasonList.Add(record.prevRecordSeasonName);
@@ -241,7 +241,7 @@ public class UIPanelRankingStatus : UIPanelBase
 	/// <summary>
 	/// True when the tab kind or rank type differs from the one currently shown.
 	/// </summary>
-	private bool IsVaild(KeyValuePair<RankType, bool> kvPair)
+	private bool IsValid(KeyValuePair<RankType, bool> kvPair)
 	{
 		return isRanking != kvPair.Value || (current_rank_type_ != kvPair.Key);
 	}
