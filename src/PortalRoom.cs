@@ -1,6 +1,5 @@
 using DarkTonic.MasterAudio;
 
-// PartalRoom
 public class PortalRoom : PortalDefault
 {
     protected override void OnEnter()
