@@ -19,7 +19,7 @@ public class GameEscape
 
 	public GameEscape() { }
 
-	public void Initailize( MonoBehaviour mono, EscapeType escapeType )
+	public void Initialize( MonoBehaviour mono, EscapeType escapeType )
 	{
 		owner = mono;
 

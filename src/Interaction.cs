@@ -42,7 +42,7 @@ public class Interaction : MonoBehaviour
 
 	public static Interaction current = null ;
 	
-	public bool isIntection 
+	public bool isInteraction 
 	{
 		get
 		{ 
@@ -74,7 +74,7 @@ public class Interaction : MonoBehaviour
 
 		for (int i = 0; i < elementList.Count; ++i)
 		{
-			elementList[i].Initialze(gameObject);
+			elementList[i].Initialize(gameObject);
 		}
 	}
 

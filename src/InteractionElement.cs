@@ -18,7 +18,7 @@ public class InteractionElement : MonoBehaviour
     private SocialClip socialClip = new SocialClip();
 
     /// <summary>
-    /// Clip table filled from the Animation's state names in Initialze; any slot may stay null.
+    /// Clip table filled from the Animation's state names in Initialize; any slot may stay null.
     /// </summary>
     public class SocialClip
     {
@@ -48,7 +48,7 @@ public class InteractionElement : MonoBehaviour
         }
     }
 
-    public void Initialze(GameObject target)
+    public void Initialize(GameObject target)
     {
         // An AudioSource is fetched or added only when at least one sound is assigned, so
         // PlaySound returns early otherwise.

@@ -79,7 +79,7 @@ public class Lobby : MonoBehaviour
 		mainPanel = UISystem.instance.ShowPanel<UIPanelMain>("Panel Main", false);
 		mainPanel.ChangeLayer(SceneLayerType.Lobby);
 		
-		escape.Initailize(this, GameEscape.EscapeType.App);
+		escape.Initialize(this, GameEscape.EscapeType.App);
 		
 		Singleton<MissionSystem>.Instance.OnNotifyEnable(true);
 		

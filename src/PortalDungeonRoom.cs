@@ -129,7 +129,7 @@ public class PortalDungeonRoom : MonoBehaviour
         return transform.position + (-transform.forward * PortalSetting.instance.playerSpawnDistance);
     }
 
-    public Quaternion GetSpawnRoation()
+    public Quaternion GetSpawnRotation()
     {
         return Quaternion.LookRotation(-transform.forward);
     }

@@ -44,7 +44,7 @@ public class StageBase : MonoBehaviour
 	
 	protected void InitializeEscape(GameEscape.EscapeType type)
 	{
-		escape.Initailize(this, type);
+		escape.Initialize(this, type);
 	}
 	
 	protected virtual void Update()
