@@ -47,7 +47,7 @@ public class ActionManager
 		GameInfo.equipAvatar = CreateSystem.CreateAvatar(avatarId);
 		GameInfo.avatarList.Add(GameInfo.equipAvatar);
 
-		for(int i = 0; i < 8; i++)
+		for(int i = 0; i < (int)ArmorType.Max; i++)
 		{
 			int id = GameData.instance.GetArmorId((ArmorType)i, 0);
 			if(id > 0)
@@ -842,7 +842,7 @@ public class ActionManager
 			}
 		}
 
-		for(int i = 0; i < 3; ++i)
+		for(int i = 0; i < (int)RankType.Max; ++i)
 		{
 			RankRecordData recordData = GameInfo.GetRankRecordData((RankType)i);
 			if(recordData != null)
