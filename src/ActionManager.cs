@@ -398,9 +398,9 @@ public class ActionManager
 				{
 					float successRate = data.enhanceChance * 0.001f;
 					float result = Mathf.Clamp01(successRate + successRate * (int)item.enhanceFailCount * 0.5f);
-					float value2 = UnityEngine.Random.Range(0.0f, 1.0f);
+					float roll = UnityEngine.Random.Range(0.0f, 1.0f);
 
-					if(value2 <= result)
+					if(roll <= result)
 					{
 						value = (int)(++item.enhance);
 						GameInfo.UpdateStats();
