@@ -421,11 +421,11 @@ public class ActionManager
 
 		if(value >= 0)
 		{
-			GameInfo.DecreaseCurrency(CurrencyType.Gold, (int)requirement.gold);
+			GameInfo.DecreaseCurrency(CurrencyType.Gold, requirement.gold);
 
 			for(int i = 0; i < requirement.ids.Length; i++)
 			{
-				GameInfo.DecreaseCombinable((int)requirement.ids[i], (int)requirement.counts[i]);
+				GameInfo.DecreaseCombinable(requirement.ids[i], requirement.counts[i]);
 			}
 			
 			Messenger.Broadcast("UpdateItem", MessengerMode.DONT_REQUIRE_LISTENER);
@@ -452,7 +452,7 @@ public class ActionManager
 			return;
 		}
 
-		AbilityData data = GameData.instance.GetAbilityData((int)abilityInfo.id);
+		AbilityData data = GameData.instance.GetAbilityData(abilityInfo.id);
 		if(data == null)
 		{
 			return;
@@ -463,7 +463,7 @@ public class ActionManager
 		{
 			GameInfo.DecreaseCombinable(data.combinableId, data.combinableCount);
 			GameInfo.DecreaseCurrency(CurrencyType.Gold, 
-			AbilityTable.GetPrice((int)abilityInfo.id, (int)(abilityInfo.level)));
+			AbilityTable.GetPrice(abilityInfo.id, (int)(abilityInfo.level)));
 
 			upValue = (int)(++abilityInfo.level);
 
@@ -472,7 +472,7 @@ public class ActionManager
 		else
 		{
 			GameInfo.DecreaseAbility(abilityInfo.id, 
-			AbilityTable.GetAbilityPrice((int)abilityInfo.id, (int)abilityInfo.grade));
+			AbilityTable.GetAbilityPrice(abilityInfo.id, (int)abilityInfo.grade));
 
 			upValue = (int)(++abilityInfo.grade);
 
@@ -481,7 +481,7 @@ public class ActionManager
 
 		if(GameInfo.currentPlayer != null)
 		{
-			AbilityStats abilityStats = GameInfo.currentPlayer.GetAbility((int)abilityInfo.id);
+			AbilityStats abilityStats = GameInfo.currentPlayer.GetAbility(abilityInfo.id);
 			if(abilityStats != null)
 			{
 				abilityStats.level = (int)abilityInfo.level;
@@ -492,7 +492,7 @@ public class ActionManager
 		Messenger.Broadcast("UpdateItem", MessengerMode.DONT_REQUIRE_LISTENER);
 		Messenger.Broadcast("UpdateAssetInfo", MessengerMode.DONT_REQUIRE_LISTENER);
 
-		AbilityLog((int)abilityInfo.id, upgradeType, upValue);
+		AbilityLog(abilityInfo.id, upgradeType, upValue);
 		
 		if(callback != null)
 		{
@@ -803,7 +803,7 @@ public class ActionManager
 			keyData.userID = GameInfo.userID;
 			keyData.name = GameInfo.userName;
 
-			RequestQueue.Instance.UpdateRanking(type, (int)value, keyData, delegate(UpdateRankAck ack) {
+			RequestQueue.Instance.UpdateRanking(type, value, keyData, delegate(UpdateRankAck ack) {
 				if(ack.errorType == ErrorType.NoError)
 				{
 					if(recordData.lastRecordSeasonName != ack.seasonName)
