@@ -147,7 +147,7 @@ public class Colosseum : GameStage
 			CharacterStats stats = GameData.instance.CalculateStats(playerLevel, weaponInfo, avatarInfo, new List<ArmorInfo>());
 
 			// 플레이어 생성
-			clientPlayer = localGame.CreatePlayer(TeamType.Red, playerLevel, weaponInfo.id, avatarId, stats, skillInfos, abilityInfos, new List<int>(), isBot) as ClientActor;
+			clientPlayer = localGame.CreatePlayer(TeamType.Red, playerLevel, weaponInfo.id, avatarId, stats, skillInfos, abilityInfos, new List<int>(), isBot);
 			// Tags are set right after creation, before camera, UI and targeting setup read them.
 			clientPlayer.tag = "Player";
 			serverPlayer = localGame.GetServerActor(clientPlayer.remoteId);

@@ -110,7 +110,7 @@ public class Dungeon : GameStage
 	{
 		base.SpawnPlayer();
 
-		clientPlayer = localGame.CreatePlayer(TeamType.Red, GameInfo.currentStats, GameInfo.usedConsumableList, false) as ClientActor;
+		clientPlayer = localGame.CreatePlayer(TeamType.Red, GameInfo.currentStats, GameInfo.usedConsumableList, false);
 		serverPlayer = localGame.GetServerActor(clientPlayer.remoteId);
 		clientPlayer.tag = "Player";
 	}
@@ -236,7 +236,7 @@ public class Dungeon : GameStage
 
 				if(null == currentRecord.clientEnemy)
 				{
-					currentRecord.clientEnemy = localGame.CreateMonster(TeamType.Blue, monsterData) as ClientActor;
+					currentRecord.clientEnemy = localGame.CreateMonster(TeamType.Blue, monsterData);
 					currentRecord.serverEnemy = localGame.GetServerActor(currentRecord.clientEnemy.remoteId);
 				}
 				else
