@@ -66,10 +66,10 @@ public class Dungeon : GameStage
 			// 전투가 끝나면 결과를 체크한다.
 			localGame.onFinishBattle = delegate(BattleResult result)
 			{
-				ActorResult ar = result.GetActorResult(clientPlayer.remoteId);
+				ActorResult actorResult = result.GetActorResult(clientPlayer.remoteId);
 
 				GameInfo.dungeonResultInfo.time += result.playTime;
-				GameInfo.dungeonResultInfo.totalDamage += ar.damageTaken;
+				GameInfo.dungeonResultInfo.totalDamage += actorResult.damageTaken;
 
 				// A win means the Red team, which is the player's team, won the battle.
 				StartCoroutine(WaitingResult(result.winningTeam == TeamType.Red, result.GetActorResult(clientPlayer.remoteId)));
@@ -392,7 +392,7 @@ public class Dungeon : GameStage
 		return true;
 	}
 
-	private IEnumerator WaitingResult(bool isWin, ActorResult ar)
+	private IEnumerator WaitingResult(bool isWin, ActorResult actorResult)
 	{
 		yield return StartCoroutine(GameTime.FinishBattle());
 
@@ -587,16 +587,16 @@ public class Dungeon : GameStage
 		// empty, becomes the current room, with the spawn direction reversed so the player appears
 		// at the portal they came back through.
 		EnterRoom exitRoom = enterRooms.Pop();
-		EnterDirection reserveDirection = BlueEnum.ReserveDirection(exitRoom.spawnDirection);
+		EnterDirection reverseDirection = BlueEnum.ReserveDirection(exitRoom.spawnDirection);
 		if(0 < enterRooms.Count)
 		{
 			currentRoom = enterRooms.Peek();
 			currentRoom.enterIndex = exitRoom.enterIndex;
-			currentRoom.spawnDirection = reserveDirection;
+			currentRoom.spawnDirection = reverseDirection;
 		}
 		else
 		{
-			currentRoom = new Dungeon.EnterRoom(startRoomId, exitRoom.enterIndex, reserveDirection, EnterDirection.None);
+			currentRoom = new Dungeon.EnterRoom(startRoomId, exitRoom.enterIndex, reverseDirection, EnterDirection.None);
 		}
 
         GameInfo.dungeonRoomId = currentRoom.roomId;
