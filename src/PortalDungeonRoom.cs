@@ -65,14 +65,14 @@ public class PortalDungeonRoom : MonoBehaviour
         // Portal Spawn Position 설정. (지형에 있는 포탈 스파우너 위치에 포탈 등장. 포탈 스파우너는 총 4개가 존재하며 그 순서를 가지고 스폰될 위치를 결정.)
         Vector3 position = Vector3.zero;
         // Falls back to slot 0 when the direction is past the end of the spawn list.
-        int descIndex = 0;
+        int spawnIndex = 0;
 
         // Enter Direction 이 갯수보다 Direction 의 값이 클 수가 없음.
         if((int)direction - 1 < PortalSetting.instance.portalObjectSpawnPositions.Length)
         {
-            descIndex = (int)direction - 1;
+            spawnIndex = (int)direction - 1;
         }
-        position = PortalSetting.instance.portalObjectSpawnPositions[descIndex];
+        position = PortalSetting.instance.portalObjectSpawnPositions[spawnIndex];
 
         // 부모 - 자식 관계 설정
         Utility.SetParent(transform, portalObject.transform, false);
