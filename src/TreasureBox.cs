@@ -44,8 +44,7 @@ public class TreasureBox : InteractionRoom
         if (col == null || room_data == null)
             return;
 
-        int strTreasureID = room_data.rewardId;
-        System.Collections.Generic.List<ItemInfo> rewardItemList = CreateSystem.GetRandomItemList(strTreasureID);
+        System.Collections.Generic.List<ItemInfo> rewardItemList = CreateSystem.GetRandomItemList(room_data.rewardId);
         // An empty reward list leaves the chest closable again; only the first item is granted
         // even if more come back.
         if ( rewardItemList != null && rewardItemList.Count > 0) 
