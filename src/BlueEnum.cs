@@ -11,7 +11,7 @@ public static class BlueEnum
 	/// <summary>
 	/// The opposite direction (North and South, East and West); None stays None.
 	/// </summary>
-	public static EnterDirection ReserveDirection(this EnterDirection direction)
+	public static EnterDirection ReverseDirection(this EnterDirection direction)
 	{
 		if (direction == EnterDirection.None)
 		{

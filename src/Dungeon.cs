@@ -568,7 +568,7 @@ public class Dungeon : GameStage
 
 		// The spawn and back-portal directions are the reverse of the direction the player went
 		// through.
-		currentRoom = new EnterRoom(GameInfo.dungeonRoomId, index, BlueEnum.ReserveDirection(direction), BlueEnum.ReserveDirection(direction));
+		currentRoom = new EnterRoom(GameInfo.dungeonRoomId, index, BlueEnum.ReverseDirection(direction), BlueEnum.ReverseDirection(direction));
 		enterRooms.Push(currentRoom);
 
 		dungeonRoom.DisableNextPortal();
@@ -587,7 +587,7 @@ public class Dungeon : GameStage
 		// empty, becomes the current room, with the spawn direction reversed so the player appears
 		// at the portal they came back through.
 		EnterRoom exitRoom = enterRooms.Pop();
-		EnterDirection reserveDirection = BlueEnum.ReserveDirection(exitRoom.spawnDirection);
+		EnterDirection reserveDirection = BlueEnum.ReverseDirection(exitRoom.spawnDirection);
 		if(0 < enterRooms.Count)
 		{
 			currentRoom = enterRooms.Peek();

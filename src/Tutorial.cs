@@ -432,7 +432,7 @@ public class Tutorial : GameStage
 	private void EnterNextPortal(EnterDirection enterDirection)
 	{
 		UISystem.instance.SetInputState(true);
-		backDirection = enterDirection.ReserveDirection();
+		backDirection = enterDirection.ReverseDirection();
 		// Advanced before the coroutine starts, because BuildDungeon reads the index to choose the
 		// room.
 		++currentDungeonRoomIndex;
