@@ -23,7 +23,7 @@ public class GameData
 		}
 	}
 
-	Stream GetStringReader (string path)
+	Stream GetCsvStream (string path)
 	{
 		// The whole CSV is read into memory, and the stream is owned and disposed by the reader's
 		// using block.
@@ -108,7 +108,7 @@ public class GameData
 			
 			{
 				List<string> columns = new List<string> ();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Level"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Level"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					// The first row is a header and is discarded.
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
@@ -124,7 +124,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Avatar"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Avatar"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -139,7 +139,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Monster"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Monster"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -161,7 +161,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Skill"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Skill"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -198,7 +198,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Effect"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Effect"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -215,7 +215,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Ability"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Ability"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -235,7 +235,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Stage"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Stage"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -250,7 +250,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Field"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Field"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -267,7 +267,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Dungeon"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Dungeon"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -287,7 +287,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("DungeonRoom"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("DungeonRoom"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -307,7 +307,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("AdvanceDungeonRoom"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("AdvanceDungeonRoom"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					
 					while (f.ReadRow(columns)) {
@@ -331,7 +331,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("ArmorItem"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("ArmorItem"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						
@@ -369,7 +369,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("WeaponItem"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("WeaponItem"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						
@@ -403,7 +403,7 @@ public class GameData
 
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Combinable"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Combinable"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -421,7 +421,7 @@ public class GameData
 			// 소모품.
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Consumable"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Consumable"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -447,7 +447,7 @@ public class GameData
 				Dictionary<int, EquipmentGradeData> gradeDatas = new Dictionary<int, EquipmentGradeData>();
 				weaponGradeDatas.Add(type, gradeDatas);
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader(string.Format("Weapon/{0}Grade", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream(string.Format("Weapon/{0}Grade", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -462,7 +462,7 @@ public class GameData
 				Dictionary<int, EquipmentLevelData> levelDatas = new Dictionary<int, EquipmentLevelData>();
 				weaponLevelDatas.Add(type, levelDatas);
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader(string.Format("Weapon/{0}Level", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream(string.Format("Weapon/{0}Level", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -477,7 +477,7 @@ public class GameData
 				Dictionary<int, EquipmentEnhanceData> enhanceDatas = new Dictionary<int, EquipmentEnhanceData>();
 				weaponEnhanceDatas.Add(type, enhanceDatas);
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader(string.Format("Weapon/{0}Enhance", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream(string.Format("Weapon/{0}Enhance", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -495,7 +495,7 @@ public class GameData
 					Dictionary<int, EquipmentGradeData> gradeDatas = new Dictionary<int, EquipmentGradeData>();
 					armorGradeDatas.Add(type, gradeDatas);
 					List<string> columns = new List<string>();
-					using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader(string.Format("Armor/{0}Grade", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
+					using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream(string.Format("Armor/{0}Grade", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
 						f.ReadRow(columns);
 						while (f.ReadRow(columns)) {
 							int pos = 0;
@@ -510,7 +510,7 @@ public class GameData
 					Dictionary<int, EquipmentLevelData> levelDatas = new Dictionary<int, EquipmentLevelData>();
 					armorLevelDatas.Add(type, levelDatas);
 					List<string> columns = new List<string>();
-					using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader(string.Format("Armor/{0}Level", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
+					using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream(string.Format("Armor/{0}Level", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
 						f.ReadRow(columns);
 						while (f.ReadRow(columns)) {
 							int pos = 0;
@@ -525,7 +525,7 @@ public class GameData
 					Dictionary<int, EquipmentEnhanceData> enhanceDatas = new Dictionary<int, EquipmentEnhanceData>();
 					armorEnhanceDatas.Add(type, enhanceDatas);
 					List<string> columns = new List<string>();
-					using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader(string.Format("Armor/{0}Enhance", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
+					using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream(string.Format("Armor/{0}Enhance", type)), CsvFile.EmptyLineBehavior.NoColumns)) {
 						f.ReadRow(columns);
 						while (f.ReadRow(columns)) {
 							int pos = 0;
@@ -538,7 +538,7 @@ public class GameData
 		
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Avatar/AvatarGrade"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Avatar/AvatarGrade"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -550,7 +550,7 @@ public class GameData
 			
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Avatar/AvatarLevel"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Avatar/AvatarLevel"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -562,7 +562,7 @@ public class GameData
 			
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Avatar/AvatarEnhance"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Avatar/AvatarEnhance"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -575,7 +575,7 @@ public class GameData
 			// 상품 데이터.
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Product"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Product"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -615,7 +615,7 @@ public class GameData
 			// 반복 미션
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("RepeatMission"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("RepeatMission"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -648,7 +648,7 @@ public class GameData
 			// 업적
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Achievements"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Achievements"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -681,7 +681,7 @@ public class GameData
 			// 스테미나 구매
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("StaminaPrice"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("StaminaPrice"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -696,7 +696,7 @@ public class GameData
 			// 보상
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Reward"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Reward"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -721,7 +721,7 @@ public class GameData
 			// 환생
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("Reborn"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("Reborn"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -747,7 +747,7 @@ public class GameData
 			// 랭킹 보상.
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("RankReward"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("RankReward"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -780,7 +780,7 @@ public class GameData
 			// 서버 통신 에러 코드.
 			{
 				List<string> columns = new List<string>();
-				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetStringReader("ErrorCode"), CsvFile.EmptyLineBehavior.NoColumns)) {
+				using (CsvFile.CsvFileReader f = new CsvFile.CsvFileReader(GetCsvStream("ErrorCode"), CsvFile.EmptyLineBehavior.NoColumns)) {
 					f.ReadRow(columns);
 					while (f.ReadRow(columns)) {
 						int pos = 0;
@@ -1324,24 +1324,24 @@ public class GameData
 		}	
 	}
 	
-	public EquipmentEnhanceData GetEquipmentEnhanceData(EquipmentInfo info, int enhacne)
+	public EquipmentEnhanceData GetEquipmentEnhanceData(EquipmentInfo info, int enhance)
 	{
 		switch (info.GetPartsType())
 		{
 		case PartsType.Weapon:
 			{
 				WeaponInfo weapon = info as WeaponInfo;
-				return this.GetWeaponEnhanceData(weapon.type, enhacne);
+				return this.GetWeaponEnhanceData(weapon.type, enhance);
 			}
 		case PartsType.Avatar:
 			{
 				AvatarInfo avatarInfo = info as AvatarInfo;
-				return this.GetAvatarEnhanceData(enhacne);
+				return this.GetAvatarEnhanceData(enhance);
 			}
 		default:
 			{
 				ArmorInfo armor = info as ArmorInfo;
-				return this.GetArmorEnhanceData(armor.type, enhacne);
+				return this.GetArmorEnhanceData(armor.type, enhance);
 			}
 		}	
 	}
