@@ -104,8 +104,8 @@ public class AbilityTable
 			{
 				AbilityData dat = list[i].data;
 				// Level is capped below 20 and grade below 5.
-				list[i].isUpgradeableLevel = info.level < 20;
-				list[i].isUpgradeableGrade = info.grade < 5;
+				list[i].isUpgradeableLevel = info.level < GlobalValues.maxAbilityValueLevel;
+				list[i].isUpgradeableGrade = info.grade < GlobalValues.maxAbilityValueGrade;
 				list[i].isAbundanceGold = GameInfo.GetCurrencyCount(CurrencyType.Gold) >= GetPrice(dat.id, info.level);
 				list[i].isAbundanceCombinableItem = GameInfo.GetCombinableCount(dat.combinableId) >= dat.combinableCount;
 				list[i].isAbundanceAbilityItem = GameInfo.GetAbilityCount(dat.id) >= GetAbilityPrice(dat.id, info.grade);

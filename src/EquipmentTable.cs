@@ -15,7 +15,7 @@ public class EquipmentTable
     /// Indexed by (int)ArmorType. Entries stay null until UpdateAll, and every loop skips null
     /// ones.
     /// </summary>
-    public static EquipmentTableInfo[] armors = new EquipmentTableInfo[8];
+    public static EquipmentTableInfo[] armors = new EquipmentTableInfo[(int)ArmorType.Max];
 
 
     public static void Clear()

@@ -490,7 +490,7 @@ public class GameData
 			{
 				// Assumes ArmorType values 0 to 7 all exist and each has its own Grade, Level and
 				// Enhance file. A missing file ends loading.
-				for (int a = 0; a < 8; ++a) {
+				for (int a = 0; a < (int)ArmorType.Max; ++a) {
 					ArmorType type = (ArmorType)a;
 					Dictionary<int, EquipmentGradeData> gradeDatas = new Dictionary<int, EquipmentGradeData>();
 					armorGradeDatas.Add(type, gradeDatas);
@@ -505,7 +505,7 @@ public class GameData
 					}
 				}
 				
-				for (int a = 0; a < 8; ++a) {
+				for (int a = 0; a < (int)ArmorType.Max; ++a) {
 					ArmorType type = (ArmorType)a;
 					Dictionary<int, EquipmentLevelData> levelDatas = new Dictionary<int, EquipmentLevelData>();
 					armorLevelDatas.Add(type, levelDatas);
@@ -520,7 +520,7 @@ public class GameData
 					}
 				}
 				
-				for (int a = 0; a < 8; ++a) {
+				for (int a = 0; a < (int)ArmorType.Max; ++a) {
 					ArmorType type = (ArmorType)a;
 					Dictionary<int, EquipmentEnhanceData> enhanceDatas = new Dictionary<int, EquipmentEnhanceData>();
 					armorEnhanceDatas.Add(type, enhanceDatas);
@@ -902,7 +902,7 @@ public class GameData
 		this.AddEquipmentDataStats(this.GetWeaponLevelData(weaponType, 1), ref stats);
 		this.AddEquipmentDataStats(this.GetWeaponEnhanceData(weaponType, 0), ref stats);
 		
-		for (int i = 0; i < 8; ++i) {
+		for (int i = 0; i < (int)ArmorType.Max; ++i) {
 			this.AddEquipmentDataStats(this.GetArmorGradeData((ArmorType)i, 1), ref stats);
 			this.AddEquipmentDataStats(this.GetArmorLevelData((ArmorType)i, 1), ref stats);
 			this.AddEquipmentDataStats(this.GetArmorEnhanceData((ArmorType)i, 0), ref stats);

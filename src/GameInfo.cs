@@ -61,7 +61,7 @@ public class GameInfo
     /// <summary>
     /// Fixed at 8 slots; load and save, the reborn estimate and stats all use this length.
     /// </summary>
-    static public ArmorInfo[] equippedArmors = new ArmorInfo[8];
+    static public ArmorInfo[] equippedArmors = new ArmorInfo[(int)ArmorType.Max];
     static public CharacterStats currentStats = new CharacterStats();
 
     static public List<WeaponInfo> weaponList = new List<WeaponInfo>();
@@ -123,7 +123,7 @@ public class GameInfo
         equipWeapon = null;
         equipAvatar = null;
         // A new array, so references held to the old slots are unchanged.
-        equippedArmors = new ArmorInfo[8];
+        equippedArmors = new ArmorInfo[(int)ArmorType.Max];
         
         // Lists are emptied before the table is cleared, so anyone still holding a list sees it as
         // empty.
@@ -1194,10 +1194,10 @@ public class GameInfo
         // The level term is multiplied by zero, so level has no effect on the point. Equipment and
         // ability counts weigh 13.3 each and gold weighs 0.1. For example, 10 equipment, 5 ability
         // and 2000 gold give 133 + 66.5 + 200 = 399.5.
-        return level * 0.0f
-            + expectedEquipmentCount * 13.3f
-            + expectedAbilityCount * 13.3f
-            + expectedGold * 0.1f;
+        return level * GlobalValues.rebornCharacterRevision
+            + expectedEquipmentCount * GlobalValues.rebornEquipCombinableRevision
+            + expectedAbilityCount * GlobalValues.rebornAbilityCombinableRevision
+            + expectedGold * GlobalValues.rebornGoldRevision;
     }
 
     static public int GetRebornPointToRebornGrade()
