@@ -29,8 +29,6 @@ public class AvatarInfo : EquipmentInfo
 
     public override JsonData SaveToJsonData()
     {
-        JsonData data = base.SaveToJsonData();
-
-        return data;
+        return base.SaveToJsonData();
     }
 }

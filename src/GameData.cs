@@ -1356,11 +1356,9 @@ public class GameData
 
 	public ProductData GetProductData (int a_id)
 	{
-		ProductData result = this.productDatas.Find (delegate(ProductData data) {
+		return this.productDatas.Find (delegate(ProductData data) {
 			return (data.id == a_id);
 		});
-		
-		return result;
 	}
 	
 	public List<ProductData> GetProductDataList (ProductType type)
@@ -1471,9 +1469,7 @@ public class GameData
 
 	public StaminaPriceData GetStaminaPriceData (int purchaseCount)
 	{
-		StaminaPriceData result = staminaPriceDatas.Find(data => data.staminaPurchaseCount == purchaseCount);
-		
-		return result;
+		return staminaPriceDatas.Find(data => data.staminaPurchaseCount == purchaseCount);
 	}
 
 	public List<RewardData> GetRewardDataList (int id)

@@ -465,8 +465,7 @@ public class GameInfo
         // the level.
         int originalLevel = level;
         IncreaseExp(rewardExp);
-        int currentLevel = level;
-        return currentLevel > originalLevel;
+        return level > originalLevel;
     }
 
     static public bool IsExistItem(ItemInfo item)
@@ -1307,7 +1306,7 @@ public class GameInfo
 
         // The sum is divided as an integer before RoundToInt, so the fraction is already dropped.
         // For example, 7 / 2 gives 3.
-        return (int)UnityEngine.Mathf.RoundToInt(GetScoreSum() / dungeonClearList.Count);
+        return UnityEngine.Mathf.RoundToInt(GetScoreSum() / dungeonClearList.Count);
     }
 
     static public float GetFieldBestScore(int fieldId)

@@ -237,8 +237,7 @@ namespace Common
 				jdata["advertisementInvnetory"] = jAdvertisementInvnetory;
 			}
 
-			string val = jdata.ToJson();
-			return val;
+			return jdata.ToJson();
 		}
 
 		public override void ResetInfo ()
