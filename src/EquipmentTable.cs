@@ -179,15 +179,15 @@ public class EquipmentTable
 
         case ItemType.Armor:
             {
-                ArmorInfo aromInfo = item as ArmorInfo;
-                int typeIndex = (int)aromInfo.type;
-                return (GameInfo.equippedArmors[typeIndex] != null && aromInfo.uid == GameInfo.equippedArmors[typeIndex].uid);
+                ArmorInfo armorInfo = item as ArmorInfo;
+                int typeIndex = (int)armorInfo.type;
+                return (GameInfo.equippedArmors[typeIndex] != null && armorInfo.uid == GameInfo.equippedArmors[typeIndex].uid);
             }
 
         case ItemType.Avatar:
             {
-                AvatarInfo aromInfo = item as AvatarInfo;
-                return (GameInfo.equipAvatar != null && GameInfo.equipAvatar.uid == aromInfo.uid);
+                AvatarInfo avatarInfo = item as AvatarInfo;
+                return (GameInfo.equipAvatar != null && GameInfo.equipAvatar.uid == avatarInfo.uid);
             }
         }
 

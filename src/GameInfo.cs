@@ -404,16 +404,16 @@ public class GameInfo
         return null;
     }
 
-    static public int GetSkillLevelEverage()
+    static public int GetSkillLevelAverage()
     {
         int sum = 0;
         int num = 0;
-        List<SkillInfo> val = GetCurrentSkillList();
-        if (val == null)
+        List<SkillInfo> skillList = GetCurrentSkillList();
+        if (skillList == null)
             return 0;
-        for (int i = 0; i < val.Count; i++)
+        for (int i = 0; i < skillList.Count; i++)
         {
-            sum += val[i].level;
+            sum += skillList[i].level;
             num += 1;
         }
         // Midpoint values round away from zero. For example, skill levels 1 and 2 average 1.5,
