@@ -1223,10 +1223,10 @@ public class GameInfo
         {
             if ( dungeonClearList.Count > 0 )
             {
-                int nextLevel = Utility.GetNextDungeonId(dungeonClearList[dungeonClearList.Count-1].id);
-                if ( nextLevel > 0 )
+                int nextDungeonId = Utility.GetNextDungeonId(dungeonClearList[dungeonClearList.Count-1].id);
+                if ( nextDungeonId > 0 )
                 {
-                    dungeonId = nextLevel;
+                    dungeonId = nextDungeonId;
                 }else
                 {
                     dungeonId = dungeonClearList[dungeonClearList.Count-1].id;
