@@ -61,7 +61,7 @@ public class GameInfo
     /// <summary>
     /// Fixed at 8 slots; load and save, the reborn estimate and stats all use this length.
     /// </summary>
-    static public ArmorInfo[] equippedArmors = new ArmorInfo[8];
+    static public ArmorInfo[] equippedArmors = new ArmorInfo[(int)ArmorType.Max];
     static public CharacterStats currentStats = new CharacterStats();
 
     static public List<WeaponInfo> weaponList = new List<WeaponInfo>();
@@ -123,7 +123,7 @@ public class GameInfo
         equipWeapon = null;
         equipAvatar = null;
         // A new array, so references held to the old slots are unchanged.
-        equippedArmors = new ArmorInfo[8];
+        equippedArmors = new ArmorInfo[(int)ArmorType.Max];
         
         // Lists are emptied before the table is cleared, so anyone still holding a list sees it as
         // empty.
@@ -404,16 +404,16 @@ public class GameInfo
         return null;
     }
 
-    static public int GetSkillLevelEverage()
+    static public int GetSkillLevelAverage()
     {
         int sum = 0;
         int num = 0;
-        List<SkillInfo> val = GetCurrentSkillList();
-        if (val == null)
+        List<SkillInfo> skillList = GetCurrentSkillList();
+        if (skillList == null)
             return 0;
-        for (int i = 0; i < val.Count; i++)
+        for (int i = 0; i < skillList.Count; i++)
         {
-            sum += val[i].level;
+            sum += skillList[i].level;
             num += 1;
         }
         // Midpoint values round away from zero. For example, skill levels 1 and 2 average 1.5,
@@ -465,8 +465,7 @@ public class GameInfo
         // the level.
         int originalLevel = level;
         IncreaseExp(rewardExp);
-        int currentLevel = level;
-        return currentLevel > originalLevel;
+        return level > originalLevel;
     }
 
     static public bool IsExistItem(ItemInfo item)
@@ -1194,10 +1193,10 @@ public class GameInfo
         // The level term is multiplied by zero, so level has no effect on the point. Equipment and
         // ability counts weigh 13.3 each and gold weighs 0.1. For example, 10 equipment, 5 ability
         // and 2000 gold give 133 + 66.5 + 200 = 399.5.
-        return level * 0.0f
-            + expectedEquipmentCount * 13.3f
-            + expectedAbilityCount * 13.3f
-            + expectedGold * 0.1f;
+        return level * GlobalValues.rebornCharacterRevision
+            + expectedEquipmentCount * GlobalValues.rebornEquipCombinableRevision
+            + expectedAbilityCount * GlobalValues.rebornAbilityCombinableRevision
+            + expectedGold * GlobalValues.rebornGoldRevision;
     }
 
     static public int GetRebornPointToRebornGrade()
@@ -1224,10 +1223,10 @@ public class GameInfo
         {
             if ( dungeonClearList.Count > 0 )
             {
-                int nextLevel = Utility.GetNextDungeonId(dungeonClearList[dungeonClearList.Count-1].id);
-                if ( nextLevel > 0 )
+                int nextDungeonId = Utility.GetNextDungeonId(dungeonClearList[dungeonClearList.Count-1].id);
+                if ( nextDungeonId > 0 )
                 {
-                    dungeonId = nextLevel;
+                    dungeonId = nextDungeonId;
                 }else
                 {
                     dungeonId = dungeonClearList[dungeonClearList.Count-1].id;
@@ -1307,7 +1306,7 @@ public class GameInfo
 
         // The sum is divided as an integer before RoundToInt, so the fraction is already dropped.
         // For example, 7 / 2 gives 3.
-        return (int)UnityEngine.Mathf.RoundToInt(GetScoreSum() / dungeonClearList.Count);
+        return UnityEngine.Mathf.RoundToInt(GetScoreSum() / dungeonClearList.Count);
     }
 
     static public float GetFieldBestScore(int fieldId)
