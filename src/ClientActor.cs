@@ -409,11 +409,11 @@ public class ClientActor : MonoBehaviour
         if (isPlayBattle)
         {
             if (isEnableRage && 
-                ragePoint < 10000)
+                ragePoint < GlobalValues.rageMax)
             {
                 // Rage rises by rageRecoveryAmount per second of game time and stays within 0 to
                 // 10000.
-                ragePoint = Math.Min(ragePoint + GameTime.deltaTime * GlobalValues.rageRecoveryAmount, 10000);
+                ragePoint = Math.Min(ragePoint + GameTime.deltaTime * GlobalValues.rageRecoveryAmount, GlobalValues.rageMax);
             }
 
             for (int i = 0;i < effectList.Count;++i)
@@ -574,7 +574,7 @@ public class ClientActor : MonoBehaviour
         if (isEnableRage)
         {
             // Ignored while rage is disabled. The meter stays within 0 to 10000.
-            ragePoint = Math.Min(ragePoint + value, 10000);
+            ragePoint = Math.Min(ragePoint + value, GlobalValues.rageMax);
         }
     }
 

@@ -466,11 +466,11 @@ public class ServerActor
 
         if (this.isPlayBattle)
         {
-            if (this.isEnableRage && this.ragePoint < 10000)
+            if (this.isEnableRage && this.ragePoint < GlobalValues.rageMax)
             {
                 // Rage regenerates over time only during battle and is capped at 10000. For
                 // example, 9990 plus 0.5 s of recovery still ends at 10000.
-                this.ragePoint = System.Math.Min(this.ragePoint + deltaTime * GlobalValues.rageRecoveryAmount, 10000);
+                this.ragePoint = System.Math.Min(this.ragePoint + deltaTime * GlobalValues.rageRecoveryAmount, GlobalValues.rageMax);
             }
 
             for (int i = 0; i < this.effectList.Count; ++i)
@@ -595,7 +595,7 @@ public class ServerActor
     {
         if (this.isEnableRage)
         {
-            this.ragePoint = System.Math.Min(this.ragePoint + value, 10000);
+            this.ragePoint = System.Math.Min(this.ragePoint + value, GlobalValues.rageMax);
         }
     }
 
