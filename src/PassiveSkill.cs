@@ -13,8 +13,8 @@ public static class PassiveSkill
         AbilityStats stats = actor.GetAbility(id);
         if (stats != null)
         {
-            level = Mathf.Clamp(stats.level + increaseLevel, 0, 20);
-            grade = Mathf.Clamp(stats.grade + increaseGrade, 0, 5);
+            level = Mathf.Clamp(stats.level + increaseLevel, 0, GlobalValues.maxAbilityValueLevel);
+            grade = Mathf.Clamp(stats.grade + increaseGrade, 0, GlobalValues.maxAbilityValueGrade);
         }
         
         // The client Lua is fetched before the lookup, so GetAbilityStats runs against it.
