@@ -259,7 +259,7 @@ public class ClientSimulator
 					actor.currentStateName.Contains("attack_left") ||
 					actor.currentStateName.Contains("attack_right"))
 				{
-					actor.MinusRagePoint(0.0f);
+					actor.MinusRagePoint(GlobalValues.stanceTransStamina);
 				}
 			}
 		}

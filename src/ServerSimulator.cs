@@ -489,12 +489,12 @@ public class ServerSimulator : System.IDisposable
                     {
                         // With ragePoint at 0 or more this branch is taken, and the cost passed is
                         // 0.
-                        if (actor.ragePoint >= 0)
+                        if (actor.ragePoint >= GlobalValues.stanceTransStamina)
                         {
                             canChange = true;
                             shouldIdle = true;
 
-                            actor.MinusRagePoint(0);
+                            actor.MinusRagePoint(GlobalValues.stanceTransStamina);
                         }
                         else
                         {
