@@ -30,12 +30,12 @@ public class ClientObject
             // The chunk must return at least four values; a shorter result throws and is
             // logged, leaving the hooks null and id zero.
             object[] result = lua.DoString(ResourceSystem.GetLua("Object/" + script), "chunk");
-            LuaFunction func = (LuaFunction)result[0];
+            LuaFunction initialize = (LuaFunction)result[0];
             enter = (LuaFunction)result[1];
             exit = (LuaFunction)result[2];
             update = (LuaFunction)result[3];
 
-            func.Call(owner, this);
+            initialize.Call(owner, this);
 
             // Id and name are set only after the init call succeeds.
             _id = objectId;

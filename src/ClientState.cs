@@ -28,7 +28,7 @@ public class ClientState
             // The chunk must return at least seven values; if it fails, every hook stays null and
             // the state does nothing.
             object[] result = lua.DoString(ResourceSystem.GetLua(script), "chunk");
-            LuaFunction func = (LuaFunction)result[0];
+            LuaFunction initialize = (LuaFunction)result[0];
             initSkill = (LuaFunction)result[1];
             enter = (LuaFunction)result[2];
             exit = (LuaFunction)result[3];
@@ -37,7 +37,7 @@ public class ClientState
             onTakeDamage = (LuaFunction)result[6];
 
             // Unlike ClientObject, the init function gets only the owner, not this state.
-            func.Call(owner);
+            initialize.Call(owner);
         }
         catch (System.Exception e)
         {
