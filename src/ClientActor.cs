@@ -242,7 +242,7 @@ public class ClientActor : MonoBehaviour
     
     public float consumableFactorAttack = 1f;
     public float consumableFactorDefence = 1f;
-    public float consumableFatorHeal = 1f;
+    public float consumableFactorHeal = 1f;
     public float regenerationRate = 1f;
     public float attackFactor = 1f;
     public float damageFactor = 1f;

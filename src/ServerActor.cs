@@ -50,7 +50,7 @@ public class ServerActor
     AppSecurity.SecureVar<int> _criticalDefenceAbility = new AppSecurity.SecureVar<int>(0);
     AppSecurity.SecureVar<float> _consumableFactorAttack = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _consumableFactorDefence = new AppSecurity.SecureVar<float>(1);
-    AppSecurity.SecureVar<float> _consumableFatorHeal = new AppSecurity.SecureVar<float>(1);
+    AppSecurity.SecureVar<float> _consumableFactorHeal = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _attackFactor = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _damageFactor = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _ragePoint = new AppSecurity.SecureVar<float>(0);
@@ -281,10 +281,10 @@ public class ServerActor
         set { _consumableFactorDefence.Set(Mathf.Max(0.0f, value)); }
     }
 
-    public float consumableFatorHeal
+    public float consumableFactorHeal
     {
-        get { return _consumableFatorHeal.Get(); }
-        set { _consumableFatorHeal.Set(Mathf.Max(0.0f, value)); }
+        get { return _consumableFactorHeal.Get(); }
+        set { _consumableFactorHeal.Set(Mathf.Max(0.0f, value)); }
     }
 
     public float attackFactor
