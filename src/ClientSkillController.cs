@@ -13,7 +13,7 @@ public class ClientSkillController
     public Callback<int, ClientSkill> onEnableSkill = null;
     public Callback<int> onActiveSlot = null;
     public Callback<int> onInactiveSlot = null;
-    public Callback<int> onVisiableSlot = null;
+    public Callback<int> onVisibleSlot = null;
     public Callback<int> onInvisibleSlot = null;
     public Callback<int, string> onChangeIcon = null;
 
@@ -44,7 +44,7 @@ public class ClientSkillController
         // just placed there.
         for(int i = 5; i < slotList.Count; ++i)
         {
-            slotList[i].SetVisiable(false);
+            slotList[i].SetVisible(false);
         }
     }
 
@@ -140,11 +140,11 @@ public class ClientSkillController
     {
         if (index < slotList.Count)
         {
-            slotList[index].SetVisiable(true);
+            slotList[index].SetVisible(true);
 
-            if (onVisiableSlot != null)
+            if (onVisibleSlot != null)
             {
-                onVisiableSlot(index);
+                onVisibleSlot(index);
             }
         }
     }
@@ -153,7 +153,7 @@ public class ClientSkillController
     {
         if (index < slotList.Count)
         {
-            slotList[index].SetVisiable(false);
+            slotList[index].SetVisible(false);
 
             if (onInvisibleSlot != null)
             {
@@ -192,11 +192,11 @@ public class ClientSkillController
     {
         for (int i = 0; i < slotList.Count; ++i)
         {
-            slotList[i].SetVisiable(true);
+            slotList[i].SetVisible(true);
 
-            if (onVisiableSlot != null)
+            if (onVisibleSlot != null)
             {
-                onVisiableSlot(i);
+                onVisibleSlot(i);
             }
         }
     }
@@ -205,7 +205,7 @@ public class ClientSkillController
     {
         for (int i = 0; i < slotList.Count; ++i)
         {
-            slotList[i].SetVisiable(false);
+            slotList[i].SetVisible(false);
 
             if (onInvisibleSlot != null)
             {

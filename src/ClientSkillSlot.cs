@@ -7,7 +7,7 @@ public class ClientSkillSlot
 {
     ClientSkill skill;
 
-    bool isVisiable;
+    bool isVisible;
     bool isActive;
 
     public int level = 0;
@@ -18,7 +18,7 @@ public class ClientSkillSlot
 
     public bool isEnable
     {
-        get { return isVisiable && isActive; }
+        get { return isVisible && isActive; }
     }
 
     public bool isImmediate
@@ -29,13 +29,13 @@ public class ClientSkillSlot
     public void SetupSkill(ClientSkill skill)
     {
         this.skill = skill;
-        SetVisiable(true);
+        SetVisible(true);
         SetActive(true);
     }
 
-    public void SetVisiable(bool value)
+    public void SetVisible(bool value)
     {
-        isVisiable = value;
+        isVisible = value;
     }
 
     public void SetActive(bool value)

@@ -38,7 +38,7 @@ public class ServerSkillController
         // Runs after AddSkill, so skills placed in slots 5 to 9 are hidden again at start.
         for (int i = 5; i < slotList.Count; ++i)
         {
-            slotList[i].SetVisiable(false);
+            slotList[i].SetVisible(false);
         }
     }
 
@@ -115,7 +115,7 @@ public class ServerSkillController
     {
         if (index < slotList.Count)
         {
-            slotList[index].SetVisiable(true);
+            slotList[index].SetVisible(true);
         }
     }
 
@@ -123,7 +123,7 @@ public class ServerSkillController
     {
         if (index < slotList.Count)
         {
-            slotList[index].SetVisiable(false);
+            slotList[index].SetVisible(false);
         }
     }
 
@@ -147,7 +147,7 @@ public class ServerSkillController
     {
         for (int i = 0; i < slotList.Count; ++i)
         {
-            slotList[i].SetVisiable(true);
+            slotList[i].SetVisible(true);
         }
     }
 
@@ -155,7 +155,7 @@ public class ServerSkillController
     {
         for (int i = 0; i < slotList.Count; ++i)
         {
-            slotList[i].SetVisiable(false);
+            slotList[i].SetVisible(false);
         }
     }
 

@@ -5,7 +5,7 @@ public class ServerSkillSlot
 {
     private ServerSkill skill = null;
 
-    private bool isVisiable = false;
+    private bool isVisible = false;
     private bool isActive = false;
 
 
@@ -19,7 +19,7 @@ public class ServerSkillSlot
     {
         get
         {
-            return isVisiable && isActive;
+            return isVisible && isActive;
         }
     }
 
@@ -43,7 +43,7 @@ public class ServerSkillSlot
     {
         this.skill = skill;
 
-        SetVisiable(true);
+        SetVisible(true);
         SetActive(true);
     }
 
@@ -57,9 +57,9 @@ public class ServerSkillSlot
         return false;
     }
 
-    public void SetVisiable(bool value)
+    public void SetVisible(bool value)
     {
-        isVisiable = value;
+        isVisible = value;
     }
 
     public void SetActive(bool value)

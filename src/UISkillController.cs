@@ -100,7 +100,7 @@ public class UISkillController : MonoBehaviour
         skillController.onEnableSkill = EnableSkill;
         skillController.onActiveSlot = ActiveSlot;
         skillController.onInactiveSlot = InactiveSlot;
-        skillController.onVisiableSlot = VisibleSlot;
+        skillController.onVisibleSlot = VisibleSlot;
         skillController.onInvisibleSlot = InvisibleSlot;
         skillController.onChangeIcon = ChangeIcon;
     }
