@@ -118,7 +118,7 @@ public class LuaSystem
 					object[] stats = new object[table.Values.Count];
 					for (int i = 0; i < stats.Length; i++)
 					{
-						stats[i] = table[(object)i];
+						stats[i] = table[i];
 					}
 					return stats;
 				}
@@ -142,7 +142,7 @@ public class LuaSystem
 					object[] stats = new object[table.Values.Count];
 					for (int i = 0; i < stats.Length; i++)
 					{
-						stats[i] = table[(object)i];
+						stats[i] = table[i];
 					}
 					return stats;
 				}
