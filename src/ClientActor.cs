@@ -357,14 +357,14 @@ public class ClientActor : MonoBehaviour
             // finish, hit, take. If a cast fails, the hooks already assigned stay set and the rest
             // stay null, and initialize does not run. The null checks at each call site skip the
             // missing ones.
-            var dostring = lua.DoString(ResourceSystem.GetLua(script + "/actor"), "chunk");
+            var results = lua.DoString(ResourceSystem.GetLua(script + "/actor"), "chunk");
 
-            LuaFunction initialize = (LuaFunction)dostring[0];
-            update = (LuaFunction)dostring[1];
-            onStartBattle = (LuaFunction)dostring[2];
-            onFinishBattle = (LuaFunction)dostring[3];
-            onHitDamage = (LuaFunction)dostring[4];
-            onTakeDamage = (LuaFunction)dostring[5];
+            LuaFunction initialize = (LuaFunction)results[0];
+            update = (LuaFunction)results[1];
+            onStartBattle = (LuaFunction)results[2];
+            onFinishBattle = (LuaFunction)results[3];
+            onHitDamage = (LuaFunction)results[4];
+            onTakeDamage = (LuaFunction)results[5];
 
             initialize.Call(this);
         }
