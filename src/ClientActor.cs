@@ -242,7 +242,7 @@ public class ClientActor : MonoBehaviour
     
     public float consumableFactorAttack = 1f;
     public float consumableFactorDefence = 1f;
-    public float consumableFatorHeal = 1f;
+    public float consumableFactorHeal = 1f;
     public float regenerationRate = 1f;
     public float attackFactor = 1f;
     public float damageFactor = 1f;
@@ -357,14 +357,14 @@ public class ClientActor : MonoBehaviour
             // finish, hit, take. If a cast fails, the hooks already assigned stay set and the rest
             // stay null, and initialize does not run. The null checks at each call site skip the
             // missing ones.
-            var dostring = lua.DoString(ResourceSystem.GetLua(script + "/actor"), "chunk");
+            var results = lua.DoString(ResourceSystem.GetLua(script + "/actor"), "chunk");
 
-            LuaFunction initialize = (LuaFunction)dostring[0];
-            update = (LuaFunction)dostring[1];
-            onStartBattle = (LuaFunction)dostring[2];
-            onFinishBattle = (LuaFunction)dostring[3];
-            onHitDamage = (LuaFunction)dostring[4];
-            onTakeDamage = (LuaFunction)dostring[5];
+            LuaFunction initialize = (LuaFunction)results[0];
+            update = (LuaFunction)results[1];
+            onStartBattle = (LuaFunction)results[2];
+            onFinishBattle = (LuaFunction)results[3];
+            onHitDamage = (LuaFunction)results[4];
+            onTakeDamage = (LuaFunction)results[5];
 
             initialize.Call(this);
         }
@@ -409,11 +409,11 @@ public class ClientActor : MonoBehaviour
         if (isPlayBattle)
         {
             if (isEnableRage && 
-                ragePoint < 10000)
+                ragePoint < GlobalValues.rageMax)
             {
                 // Rage rises by rageRecoveryAmount per second of game time and stays within 0 to
                 // 10000.
-                ragePoint = Math.Min(ragePoint + GameTime.deltaTime * GlobalValues.rageRecoveryAmount, 10000);
+                ragePoint = Math.Min(ragePoint + GameTime.deltaTime * GlobalValues.rageRecoveryAmount, GlobalValues.rageMax);
             }
 
             for (int i = 0;i < effectList.Count;++i)
@@ -574,7 +574,7 @@ public class ClientActor : MonoBehaviour
         if (isEnableRage)
         {
             // Ignored while rage is disabled. The meter stays within 0 to 10000.
-            ragePoint = Math.Min(ragePoint + value, 10000);
+            ragePoint = Math.Min(ragePoint + value, GlobalValues.rageMax);
         }
     }
 

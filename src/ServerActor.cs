@@ -50,7 +50,7 @@ public class ServerActor
     AppSecurity.SecureVar<int> _criticalDefenceAbility = new AppSecurity.SecureVar<int>(0);
     AppSecurity.SecureVar<float> _consumableFactorAttack = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _consumableFactorDefence = new AppSecurity.SecureVar<float>(1);
-    AppSecurity.SecureVar<float> _consumableFatorHeal = new AppSecurity.SecureVar<float>(1);
+    AppSecurity.SecureVar<float> _consumableFactorHeal = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _attackFactor = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _damageFactor = new AppSecurity.SecureVar<float>(1);
     AppSecurity.SecureVar<float> _ragePoint = new AppSecurity.SecureVar<float>(0);
@@ -281,10 +281,10 @@ public class ServerActor
         set { _consumableFactorDefence.Set(Mathf.Max(0.0f, value)); }
     }
 
-    public float consumableFatorHeal
+    public float consumableFactorHeal
     {
-        get { return _consumableFatorHeal.Get(); }
-        set { _consumableFatorHeal.Set(Mathf.Max(0.0f, value)); }
+        get { return _consumableFactorHeal.Get(); }
+        set { _consumableFactorHeal.Set(Mathf.Max(0.0f, value)); }
     }
 
     public float attackFactor
@@ -466,11 +466,11 @@ public class ServerActor
 
         if (this.isPlayBattle)
         {
-            if (this.isEnableRage && this.ragePoint < 10000)
+            if (this.isEnableRage && this.ragePoint < GlobalValues.rageMax)
             {
                 // Rage regenerates over time only during battle and is capped at 10000. For
                 // example, 9990 plus 0.5 s of recovery still ends at 10000.
-                this.ragePoint = System.Math.Min(this.ragePoint + deltaTime * GlobalValues.rageRecoveryAmount, 10000);
+                this.ragePoint = System.Math.Min(this.ragePoint + deltaTime * GlobalValues.rageRecoveryAmount, GlobalValues.rageMax);
             }
 
             for (int i = 0; i < this.effectList.Count; ++i)
@@ -595,7 +595,7 @@ public class ServerActor
     {
         if (this.isEnableRage)
         {
-            this.ragePoint = System.Math.Min(this.ragePoint + value, 10000);
+            this.ragePoint = System.Math.Min(this.ragePoint + value, GlobalValues.rageMax);
         }
     }
 
