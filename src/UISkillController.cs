@@ -93,7 +93,7 @@ public class UISkillController : MonoBehaviour
         // 마지막 5개의 하단 버튼은 보여주지 않는다.
         for (int i = 5; i < skillButtons.Count; i ++)
         {
-            skillButtons[i].SetVisiable(false);
+            skillButtons[i].SetVisible(false);
         }
 
         // Callbacks are overwritten each time, so only the latest controller receives slot events.
@@ -134,7 +134,7 @@ public class UISkillController : MonoBehaviour
     {
         if (index < skillButtons.Count)
         {
-            skillButtons[index].SetVisiable(true);
+            skillButtons[index].SetVisible(true);
         }
     }
 
@@ -142,7 +142,7 @@ public class UISkillController : MonoBehaviour
     {
         if (index < skillButtons.Count)
         {
-            skillButtons[index].SetVisiable(false);
+            skillButtons[index].SetVisible(false);
         }
     }
 

@@ -59,7 +59,7 @@ public class UIUseSkillButton : MonoBehaviour
 		activeObject.SetActive(active);
 	}
 
-	public void SetVisiable(bool visible)
+	public void SetVisible(bool visible)
 	{
 		gameObject.SetActive(visible);
 	}
