@@ -104,7 +104,7 @@ public class ActionManager
 		{
 			GameInfo.tutorialClear = true;
 
-			List<ItemInfo> rewardItemList = CreateSystem.GetRandomItemList(7);
+			List<ItemInfo> rewardItemList = CreateSystem.GetRandomItemList(GlobalValues.tutorialClearRewardId);
 			GameInfo.IncreaseItemList(rewardItemList);
 			GameSave.Save();
 
@@ -207,7 +207,7 @@ public class ActionManager
 		}
 		else
 		{
-			GameInfo.DecreaseCurrency(CurrencyType.Cube, 1);
+			GameInfo.DecreaseCurrency(CurrencyType.Cube, GlobalValues.revivalCost);
 
 			Revive(isAD, result);
 		}
@@ -397,7 +397,7 @@ public class ActionManager
 				if(data != null)
 				{
 					float successRate = data.enhanceChance * 0.001f;
-					float result = Mathf.Clamp01(successRate + successRate * (int)item.enhanceFailCount * 0.5f);
+					float result = Mathf.Clamp01(successRate + successRate * (int)item.enhanceFailCount * GlobalValues.enhanceFailAdvantagePercent);
 					float roll = UnityEngine.Random.Range(0.0f, 1.0f);
 
 					if(roll <= result)
