@@ -152,7 +152,7 @@ public class CheckPoint : StageBase {
 		mainPanel.SetupCameraRotation(playerCamera);
 
 		if (GameInfo.isInfinite) {
-			mainPanel.HideJoystck();
+			mainPanel.HideJoystick();
 			mainPanel.ShowInfiniteAlarm();
 		}
 		else {

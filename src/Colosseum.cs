@@ -170,7 +170,7 @@ public class Colosseum : GameStage
 			mainPanel = tm.GetComponent<UIPanelMain>();
 			mainPanel.ChangeLayer(SceneLayerType.BattleRoom, true);
 			mainPanel.SetActiveChangeState(true);
-			mainPanel.SetActiveTreasrueCount(false);
+			mainPanel.SetActiveTreasureCount(false);
 			mainPanel.SetupPlayer(clientPlayer);
 			mainPanel.SetupJoystick(clientPlayer, null);
 			mainPanel.SetupSkillController(clientPlayer);

@@ -161,7 +161,7 @@ public class Dungeon : GameStage
 				battleAppearCoroutine = null;
 			}
 
-			mainPanel.SetActiveTreasrueCount(true);
+			mainPanel.SetActiveTreasureCount(true);
 
 			// DungeonRecord 설정
 			DungeonRecord record;
@@ -304,7 +304,7 @@ public class Dungeon : GameStage
 
 			if(GameInfo.isInfinite)
 			{
-				mainPanel.HideJoystck();
+				mainPanel.HideJoystick();
 				mainPanel.ShowInfiniteAlarm();
 			}
 			else
@@ -425,13 +425,13 @@ public class Dungeon : GameStage
 			mainPanel.ChangeLayer(SceneLayerType.SafetyRoom, false);
 
 			mainPanel.SetActiveChangeState(false);
-			mainPanel.SetActiveTreasrueCount(true);
+			mainPanel.SetActiveTreasureCount(true);
 			mainPanel.SetupPlayer(clientPlayer);
 			mainPanel.SetupJoystick(clientPlayer, playerCamera);
 
 			if(GameInfo.isInfinite)
 			{
-				mainPanel.HideJoystck();
+				mainPanel.HideJoystick();
 				mainPanel.ShowInfiniteAlarm();
 			}
 			else

@@ -226,7 +226,7 @@ public class GameStage : StageBase
         }
 
         clientPlayer.camRotDirection = Vector3.forward;
-        mainPanel.HideJoystck();
+        mainPanel.HideJoystick();
 
         clientEnemy.cachedTransform.rotation = Quaternion.LookRotation(-battleMoveDirection);
 
@@ -237,7 +237,7 @@ public class GameStage : StageBase
 
         mainPanel.ChangeLayer(SceneLayerType.BattleRoom, true);
         mainPanel.SetActiveChangeState(true);
-        mainPanel.SetActiveTreasrueCount(false);
+        mainPanel.SetActiveTreasureCount(false);
         mainPanel.SetupSkillController(clientPlayer);
         mainPanel.SetupEnemy(Localization.Get(monsterData.name), monsterData.level, string.Empty, clientEnemy);
         mainPanel.SetupPlayerState(serverPlayer);

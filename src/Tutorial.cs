@@ -219,7 +219,7 @@ public class Tutorial : GameStage
 
 		mainPanel.ChangeLayer(SceneLayerType.SafetyRoom, false);
 		mainPanel.SetActiveChangeState(false);
-		mainPanel.SetActiveTreasrueCount(true);
+		mainPanel.SetActiveTreasureCount(true);
 
 		mainPanel.SetupPlayer(clientPlayer);
 		mainPanel.SetupJoystick(clientPlayer, playerCamera);
@@ -310,7 +310,7 @@ public class Tutorial : GameStage
 				battleAppearCoroutine = null;
 			}
 
-			mainPanel.SetActiveTreasrueCount(false);
+			mainPanel.SetActiveTreasureCount(false);
 			SpawnDungeonRoom();
 			
 			localGame.ClearBattleTime();

@@ -139,7 +139,7 @@ public class UIPanelMain : UIPanelBase {
 	public void ShowJoystick () {
 		ActivePrefab("Joystick", true);
 	}
-	public void HideJoystck () {
+	public void HideJoystick () {
 		ActivePrefab("Joystick", false);
 	}
 
@@ -157,7 +157,7 @@ public class UIPanelMain : UIPanelBase {
 		}
 	}
 
-	public void SetActiveTreasrueCount (bool active_) {
+	public void SetActiveTreasureCount (bool active_) {
 		Transform treasureCount = Utility.SearchExcludeInactive(transform, "Treasure Count");
 		if (treasureCount != null) {
 			treasureCount.GetComponent<UITreasureCount>().SetActive(active_);
