@@ -1,4 +1,4 @@
-// Namespaces that src imports (GameData.2.cs, MissionSystem.cs) and that hold no types.
+// Namespaces that src imports (GameDataRecords.cs, MissionSystem.cs) and that hold no types.
 namespace Stores
 {
 }
